@@ -1,0 +1,11 @@
+namespace com.nordelor.jalvotix.data
+{
+    public enum DialInSelectionStatus
+    {
+        /// <summary>
+        /// Checked is 0, so a zero default value means Checked.
+        /// </summary>
+        Checked = 0,
+        Unchecked = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace R2ClientNotificationLib.Model
+{
+    /// <summary>
+    /// Role carried in a CSA message.
+    /// </summary>
+    public enum Role { Leader, Participant };
+}
