@@ -125,4 +125,150 @@ namespace Microsoft.Office.Core
 	/// </summary>
 	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler")]
 	public delegate void _CommandBarButtonEvents_ClickEventHandler([MarshalAs(UnmanagedType.Interface), In] CommandBarButton Ctrl, [In, Out] ref bool CancelDefault);
+	[ComImport, TypeIdentifier]
+	[Guid("000C0300-0000-0000-C000-000000000046")]
+	public interface _IMsoDispObj
+	{
+	}
+	[ComImport, TypeIdentifier]
+	[Guid("000C0301-0000-0000-C000-000000000046")]
+	public interface _IMsoOleAccDispObj : IAccessible
+	{
+	}
+	[ComImport, TypeIdentifier]
+	[Guid("618736E0-3C3D-11CF-810C-00AA00389B71")]
+	public interface IAccessible
+	{
+	}
+	/// <summary>
+	/// The bars of one explorer or inspector window; enumerating yields each CommandBar.
+	/// </summary>
+	[ComImport, TypeIdentifier]
+	[Guid("000C0302-0000-0000-C000-000000000046")]
+	public interface CommandBars : _IMsoDispObj, IEnumerable
+	{
+		/// <summary>
+		/// All arguments are optional VARIANTs: the bar's name, an MsoBarPosition, whether it
+		/// replaces the menu bar, and whether it is dropped when the host closes.
+		/// </summary>
+		[DispId(1610809346)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		CommandBar Add(
+			[In, Optional, MarshalAs(UnmanagedType.Struct)] object Name,
+			[In, Optional, MarshalAs(UnmanagedType.Struct)] object Position,
+			[In, Optional, MarshalAs(UnmanagedType.Struct)] object MenuBar,
+			[In, Optional, MarshalAs(UnmanagedType.Struct)] object Temporary);
+
+		[DispId(-4)]
+		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+		IEnumerator GetEnumerator();
+	}
+	/// <summary>
+	/// What CommandBarControls.Add returns; cast it to the button or popup that was asked for.
+	/// </summary>
+	[ComImport, TypeIdentifier]
+	[Guid("000C0308-0000-0000-C000-000000000046")]
+	public interface CommandBarControl : _IMsoOleAccDispObj, IAccessible
+	{
+	}
+	/// <summary>
+	/// Click comes through _CommandBarButtonEvents_Event; Picture and Mask take the images as
+	/// stdole.IPictureDisp (see ConvertImage).
+	/// </summary>
+	[ComImport, TypeIdentifier]
+	[Guid("000C030E-0000-0000-C000-000000000046")]
+	public interface CommandBarButton : CommandBarControl, _IMsoOleAccDispObj, IAccessible, _CommandBarButtonEvents_Event
+	{
+		string Caption
+		{
+			[DispId(1610874883)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[DispId(1610874883)]
+			[param: In]
+			[param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+
+		bool Visible
+		{
+			[DispId(1610874921)]
+			get;
+			[DispId(1610874921)]
+			[param: In]
+			set;
+		}
+
+		MsoButtonStyle Style
+		{
+			[DispId(1610940426)]
+			get;
+			[DispId(1610940426)]
+			[param: In]
+			set;
+		}
+
+		stdole.IPictureDisp Picture
+		{
+			[DispId(1610940430)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+			[DispId(1610940430)]
+			[param: In]
+			[param: MarshalAs(UnmanagedType.Interface)]
+			set;
+		}
+
+		/// <summary>
+		/// White pixels of the mask make the matching pixels of Picture transparent.
+		/// </summary>
+		stdole.IPictureDisp Mask
+		{
+			[DispId(1610940432)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+			[DispId(1610940432)]
+			[param: In]
+			[param: MarshalAs(UnmanagedType.Interface)]
+			set;
+		}
+	}
+	/// <summary>
+	/// Source interface of the button's events; the host calls Click on its sinks.
+	/// </summary>
+	[ComImport, TypeIdentifier]
+	[Guid("000C0351-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	public interface _CommandBarButtonEvents
+	{
+		[DispId(1)]
+		void Click([In, MarshalAs(UnmanagedType.Interface)] CommandBarButton Ctrl, [In, Out] ref bool CancelDefault);
+	}
+	[ComEventInterface(typeof(_CommandBarButtonEvents), typeof(_CommandBarButtonEvents))]
+	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core._CommandBarButtonEvents_Event")]
+	[ComVisible(false)]
+	public interface _CommandBarButtonEvents_Event
+	{
+		event _CommandBarButtonEvents_ClickEventHandler Click;
+	}
+	/// <summary>
+	/// Numbered as in the type library; only the kinds of control the toolbars add.
+	/// </summary>
+	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoControlType")]
+	public enum MsoControlType
+	{
+		msoControlButton = 1,
+		msoControlPopup = 10
+	}
+	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoButtonStyle")]
+	public enum MsoButtonStyle
+	{
+		msoButtonIcon = 1,
+		msoButtonCaption = 2,
+		msoButtonIconAndCaption = 3
+	}
+	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoBarPosition")]
+	public enum MsoBarPosition
+	{
+		msoBarTop = 1
+	}
 }

@@ -196,4 +196,400 @@ namespace Microsoft.Office.Interop.Outlook
 
 	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorEvents_10_CloseEventHandler")]
 	public delegate void InspectorEvents_10_CloseEventHandler();
+
+	/// <summary>
+	/// The running mail client, as the add-in receives it at start-up.
+	/// </summary>
+	[ComImport]
+	[Guid("00063001-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface Application
+	{
+		/// <summary>
+		/// Returns null when no explorer window is open.
+		/// </summary>
+		[DispId(273)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		Explorer ActiveExplorer();
+
+		/// <summary>
+		/// Returns null when no item window is open.
+		/// </summary>
+		[DispId(274)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		Inspector ActiveInspector();
+
+		/// <summary>
+		/// The new item is not shown until its Display is called.
+		/// </summary>
+		[DispId(266)]
+		[return: MarshalAs(UnmanagedType.IDispatch)]
+		object CreateItem([In] OlItemType ItemType);
+
+		/// <summary>
+		/// "MAPI" is the only namespace type.
+		/// </summary>
+		[DispId(272)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		NameSpace GetNamespace([In, MarshalAs(UnmanagedType.BStr)] string Type);
+
+		Explorers Explorers
+		{
+			[DispId(281)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+
+		Inspectors Inspectors
+		{
+			[DispId(282)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+	}
+	/// <summary>
+	/// A folder window. Close comes through ExplorerEvents_10_Event.
+	/// </summary>
+	[ComImport]
+	[Guid("00063003-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface Explorer : ExplorerEvents_10_Event
+	{
+		Microsoft.Office.Core.CommandBars CommandBars
+		{
+			[DispId(8448)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+	}
+	[ComImport]
+	[Guid("0006300F-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface ExplorerEvents_10
+	{
+		[DispId(61448)]
+		void Close();
+	}
+	[ComEventInterface(typeof(ExplorerEvents_10), typeof(ExplorerEvents_10))]
+	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ExplorerEvents_10_Event")]
+	[ComVisible(false)]
+	public interface ExplorerEvents_10_Event
+	{
+		/// <summary>
+		/// Raised once, as the window closes; the explorer is not usable afterwards.
+		/// </summary>
+		event ExplorerEvents_10_CloseEventHandler Close;
+	}
+	/// <summary>
+	/// All open explorers; NewExplorer is raised for each window opened later.
+	/// </summary>
+	[ComImport]
+	[Guid("0006300A-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface Explorers : ExplorersEvents_Event
+	{
+	}
+	[ComImport]
+	[Guid("00063078-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface ExplorersEvents
+	{
+		[DispId(61441)]
+		void NewExplorer([In, MarshalAs(UnmanagedType.Interface)] Explorer Explorer);
+	}
+	[ComEventInterface(typeof(ExplorersEvents), typeof(ExplorersEvents))]
+	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ExplorersEvents_Event")]
+	[ComVisible(false)]
+	public interface ExplorersEvents_Event
+	{
+		event ExplorersEvents_NewExplorerEventHandler NewExplorer;
+	}
+	/// <summary>
+	/// An item window. Close comes through InspectorEvents_10_Event.
+	/// </summary>
+	[ComImport]
+	[Guid("00063005-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface Inspector : InspectorEvents_10_Event
+	{
+		Microsoft.Office.Core.CommandBars CommandBars
+		{
+			[DispId(8448)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+
+		/// <summary>
+		/// The item shown: an AppointmentItem, MailItem, MeetingItem or another item type.
+		/// </summary>
+		object CurrentItem
+		{
+			[DispId(8450)]
+			[return: MarshalAs(UnmanagedType.IDispatch)]
+			get;
+		}
+
+		OlEditorType EditorType
+		{
+			[DispId(8464)]
+			get;
+		}
+
+		/// <summary>
+		/// The HTML document being edited; valid only when EditorType is olEditorHTML.
+		/// </summary>
+		object HTMLEditor
+		{
+			[DispId(8462)]
+			[return: MarshalAs(UnmanagedType.IDispatch)]
+			get;
+		}
+
+		/// <summary>
+		/// The word processor's document, reached late-bound; valid only when EditorType is
+		/// olEditorWord.
+		/// </summary>
+		object WordEditor
+		{
+			[DispId(8463)]
+			[return: MarshalAs(UnmanagedType.IDispatch)]
+			get;
+		}
+
+		[DispId(8467)]
+		void Activate();
+	}
+	[ComImport]
+	[Guid("0006302A-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface InspectorEvents_10
+	{
+		[DispId(61448)]
+		void Close();
+	}
+	[ComEventInterface(typeof(InspectorEvents_10), typeof(InspectorEvents_10))]
+	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorEvents_10_Event")]
+	[ComVisible(false)]
+	public interface InspectorEvents_10_Event
+	{
+		event InspectorEvents_10_CloseEventHandler Close;
+	}
+	/// <summary>
+	/// All open item windows; NewInspector is raised for each one opened later.
+	/// </summary>
+	[ComImport]
+	[Guid("00063008-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface Inspectors : InspectorsEvents_Event
+	{
+	}
+	[ComImport]
+	[Guid("00063079-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[TypeIdentifier]
+	public interface InspectorsEvents
+	{
+		[DispId(61441)]
+		void NewInspector([In, MarshalAs(UnmanagedType.Interface)] Inspector Inspector);
+	}
+	[ComEventInterface(typeof(InspectorsEvents), typeof(InspectorsEvents))]
+	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorsEvents_Event")]
+	[ComVisible(false)]
+	public interface InspectorsEvents_Event
+	{
+		event InspectorsEvents_NewInspectorEventHandler NewInspector;
+	}
+	/// <summary>
+	/// An appointment or meeting; its members are those of _AppointmentItem.
+	/// </summary>
+	[ComImport]
+	[Guid("00063033-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface AppointmentItem : _AppointmentItem
+	{
+	}
+	[ComImport]
+	[Guid("00063034-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface MailItem
+	{
+		string Subject
+		{
+			[DispId(55)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[DispId(55)]
+			[param: In]
+			[param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+
+		string Body
+		{
+			[DispId(37120)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+			[DispId(37120)]
+			[param: In]
+			[param: MarshalAs(UnmanagedType.BStr)]
+			set;
+		}
+
+		/// <summary>
+		/// Holds, among others, the "Sent" property that tells a sent mail from one being written.
+		/// </summary>
+		ItemProperties ItemProperties
+		{
+			[DispId(64009)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+	}
+	/// <summary>
+	/// A meeting request or response received; only its type is tested.
+	/// </summary>
+	[ComImport]
+	[Guid("00063062-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface MeetingItem
+	{
+	}
+	[ComImport]
+	[Guid("00063002-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface NameSpace
+	{
+		[DispId(8459)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		MAPIFolder GetDefaultFolder([In] OlDefaultFolders FolderType);
+
+		AddressLists AddressLists
+		{
+			[DispId(8461)]
+			[return: MarshalAs(UnmanagedType.Interface)]
+			get;
+		}
+	}
+	/// <summary>
+	/// The items of a folder; the index is 1-based.
+	/// </summary>
+	[ComImport]
+	[Guid("00063041-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface Items
+	{
+		int Count
+		{
+			[DispId(80)]
+			get;
+		}
+
+		object this[object Index]
+		{
+			[DispId(81)]
+			[return: MarshalAs(UnmanagedType.IDispatch)]
+			get;
+		}
+	}
+	[ComImport]
+	[Guid("00063021-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface ContactItem
+	{
+		string FullName
+		{
+			[DispId(12289)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		string HomeTelephoneNumber
+		{
+			[DispId(14857)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		string MobileTelephoneNumber
+		{
+			[DispId(14876)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		string BusinessTelephoneNumber
+		{
+			[DispId(14856)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+	}
+	[ComImport]
+	[Guid("000630C9-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface ExchangeUser
+	{
+		string Name
+		{
+			[DispId(12289)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		string MobileTelephoneNumber
+		{
+			[DispId(14876)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		string BusinessTelephoneNumber
+		{
+			[DispId(14856)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+	}
+	/// <summary>
+	/// Enumerating yields each AddressList.
+	/// </summary>
+	[ComImport]
+	[Guid("00063048-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface AddressLists : IEnumerable
+	{
+		[DispId(-4)]
+		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+		IEnumerator GetEnumerator();
+	}
+	/// <summary>
+	/// Enumerating yields each AddressEntry.
+	/// </summary>
+	[ComImport]
+	[Guid("0006304A-0000-0000-C000-000000000046")]
+	[TypeIdentifier]
+	public interface AddressEntries : IEnumerable
+	{
+		[DispId(-4)]
+		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+		IEnumerator GetEnumerator();
+	}
+	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlItemType")]
+	public enum OlItemType
+	{
+		olAppointmentItem = 1
+	}
+	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlDefaultFolders")]
+	public enum OlDefaultFolders
+	{
+		olFolderContacts = 10
+	}
+	/// <summary>
+	/// Only the two kinds of entry whose phone numbers are read; other entries have other values.
+	/// </summary>
+	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlAddressEntryUserType")]
+	public enum OlAddressEntryUserType
+	{
+		olExchangeUserAddressEntry = 0,
+		olOutlookContactAddressEntry = 10
+	}
 }
