@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Reflection;
 using com.nordelor.jalvotix.util;
-using com.nordelor.jalvotix.ui;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Office.Core;
 using com.nordelor.jalvotix.data;

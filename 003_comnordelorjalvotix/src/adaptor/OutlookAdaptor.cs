@@ -10,7 +10,6 @@ using System.Collections;
 using Exception = System.Exception;
 using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.util;
-using com.nordelor.jalvotix.component.UI;
 using Microsoft.Win32;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;

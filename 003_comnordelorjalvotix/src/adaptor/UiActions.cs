@@ -1260,7 +1260,7 @@ namespace com.nordelor.jalvotix.adaptor
 				ProvBootstrapResult bootstrapResult = OrionAdaptor.GetProvBootstrap(autodetectHostname);
 				if (200 == bootstrapResult.Status)
 				{
-					NameValueCollection bootstrapSettings = bootstrapResult.KeyValueBootstrapResult;
+					System.Collections.Hashtable bootstrapSettings = bootstrapResult.KeyValueBootstrapResult;
 					forgotPasswordUrl = Utils.StringValueFromKey(bootstrapSettings, "UI_SCREEN_URL_FORGOT_PASSWORD");
 				}
 			}
@@ -1508,7 +1508,7 @@ namespace com.nordelor.jalvotix.adaptor
 		//
 		// Puts up a message dialog box to inform the user of some error or progress type message
 		//
-		public static void ShowMessageDialog(String messageText, Form parentForm)
+		public static void ShowMessageDialog(String messageText, Form parentForm = null)
 		{
 			try
 			{

@@ -33,7 +33,7 @@ namespace com.nordelor.jalvotix.forms {
 
         public FrmAddRemoveDialIns(Brand brandToApply) {
             brands = brandToApply;
-            String brandId = brands.Name;
+            String brandId = brands.Name.ToString();
 
             // Set before InitializeComponent so ApplyResources loads the localized text for this
             // culture.

@@ -1,4 +1,3 @@
-using com.nordelor.jalvotix.executable;
 using com.nordelor.jalvotix.Properties;
 using com.nordelor.jalvotix.util;
 using System;
