@@ -1177,9 +1177,7 @@ namespace com.nordelor.jalvotix.adaptor
 				}else{
 					Logger.LogException("Problem opening help window:", ex);
 				}
-				// The key passed here ends with a trailing space, and the URL is appended after
-				// the localised text.
-				ShowMessageDialog(UtilsUI.GetLocalizedValue("MESSAGE_CANNOT_ACCESS_HELP_IN_BROWSER ") + supportLinkUrl, null);
+				ShowMessageDialog(UtilsUI.GetLocalizedValue("MESSAGE_CANNOT_ACCESS_HELP_IN_BROWSER") + supportLinkUrl, null);
 			}
 		}
 
@@ -1445,9 +1443,7 @@ namespace com.nordelor.jalvotix.adaptor
 				else
 				{
 					Logger.Log("Could not show the modify conf settings web page because the user was not logged in.");
-					// These pass the resource key itself, not GetLocalizedValue of it, so the
-					// dialog shows the raw key.
-					ShowMessageDialog("MESSAGE_CANNOT_ACCESS_MODIFY_CONF_SETTINGS_IN_BROWSER_NOT_LOGGED_IN",null);
+					ShowMessageDialog(UtilsUI.GetLocalizedValue("MESSAGE_CANNOT_ACCESS_MODIFY_CONF_SETTINGS_IN_BROWSER_NOT_LOGGED_IN"),null);
 				}
 			}
 			catch (Exception ex)
@@ -1460,7 +1456,7 @@ namespace com.nordelor.jalvotix.adaptor
 				{
 					Logger.LogException("Problem opening modify conf settings window: ", ex);
 				}
-				ShowMessageDialog("MESSAGE_CANNOT_ACCESS_MODIFY_CONF_SETTINGS_IN_BROWSER", null);
+				ShowMessageDialog(UtilsUI.GetLocalizedValue("MESSAGE_CANNOT_ACCESS_MODIFY_CONF_SETTINGS_IN_BROWSER"), null);
 			}
 		}
 
@@ -1488,7 +1484,7 @@ namespace com.nordelor.jalvotix.adaptor
 				else
 				{
 					Logger.Log("Could not show the manage delegates web page because the user was not logged in.");
-					ShowMessageDialog("MESSAGE_CANNOT_ACCESS_MANAGE_DELEGATES_IN_BROWSER_NOT_LOGGED_IN", null);
+					ShowMessageDialog(UtilsUI.GetLocalizedValue("MESSAGE_CANNOT_ACCESS_MANAGE_DELEGATES_IN_BROWSER_NOT_LOGGED_IN"), null);
 				}
 			}
 			catch (Exception ex)
@@ -1501,7 +1497,7 @@ namespace com.nordelor.jalvotix.adaptor
 				{
 					Logger.LogException("Problem opening manage delegates window: ", ex);
 				}
-				ShowMessageDialog("MESSAGE_CANNOT_ACCESS_MANAGE_DELEGATES_IN_BROWSER_NOT_LOGGED_IN", null);
+				ShowMessageDialog(UtilsUI.GetLocalizedValue("MESSAGE_CANNOT_ACCESS_MANAGE_DELEGATES_IN_BROWSER_NOT_LOGGED_IN"), null);
 			}
 		}
 
