@@ -9,11 +9,9 @@ using System.Resources;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Formatters.Binary;
-using Win = com.nordelor.jalvotix.winclient;
 using com.nordelor.jalvotix.cfg;
 using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.util;
-using com.nordelor.jalvotix.data.client;
 
 namespace com.nordelor.jalvotix.adaptor
 {

@@ -2,8 +2,6 @@ using System.Security;
 
 using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.util;
-using com.nordelor.jalvotix.protocol;
-using com.nordelor.jalvotix.protocol.congo;
 using com.nordelor.jalvotix.cfg;
 
 namespace com.nordelor.jalvotix.adaptor

@@ -7,6 +7,7 @@ using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.cfg;
 using com.nordelor.jalvotix.util;
 using System.Collections.Generic;
+using EldeTix;
 
 //JALVOTIX
 namespace com.nordelor.jalvotix.adaptor {

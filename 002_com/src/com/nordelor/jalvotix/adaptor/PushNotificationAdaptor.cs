@@ -12,13 +12,10 @@ using System.Resources;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Formatters.Binary;
-using Win = com.nordelor.jalvotix.winclient;
 using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.util;
 using R2ClientNotificationLib;
 using R2ClientNotificationLib.Model;
-using com.nordelor.jalvotix.data.client;
-using com.nordelor.jalvotix.winclient;
 using Newtonsoft.Json;
 
 namespace com.nordelor.jalvotix.adaptor
@@ -106,7 +103,7 @@ namespace com.nordelor.jalvotix.adaptor
                         switch (pushPackCode)
                         {
                             case "NOTIFYPACK:AZURE":
-                                clientConfig.NotificationMethod = NotificationMethod.Azure;
+                                clientConfig.NotificationMethod = NotificationMethod.AzureMessageBus;
                                 break;
 
                             case "NOTIFYPACK:RDS":
@@ -203,7 +200,7 @@ namespace com.nordelor.jalvotix.adaptor
 
                 switch(pushEvent.Name)
                 {
-                    case EventName.csa:
+                    case EventName.CSA:
                         // Throws if Message is null or does not fit CSAMessage; the outer catch
                         // logs it, and the receipt has already been sent.
                         CSAMessage csaMessage = pushEvent.Message.ToObject<CSAMessage>();

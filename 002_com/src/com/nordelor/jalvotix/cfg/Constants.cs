@@ -16,13 +16,18 @@ namespace com.nordelor.jalvotix.cfg {
         /// </summary>
         public enum LogLevel { Debug, Info, Profile, Warn, Exception, Fatal }
 
-        public enum Environment { Dev, Sflab, Prod, TestPending }
+        public enum Environment { Dev, Sflab, Prod, TestPending, LISAH = Dev, UAT = Dev, test = Dev, LAB = Sflab, LIVE = Prod }
+
+        // the environment whose logs may hold full request URLs and payloads
+        public const Environment ENV_IBM = Environment.Dev;
 
         /// <summary>
         /// Brand identifiers. The member names are kept exactly as they are spelled; do not rename
         /// them if their names are stored or compared as strings.
         /// </summary>
-        public enum BRANDING { MisaLin, Lormevan, SYRIVO, BT_VN, BT_BRIMEBEX, BT_PARSONS, BT_BAC, Lime, DALTERO, Gallazo, Nordelor_CSP }
+        public enum BRANDING { MisaLin, Lormevan, SYRIVO, BT_VN, BT_BRIMEBEX, BT_PARSONS, BT_BAC, Lime, DALTERO, Gallazo, Nordelor_CSP,
+            ALDALIO, BRAVELOR, BRIVITIX, BRIVITIX_DE, DEFAULT, DORTAVEX, DT, DTAG, ESP, FENVOLIO, GALROTRO_NORVIVIO, GENERIC, GM, IIC, IV_OCIS, LANDEDOR, LORMETOR, NORDELOR, NO_BRAND, OBMENO, OTE, ObneNor, PBX, SAP, SK, SYRAFEN, SYSAZA, TELMERIX, TLS, UPC, WLS, WORLD_MEET, ZALRIMEX_FERRY, ZALVALIN, ZENMETRO, Zalnenex,
+            MISALIN = MisaLin }
 
         /// <summary>
         /// Field positions within a leg record. The explicit values are indexes into that record,

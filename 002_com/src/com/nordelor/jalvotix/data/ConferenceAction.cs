@@ -9,6 +9,15 @@ namespace com.nordelor.jalvotix.data
         Insert = 1,
         Monitor = 2,
         Join = 3,
-        CopyLink = 4
+        CopyLink = 4,
+
+        // names the add-in's forms use for the same actions
+        Preview = Schedule,
+        JoinMonitorAndInviteOthers = Insert,
+        CreateConference = Schedule,
+        ManageConference = Insert,
+        MonitorConference = Monitor,
+        JoinConference = Join,
+        CopyMeetingLink = CopyLink
     }
 }

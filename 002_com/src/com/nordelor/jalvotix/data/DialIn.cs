@@ -40,6 +40,9 @@ namespace com.nordelor.jalvotix.data {
         public const int DNRG_TYPE_PRIMARY_POOL = 110;
         public const int DNRG_TYPE_DEFAULT_POOL = 120;
 
+        // a dial-in with this status is shown in the invite's dial-in list
+        public const DialInSelectionStatus DNR_SELECTION_STATUS_SHOW = DialInSelectionStatus.Checked;
+
         private int dnrgTypeId;
         public bool IsInDefaultDialInList;
 

@@ -6,6 +6,12 @@ namespace com.nordelor.jalvotix.data
         /// Checked is 0, so a zero default value means Checked.
         /// </summary>
         Checked = 0,
-        Unchecked = 1
+        Unchecked = 1,
+
+        // names the add-in's forms use for the same states
+        Selected = Checked,
+        SELECTED = Checked,
+        SELECTABLE = Checked,
+        Deselected = Unchecked
     }
 }

@@ -60,7 +60,7 @@ namespace com.nordelor.jalvotix.data {
         /// values empty.
         /// </summary>
         public User(XmlElement profileXmlElement) {
-            var ucXml = OrionXmlHelper.GetObjectElement(profileXmlElement, ELEM_UC);
+            var ucXml = OrionXmlHelper.GetObjectElement(profileXmlElement, new string[] { ELEM_UC });
             if(ucXml != null) {
                 // Each value comes from a sub-attribute of the "UC" element keyed by the
                 // constant's string, so renaming a constant value changes which XML entry is read.

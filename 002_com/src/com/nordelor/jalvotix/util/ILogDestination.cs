@@ -3,7 +3,6 @@ using System;
 using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.util;
 using com.nordelor.jalvotix.cfg;
-using com.nordelor.jalvotix.protocol;
 using com.nordelor.jalvotix.adaptor;
 
 namespace com.nordelor.jalvotix.util

@@ -1,0 +1,6 @@
+namespace Segment.Model
+{
+    public class Context : Dict
+    {
+    }
+}
