@@ -6,7 +6,7 @@ namespace mshtml
 	/// The HTML editor's document; only the selection is declared. Guid and DispIds as in MSHTML.
 	/// </summary>
 	[ComImport]
-	[TypeIdentifier, Guid("3050F55F-98B5-11CF-BB82-00AA00BDCE0B")]
+	[Guid("3050F55F-98B5-11CF-BB82-00AA00BDCE0B")]
 	public interface HTMLDocument
 	{
 		IHTMLSelectionObject selection
@@ -17,7 +17,7 @@ namespace mshtml
 		}
 	}
 	[ComImport]
-	[TypeIdentifier, Guid("3050F25A-98B5-11CF-BB82-00AA00BDCE0B")]
+	[Guid("3050F25A-98B5-11CF-BB82-00AA00BDCE0B")]
 	public interface IHTMLSelectionObject
 	{
 		/// <summary>

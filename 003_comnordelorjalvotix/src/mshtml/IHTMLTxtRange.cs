@@ -6,7 +6,7 @@ namespace mshtml
 	/// Only the text property is declared; the Guid and DispId must match MSHTML.
 	/// </summary>
 	[ComImport]
-	[TypeIdentifier, Guid("3050F220-98B5-11CF-BB82-00AA00BDCE0B")]
+	[Guid("3050F220-98B5-11CF-BB82-00AA00BDCE0B")]
 	public interface IHTMLTxtRange
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace stdole
 	/// here, it is only handed on.
 	/// </summary>
 	[ComImport]
-	[TypeIdentifier, Guid("7BF80981-BF32-101A-8BBB-00AA00300CAB")]
+	[Guid("7BF80981-BF32-101A-8BBB-00AA00300CAB")]
 	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IPictureDisp
 	{

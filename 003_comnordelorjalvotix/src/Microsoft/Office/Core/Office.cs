@@ -8,7 +8,7 @@ namespace Microsoft.Office.Core
 	/// Embedded type declaring only the members used; the DispIds must match the Office type
 	/// library.
 	/// </summary>
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C0304-0000-0000-C000-000000000046")]
 	public interface CommandBar : _IMsoOleAccDispObj, IAccessible
 	{
@@ -48,7 +48,7 @@ namespace Microsoft.Office.Core
 	/// <summary>
 	/// Item is the default member, so indexed access works through COM.
 	/// </summary>
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C0306-0000-0000-C000-000000000046"), DefaultMember("Item")]
 	public interface CommandBarControls : _IMsoDispObj, IEnumerable
 	{
@@ -65,7 +65,7 @@ namespace Microsoft.Office.Core
 			[In, Optional, MarshalAs(UnmanagedType.Struct)] object Before,
 			[In, Optional, MarshalAs(UnmanagedType.Struct)] object Temporary);
 	}
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C030A-0000-0000-C000-000000000046")]
 	public interface CommandBarPopup : CommandBarControl, _IMsoOleAccDispObj, IAccessible
 	{
@@ -109,7 +109,7 @@ namespace Microsoft.Office.Core
 			get;
 		}
 	}
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C03A7-0000-0000-C000-000000000046")]
 	public interface IRibbonUI
 	{
@@ -123,19 +123,18 @@ namespace Microsoft.Office.Core
 	/// <summary>
 	/// CancelDefault is passed by reference; setting it to true suppresses the built-in action.
 	/// </summary>
-	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core._CommandBarButtonEvents_ClickEventHandler")]
 	public delegate void _CommandBarButtonEvents_ClickEventHandler([MarshalAs(UnmanagedType.Interface), In] CommandBarButton Ctrl, [In, Out] ref bool CancelDefault);
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C0300-0000-0000-C000-000000000046")]
 	public interface _IMsoDispObj
 	{
 	}
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C0301-0000-0000-C000-000000000046")]
 	public interface _IMsoOleAccDispObj : IAccessible
 	{
 	}
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("618736E0-3C3D-11CF-810C-00AA00389B71")]
 	public interface IAccessible
 	{
@@ -143,7 +142,7 @@ namespace Microsoft.Office.Core
 	/// <summary>
 	/// The bars of one explorer or inspector window; enumerating yields each CommandBar.
 	/// </summary>
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C0302-0000-0000-C000-000000000046")]
 	public interface CommandBars : _IMsoDispObj, IEnumerable
 	{
@@ -166,7 +165,7 @@ namespace Microsoft.Office.Core
 	/// <summary>
 	/// What CommandBarControls.Add returns; cast it to the button or popup that was asked for.
 	/// </summary>
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C0308-0000-0000-C000-000000000046")]
 	public interface CommandBarControl : _IMsoOleAccDispObj, IAccessible
 	{
@@ -175,7 +174,7 @@ namespace Microsoft.Office.Core
 	/// Click comes through _CommandBarButtonEvents_Event; Picture and Mask take the images as
 	/// stdole.IPictureDisp (see ConvertImage).
 	/// </summary>
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C030E-0000-0000-C000-000000000046")]
 	public interface CommandBarButton : CommandBarControl, _IMsoOleAccDispObj, IAccessible, _CommandBarButtonEvents_Event
 	{
@@ -236,7 +235,7 @@ namespace Microsoft.Office.Core
 	/// <summary>
 	/// Source interface of the button's events; the host calls Click on its sinks.
 	/// </summary>
-	[ComImport, TypeIdentifier]
+	[ComImport]
 	[Guid("000C0351-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface _CommandBarButtonEvents
 	{
@@ -244,7 +243,6 @@ namespace Microsoft.Office.Core
 		void Click([In, MarshalAs(UnmanagedType.Interface)] CommandBarButton Ctrl, [In, Out] ref bool CancelDefault);
 	}
 	[ComEventInterface(typeof(_CommandBarButtonEvents), typeof(_CommandBarButtonEvents))]
-	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core._CommandBarButtonEvents_Event")]
 	[ComVisible(false)]
 	public interface _CommandBarButtonEvents_Event
 	{
@@ -253,20 +251,17 @@ namespace Microsoft.Office.Core
 	/// <summary>
 	/// Numbered as in the type library; only the kinds of control the toolbars add.
 	/// </summary>
-	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoControlType")]
 	public enum MsoControlType
 	{
 		msoControlButton = 1,
 		msoControlPopup = 10
 	}
-	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoButtonStyle")]
 	public enum MsoButtonStyle
 	{
 		msoButtonIcon = 1,
 		msoButtonCaption = 2,
 		msoButtonIconAndCaption = 3
 	}
-	[TypeIdentifier("2df8d04c-5bfa-101b-bde5-00aa0044de52", "Microsoft.Office.Core.MsoBarPosition")]
 	public enum MsoBarPosition
 	{
 		msoBarTop = 1

@@ -11,7 +11,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("0006304B-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface AddressEntry
 	{
 		/// <summary>
@@ -36,7 +35,6 @@ namespace Microsoft.Office.Interop.Outlook
 	}
 	[ComImport]
 	[Guid("00063049-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface AddressList
 	{
 		AddressEntries AddressEntries
@@ -56,7 +54,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// <summary>
 	/// Values must keep the type library's numbering, since COM passes them as plain integers.
 	/// </summary>
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlEditorType")]
 	public enum OlEditorType
 	{
 		olEditorText = 1,
@@ -68,7 +65,7 @@ namespace Microsoft.Office.Interop.Outlook
 	/// Value is the default member, so COM callers may read and write it without naming it.
 	/// </summary>
 	[ComImport]
-	[Guid("000630A7-0000-0000-C000-000000000046"), TypeIdentifier]
+	[Guid("000630A7-0000-0000-C000-000000000046")]
 	[DefaultMember("Value")]
 	public interface ItemProperty
 	{
@@ -96,7 +93,6 @@ namespace Microsoft.Office.Interop.Outlook
 
 	[ComImport]
 	[Guid("000630A8-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	[DefaultMember("Item")]
 	public interface ItemProperties : IEnumerable
 	{
@@ -110,7 +106,6 @@ namespace Microsoft.Office.Interop.Outlook
 	}
 	[ComImport]
 	[Guid("00063033-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface _AppointmentItem
 	{
 		string Body
@@ -159,7 +154,6 @@ namespace Microsoft.Office.Interop.Outlook
 	}
 	[ComImport]
 	[Guid("00063006-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface MAPIFolder
 	{
 		Items Items
@@ -173,7 +167,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// The numbers are flag combinations, e.g. 7 is received (3) plus canceled (5 has the 4 bit),
 	/// so they are not consecutive.
 	/// </summary>
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlMeetingStatus")]
 	public enum OlMeetingStatus
 	{
 		olNonMeeting = 0,
@@ -185,16 +178,12 @@ namespace Microsoft.Office.Interop.Outlook
 	/// <summary>
 	/// Signatures must match the source event interface or the event sink fails to bind.
 	/// </summary>
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ExplorersEvents_NewExplorerEventHandler")]
 	public delegate void ExplorersEvents_NewExplorerEventHandler([MarshalAs(UnmanagedType.Interface), In] Explorer Explorer);
 
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorsEvents_NewInspectorEventHandler")]
 	public delegate void InspectorsEvents_NewInspectorEventHandler([MarshalAs(UnmanagedType.Interface), In] Inspector Inspector);
 
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ExplorerEvents_10_CloseEventHandler")]
 	public delegate void ExplorerEvents_10_CloseEventHandler();
 
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorEvents_10_CloseEventHandler")]
 	public delegate void InspectorEvents_10_CloseEventHandler();
 
 	/// <summary>
@@ -202,7 +191,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063001-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Application
 	{
 		/// <summary>
@@ -252,7 +240,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063003-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Explorer : ExplorerEvents_10_Event
 	{
 		Microsoft.Office.Core.CommandBars CommandBars
@@ -264,14 +251,12 @@ namespace Microsoft.Office.Interop.Outlook
 	}
 	[ComImport]
 	[Guid("0006300F-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	public interface ExplorerEvents_10
 	{
 		[DispId(61448)]
 		void Close();
 	}
 	[ComEventInterface(typeof(ExplorerEvents_10), typeof(ExplorerEvents_10))]
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ExplorerEvents_10_Event")]
 	[ComVisible(false)]
 	public interface ExplorerEvents_10_Event
 	{
@@ -285,20 +270,17 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("0006300A-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Explorers : ExplorersEvents_Event
 	{
 	}
 	[ComImport]
 	[Guid("00063078-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	public interface ExplorersEvents
 	{
 		[DispId(61441)]
 		void NewExplorer([In, MarshalAs(UnmanagedType.Interface)] Explorer Explorer);
 	}
 	[ComEventInterface(typeof(ExplorersEvents), typeof(ExplorersEvents))]
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.ExplorersEvents_Event")]
 	[ComVisible(false)]
 	public interface ExplorersEvents_Event
 	{
@@ -309,7 +291,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063005-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Inspector : InspectorEvents_10_Event
 	{
 		Microsoft.Office.Core.CommandBars CommandBars
@@ -361,14 +342,12 @@ namespace Microsoft.Office.Interop.Outlook
 	}
 	[ComImport]
 	[Guid("0006302A-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	public interface InspectorEvents_10
 	{
 		[DispId(61448)]
 		void Close();
 	}
 	[ComEventInterface(typeof(InspectorEvents_10), typeof(InspectorEvents_10))]
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorEvents_10_Event")]
 	[ComVisible(false)]
 	public interface InspectorEvents_10_Event
 	{
@@ -379,20 +358,17 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063008-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Inspectors : InspectorsEvents_Event
 	{
 	}
 	[ComImport]
 	[Guid("00063079-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-	[TypeIdentifier]
 	public interface InspectorsEvents
 	{
 		[DispId(61441)]
 		void NewInspector([In, MarshalAs(UnmanagedType.Interface)] Inspector Inspector);
 	}
 	[ComEventInterface(typeof(InspectorsEvents), typeof(InspectorsEvents))]
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.InspectorsEvents_Event")]
 	[ComVisible(false)]
 	public interface InspectorsEvents_Event
 	{
@@ -403,13 +379,11 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063033-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface AppointmentItem : _AppointmentItem
 	{
 	}
 	[ComImport]
 	[Guid("00063034-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface MailItem
 	{
 		string Subject
@@ -449,13 +423,11 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063062-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface MeetingItem
 	{
 	}
 	[ComImport]
 	[Guid("00063002-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface NameSpace
 	{
 		[DispId(8459)]
@@ -474,7 +446,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063041-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface Items
 	{
 		int Count
@@ -492,7 +463,6 @@ namespace Microsoft.Office.Interop.Outlook
 	}
 	[ComImport]
 	[Guid("00063021-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface ContactItem
 	{
 		string FullName
@@ -525,7 +495,6 @@ namespace Microsoft.Office.Interop.Outlook
 	}
 	[ComImport]
 	[Guid("000630C9-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface ExchangeUser
 	{
 		string Name
@@ -554,7 +523,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("00063048-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface AddressLists : IEnumerable
 	{
 		[DispId(-4)]
@@ -566,19 +534,16 @@ namespace Microsoft.Office.Interop.Outlook
 	/// </summary>
 	[ComImport]
 	[Guid("0006304A-0000-0000-C000-000000000046")]
-	[TypeIdentifier]
 	public interface AddressEntries : IEnumerable
 	{
 		[DispId(-4)]
 		[return: MarshalAs(UnmanagedType.CustomMarshaler, MarshalType = "System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshalers, Version=1.0.5000.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
 		IEnumerator GetEnumerator();
 	}
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlItemType")]
 	public enum OlItemType
 	{
 		olAppointmentItem = 1
 	}
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlDefaultFolders")]
 	public enum OlDefaultFolders
 	{
 		olFolderContacts = 10
@@ -586,7 +551,6 @@ namespace Microsoft.Office.Interop.Outlook
 	/// <summary>
 	/// Only the two kinds of entry whose phone numbers are read; other entries have other values.
 	/// </summary>
-	[TypeIdentifier("00062fff-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Outlook.OlAddressEntryUserType")]
 	public enum OlAddressEntryUserType
 	{
 		olExchangeUserAddressEntry = 0,
