@@ -38,11 +38,11 @@ namespace Enterprise.Tests
             List<string> keys = Matches("003_comnordelorjalvotix", @"GetLocalizedValue\(""([^""]+)""\)")
                 .Concat(Matches("002_com", @"""((?:LOGIN|LOGOUT)_MESSAGE_\w+)""")).Distinct().ToList();
             Assert.True(keys.Count > 100);
-            Assert.Empty(keys.Where(k => string.IsNullOrEmpty(Resources.GetString(k))));
+            Assert.DoesNotContain(keys, k => string.IsNullOrEmpty(Resources.GetString(k)));
 
             List<string> languages = Matches("003_comnordelorjalvotix", @"GetString\(""([^""]+)"", resourceCulture\)", f => f.EndsWith("LanguageNames.Designer.cs"));
             Assert.True(languages.Count > 90);
-            Assert.Empty(languages.Where(k => string.IsNullOrEmpty(LanguageNames.GetString(k))));
+            Assert.DoesNotContain(languages, k => string.IsNullOrEmpty(LanguageNames.GetString(k)));
         }
 
         [Fact]
