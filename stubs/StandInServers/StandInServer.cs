@@ -29,6 +29,9 @@ namespace StandInServers
             }
             listener = new HttpListener();
             listener.Prefixes.Add(prefix);
+            // Both names reach the same listener, which Mono binds to 127.0.0.1 for either.
+            string twin = prefix.Replace("//localhost:", "//127.0.0.1:");
+            listener.Prefixes.Add(twin != prefix ? twin : prefix.Replace("//127.0.0.1:", "//localhost:"));
             listener.Start();
             var thread = new Thread(() =>
             {
