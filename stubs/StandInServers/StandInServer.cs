@@ -12,8 +12,20 @@ namespace StandInServers
 {
     public abstract class StandInServer : IDisposable
     {
-        /// <summary>Folder holding server.cer and server.pvk; set by Program from its arguments.</summary>
-        public static string CertDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cert");
+        /// <summary>Folder holding server.cer and server.pvk: cert/ beside the program (copied at build), else
+        /// stubs/StandInServers/cert above it, where make-cert.sh writes; Program's cert= argument sets it.</summary>
+        public static string CertDir = FindCertDir();
+
+        private static string FindCertDir()
+        {
+            string beside = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "cert");
+            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null && !File.Exists(Path.Combine(beside, "server.pvk")); dir = dir.Parent)
+            {
+                string source = Path.Combine(dir.FullName, "stubs", "StandInServers", "cert");
+                if (File.Exists(Path.Combine(source, "server.pvk"))) return source;
+            }
+            return beside;
+        }
 
         private HttpListener listener;
 
