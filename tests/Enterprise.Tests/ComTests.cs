@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -7,6 +8,8 @@ using com.nordelor.jalvotix.adaptor;
 using com.nordelor.jalvotix.cfg;
 using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.util;
+using Newtonsoft.Json.Linq;
+using StandInServers;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -125,6 +128,35 @@ namespace Enterprise.Tests
             Assert.True(OrionAdaptor.IsUpgradeAvailable());
             AppSettings.CurrentVersion = "24.06.01.9";
             Assert.False(OrionAdaptor.IsUpgradeAvailable());
+        }
+
+        [Fact]
+        public void TrackArrivesAsItsJsonBatchAtTheAnalyticsEndpoint()
+        {
+            string received = Path.Combine(Path.GetTempPath(), "analytics-" + Guid.NewGuid().ToString("N") + ".jsonl");
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            using (var server = new AnalyticsServer(key => key == "test-write-key", received))
+            {
+                server.Start("http://localhost:" + port + "/");
+                Segment.Defaults.Host = "http://localhost:" + port;
+                AppSettings.SegmentWriteKey = "test-write-key";
+                AppSettings.R2UserGuid = "u-1";
+
+                AnalyticsAdaptor.Track(AnalyticsAdaptor.TRACK_EVENT_NAME_MEETING_LINK_COPIED,
+                    new Dictionary<string, string> { { AnalyticsAdaptor.TRACK_PROPERTY_NAME_VIA, "Ribbon button" } });
+                // stopping sends what is still queued
+                AnalyticsAdaptor.Stop();
+
+                var messages = File.ReadAllLines(received).SelectMany(line => JObject.Parse(line)["body"]["batch"]).ToList();
+                var track = Assert.Single(messages, m => (string)m["type"] == "track");
+                Assert.Equal("Meeting Link Copied", (string)track["event"]);
+                Assert.Equal("Ribbon button", (string)track["properties"]["via"]);
+                Assert.Equal("u-1", (string)track["userId"]);
+                Assert.Equal("Outlook add-in", (string)track["context"]["product"]["name"]);
+            }
         }
     }
 }
