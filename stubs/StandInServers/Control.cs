@@ -1,10 +1,12 @@
 // Stand-in servers' controls: lines typed on the program's console, or sent to the control server
 // (GET /control?cmd=<line> or POST /control with the line as body), drive the calls that call-start
-// alerts and the live monitor report, and queue push events. Each answer is the command's outcome.
+// alerts and the live monitor report, and queue push events (on RDS, or on the stand-in service bus). Each
+// answer is the command's outcome.
 using System;
 using System.Linq;
 using System.Net;
 using System.Text;
+using Microsoft.ServiceBus.Messaging;
 using Newtonsoft.Json;
 
 namespace StandInServers
@@ -14,11 +16,11 @@ namespace StandInServers
         public const string Help =
             "list                        the users' conferences, running calls and their legs\n" +
             "start <code> [caller ...]   start a conference (leader or participant code, or R2 conference GUID), callers joining;\n" +
-            "                            a user whose NOTIFICATION_PACK is NOTIFYPACK:RDS also gets a CSA push event\n" +
+            "                            a user whose NOTIFICATION_PACK is NOTIFYPACK:RDS or :AZURE also gets a CSA push event\n" +
             "join <code> <caller>        a caller (number +... or name) joins the running call\n" +
             "leave <code> <leg id>       a leg leaves\n" +
             "end <code>                  end the call\n" +
-            "push <code>                 queue a CSA push event on the owner's RDS queue\n";
+            "push <code>                 queue a CSA push event on the owner's RDS or service-bus queue\n";
 
         private readonly Users users;
         private readonly Conferences conferences;
@@ -51,7 +53,7 @@ namespace StandInServers
                     {
                         answer.AppendLine("leg " + conferences.AddLeg(call, caller).Id + ": " + caller);
                     }
-                    if (users.ClientPackValue(conference.Owner, "NOTIFICATION_PACK") == "NOTIFYPACK:RDS")
+                    if (users.ClientPackValue(conference.Owner, "NOTIFICATION_PACK").StartsWith("NOTIFYPACK:"))
                     {
                         answer.AppendLine(Push(conference, call));
                     }
@@ -92,6 +94,12 @@ namespace StandInServers
                 TTL = 600,
                 Message = new { DN = "", ACCESSCODE = conference.LeaderCode, Role = "Leader" }
             });
+            if (users.ClientPackValue(conference.Owner, "NOTIFICATION_PACK") == "NOTIFYPACK:AZURE")
+            {
+                QueueClient.CreateFromConnectionString(Users.ServiceBusConnectionString(conference.Owner), ReceiveMode.ReceiveAndDelete)
+                    .SendAsync(new BrokeredMessage(json)).Wait();
+                return "sent CSA push " + id + " on the service bus for " + conference.Owner.Email;
+            }
             rds.Enqueue(Users.RdsPath(conference.Owner), json);
             return "queued CSA push " + id + " for " + conference.Owner.Email;
         }

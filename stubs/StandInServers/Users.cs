@@ -1,6 +1,7 @@
 // Stand-in servers' data: data/users.xml (one <User> per account) and each user's profile file, which
 // holds the profile in the databag form Orion answers with. Placeholders in a profile are filled per
-// answer: {EMAIL}, {R2USER_GUID}, {PARTNER_URI} and {NOTIFICATION_INFO} from the user, {name} with the
+// answer: {EMAIL}, {R2USER_GUID}, {PARTNER_URI} and {NOTIFICATION_INFO} (the user's RDS queue, or service-bus
+// queue when the profile's NOTIFICATION_PACK is NOTIFYPACK:AZURE) from the user, {name} with the
 // host:port of stand-in server "name" (see Program.Ports).
 using System;
 using System.Collections.Generic;
@@ -77,6 +78,12 @@ namespace StandInServers
             return "/rds/" + user.R2UserGuid;
         }
 
+        /// <summary>The service-bus queue of a user's push events (a folder queue of the stand-in bus).</summary>
+        public static string ServiceBusConnectionString(StandInUser user)
+        {
+            return "Endpoint=sb://localhost/;SharedAccessKeyName=standin;SharedAccessKey=standin;EntityPath=csa-" + user.R2UserGuid;
+        }
+
         /// <summary>When the user's profile last changed, as Orion's ____LAST_REFRESH_TS.</summary>
         public static string LastRefreshTs(StandInUser user)
         {
@@ -87,9 +94,10 @@ namespace StandInServers
         public XDocument Profile(StandInUser user)
         {
             string text = File.ReadAllText(user.ProfileFile);
+            bool serviceBus = text.Contains(">NOTIFYPACK:AZURE<");
             string notificationInfo = JsonConvert.SerializeObject(new
             {
-                ConnectionString = "http://" + HostOf("rds") + RdsPath(user),
+                ConnectionString = serviceBus ? ServiceBusConnectionString(user) : "http://" + HostOf("rds") + RdsPath(user),
                 AuthToken = user.RdsToken,
                 ListOfEvents = new[] { "CSA" }
             });

@@ -141,6 +141,9 @@ namespace com.nordelor.jalvotix.adaptor
                 AnalyticsAdaptor.InitBrand(brand);
                 Logger.Log("init_step:15");
                 Logger.Log("ClientId=" + Utils.ClientId(Utils.MainAddInCodeNamePrefix) + ", Environment.UserName=" + Environment.UserName + ", Environment.MachineName=" + Environment.MachineName);
+                // Each alert tick of a running conference starts its live monitor (UiActions gates
+                // it by OrionAdaptor.AllowAltairMonitor), which renames legs from the contacts.
+                UiActions.OnConferenceAlert += MonitorConference;
                 
                 UiActions.StartUiUpdateTimer();
                
@@ -179,6 +182,24 @@ namespace com.nordelor.jalvotix.adaptor
                 String formattedMessage = String.Format(UtilsUI.GetLocalizedValue("MESSAGE_STARTUP_PROBLEM"), productNameInUi);
                 UiActions.ShowMessageDialog(formattedMessage);
             }
+        }
+
+        /// <summary>
+        /// Handler of UiActions.OnConferenceAlert: creates the conference's monitor once, hands it
+        /// SearchContactProfile to name the legs, and starts it.
+        /// </summary>
+        internal static void MonitorConference(Object conference)
+        {
+            List<ConferenceMonitor> running = AltairAdapter.GetActiveConferenceMonitor();
+            AltairAdapter.InitConferenceMonitor(conference);
+            foreach (ConferenceMonitor confMonitor in AltairAdapter.GetActiveConferenceMonitor())
+            {
+                if (!running.Contains(confMonitor))
+                {
+                    confMonitor.OnSearchDisplayName += SearchContactProfile;
+                }
+            }
+            AltairAdapter.StartConferenceMonitor();
         }
 
         public static void AddInShutdown()

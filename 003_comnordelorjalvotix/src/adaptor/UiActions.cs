@@ -516,8 +516,8 @@ namespace com.nordelor.jalvotix.adaptor
 					if (!isUserJoiningOrMonitoring())
 					{
 						// The alert is only raised when the form is hidden, so an alert already on
-						// screen is not reset every tick.
-						if (!confActionForm.Visible)
+						// screen is not reset every tick; the user can turn alerts off in Preferences.
+						if (!confActionForm.Visible && AppSettings.AllowCSA)
 						{
 							string callStartTime = Conference.GetCachedConferenceCallStartTimeCaption(conference);
 							confActionForm.UpdateAndShowAlert(callStartTime);

@@ -97,9 +97,12 @@ namespace com.nordelor.jalvotix.forms {
             // shown.
             if (this.Visible)
             {
-                // Play sound as soon as form becomes visible
-                UiActions.CsaSoundPlayer.Play();
-                Logger.Log("Played CSA sound");
+                // Play sound as soon as form becomes visible, unless turned off in Preferences
+                if (AppSettings.PlayCSASound)
+                {
+                    UiActions.CsaSoundPlayer.Play();
+                    Logger.Log("Played CSA sound");
+                }
 
                 this.TopMost = false;
                 Logger.Log("Set TopMost=false for CSA for conference with leaderCode " + this.myConf.AccessCodeLeader);

@@ -116,6 +116,9 @@ namespace com.nordelor.jalvotix.adaptor
                 Config config = new Config();
                 config.SetAsync(setAsync);
                 config.SetMaxQueueSize(maxQueueSize);
+                // The profile names the analytics host beside its write key; without it the
+                // client's default host stays.
+                config.Host = XpClientPack.GetCachedOverridableStringValue("SEGMENT_HOST", config.Host);
 
                 string segmentWriteKey = AnalyticsAdaptor.segmentWriteKey();
                 if (!string.IsNullOrEmpty(segmentWriteKey))

@@ -18,6 +18,7 @@ namespace com.nordelor.jalvotix.adaptor
         private System.Threading.ManualResetEvent _mreHandle;
         private DateTime _timestamp_ccgs;
         private bool _requestCCGS;
+        private bool _started;
         private Conference _conference;
         private AltairMonitor _callMonitor;
 
@@ -72,6 +73,12 @@ namespace com.nordelor.jalvotix.adaptor
 
         public void Start()
         {
+            // The call-start alert asks for the monitor on every tick; only the first starts it.
+            if (_started)
+            {
+                return;
+            }
+            _started = true;
             // Queue the ProcessMonitorWorker method to process Altair Monitor requests.
             ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(ProcessMonitor));
         }
