@@ -306,10 +306,9 @@ namespace com.nordelor.jalvotix.forms
             int start = linkLabelControl.Text.IndexOf(clickableText, StringComparison.OrdinalIgnoreCase); // Disregard the case of the text we are searching for
             if (start != -1)
             {
-                LinkLabel.Link link = new LinkLabel.Link();
+                // Start and length go through the constructor: Mono's setters need the link already added.
+                LinkLabel.Link link = new LinkLabel.Link(start, clickableText.Length);
                 link.Name = linkName;
-                link.Start = start;
-                link.Length = clickableText.Length;
                 linkLabelControl.Links.Add(link);
             }
             else

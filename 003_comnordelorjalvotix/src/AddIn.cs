@@ -1,0 +1,40 @@
+using System;
+using com.nordelor.jalvotix.adaptor;
+using com.nordelor.jalvotix.cfg;
+using com.nordelor.jalvotix.data;
+using com.nordelor.jalvotix.util;
+using Microsoft.Office.Interop.Outlook;
+
+namespace com.nordelor.jalvotix
+{
+    /// <summary>
+    /// The add-in's start: the mail client calls Startup with its running Application once its
+    /// first window is up, and Shutdown as it closes.
+    /// </summary>
+    public class AddIn
+    {
+        public void Startup(Application application)
+        {
+            // The environment is the build's own (Brand's default: Dev in a debug build, else
+            // Prod); only a Dev build takes its provisioning host and partner URI from the
+            // settings files.
+            Brand brand = new Brand();
+            brand.PartnerUri = BrandConstants.PARTNER_URI;
+            brand.ProvAutoDetectPrimary = BrandConstants.provAutodetectHostname(brand.Environment);
+            brand.ProvAutoDetectBackup = BrandConstants.provAutodetectHostnameBackup(brand.Environment);
+            Utils.Init(brand);
+            Logger.AddLogDestination(new LogDestinationFile());
+            if (!String.IsNullOrEmpty(brand.RlsServer))
+            {
+                Logger.AddLogDestination(new LogDestinationRls(brand));
+            }
+            DetectedUiCulture.DetectUiCultureValues();
+            OutlookAdaptor.AddInStartup(application, OutlookAdaptor.SHOW_EXPLORER_TOOLBARS, OutlookAdaptor.SHOW_INSPECTOR_TOOLBARS, brand);
+        }
+
+        public void Shutdown()
+        {
+            OutlookAdaptor.AddInShutdown();
+        }
+    }
+}
