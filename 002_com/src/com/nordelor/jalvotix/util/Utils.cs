@@ -1395,7 +1395,8 @@ namespace com.nordelor.jalvotix.util
 		    bool ret = false;
 		    try
 		    {
-		        ProcessStartInfo psi = new ProcessStartInfo(url);
+		        // Mono's shell execute on Linux never reaches its open handler, so xdg-open is named there.
+		        ProcessStartInfo psi = Environment.OSVersion.Platform == PlatformID.Unix ? new ProcessStartInfo("xdg-open", "\"" + url + "\"") : new ProcessStartInfo(url);
 		        psi.UseShellExecute = true;
 		        Process.Start(psi);
                 if (!String.IsNullOrEmpty(clickedLinkLabel))
