@@ -22,11 +22,21 @@ namespace com.nordelor.jalvotix
             brand.PartnerUri = BrandConstants.PARTNER_URI;
             brand.ProvAutoDetectPrimary = BrandConstants.provAutodetectHostname(brand.Environment);
             brand.ProvAutoDetectBackup = BrandConstants.provAutodetectHostnameBackup(brand.Environment);
+            // A Dev build also takes its remote log server from the settings files (RLS_SERVER).
+            if (Constants.Environment.Dev == brand.Environment)
+            {
+                brand.RlsServer = Utils.ReadStringValueFromSettings("RLS_SERVER");
+            }
             Utils.Init(brand);
             Logger.AddLogDestination(new LogDestinationFile());
             if (!String.IsNullOrEmpty(brand.RlsServer))
             {
-                Logger.AddLogDestination(new LogDestinationRls(brand));
+                // The remote log sends nothing until given levels: it takes the profile exchanges
+                // (it unwraps their marker). Its own post logs warnings and exceptions, so taking
+                // those would feed it its own lines.
+                LogDestinationRls logDestinationRls = new LogDestinationRls(brand);
+                logDestinationRls.SetAcceptedLogLevels(new Constants.LogLevel[] { Constants.LogLevel.Profile });
+                Logger.AddLogDestination(logDestinationRls);
             }
             DetectedUiCulture.DetectUiCultureValues();
             OutlookAdaptor.AddInStartup(application, OutlookAdaptor.SHOW_EXPLORER_TOOLBARS, OutlookAdaptor.SHOW_INSPECTOR_TOOLBARS, brand);
