@@ -377,7 +377,7 @@ namespace com.nordelor.jalvotix.cfg
 			AppSettings.savedTemplateSubject = AppSettings.getAppSettingStringFromXml(settingsXmlElement, AppSettings.ELEM_SAVED_TEMPLATE_SUBJECT);
 			AppSettings.selectedInviteTemplateLanguage = AppSettings.getAppSettingStringFromXml(settingsXmlElement, AppSettings.ELEM_SELECTED_INVITE_TEMPLATE_LANGUAGE);
 			AppSettings.allowCSA = AppSettings.getAppSettingBoolFromXml(settingsXmlElement, AppSettings.ELEM_ALLOW_CSA, true);
-			AppSettings.playCSASound = AppSettings.getAppSettingBoolFromXml(settingsXmlElement, AppSettings.ELEM_PLAY_CSA_SOUND, true);
+			AppSettings.playCSASound = AppSettings.getAppSettingBoolFromXml(settingsXmlElement, AppSettings.ELEM_PLAY_CSA_SOUND, false);
 			AppSettings.userOverrideCSA = AppSettings.getAppSettingBoolFromXml(settingsXmlElement, AppSettings.ELEM_OVERRIDE_CSA, false);
 			AppSettings.userOverridePlayCSASound = AppSettings.getAppSettingBoolFromXml(settingsXmlElement, AppSettings.ELEM_OVERRIDE_PLAY_CSA_SOUND, false);
 			AppSettings.segmentWriteKey = AppSettings.getAppSettingStringFromXml(settingsXmlElement, AppSettings.ELEM_SEGMENT_WRITE_KEY);
