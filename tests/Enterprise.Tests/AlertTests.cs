@@ -13,6 +13,11 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
+    // The adaptors keep the signed-in user, profile and alert state in statics, which other test classes
+    // set too, so these run alone.
+    [CollectionDefinition("add-in statics", DisableParallelization = true)]
+    public class AddInStatics { }
+
     // 002/003: call-start alerts (poll, service bus, RDS), their rules, and the live monitor's renaming,
     // against the stand-in servers of stubs/StandInServers on free ports.
     [Collection("add-in statics")]
@@ -147,6 +152,56 @@ namespace Enterprise.Tests
             // a code that is no conference of the user's changes nothing
             CsaServerAdaptor.ProcessCSAPushMessage(start.ToString("yyyy-MM-ddTHH:mm:ss"), "9999999");
             Assert.True(Conference.GetCachedConferenceActiveState(conference));
+        }
+
+        [Fact]
+        public void ATickEndsAPushedAlertOnceItsAutoHideTimeHasPassed()
+        {
+            Conference conference = SignIn("bob@example.com");
+            CsaServerAdaptor.PopulateConferenceTokens();
+            CsaServerAdaptor.ProcessCSAPushMessage(DateTime.UtcNow.AddSeconds(-598).ToString("yyyy-MM-ddTHH:mm:ss"), conference.AccessCodeLeader);
+            var tick = typeof(UiActions).GetMethod("UiTimerTick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+
+            tick.Invoke(null, new object[] { null, EventArgs.Empty });
+            Assert.True(Conference.GetCachedConferenceActiveState(conference));
+            Thread.Sleep(3000);
+            tick.Invoke(null, new object[] { null, EventArgs.Empty });
+            Assert.False(Conference.GetCachedConferenceActiveState(conference));
+        }
+
+        [Fact]
+        public void AnAlertTickMonitorsTheConferenceAndNamesLegsFromContactsAndTheGlobalAddressList()
+        {
+            Conference conference = SignIn("alice@example.com");
+            control.Execute("start " + conference.AccessCodeLeader + " +15551230001 +15551230003 +15550000000");
+            Conference.SetCachedConferenceActiveState(conference, true);
+            OutlookAdaptor.OlApp = new OutlookStandIn.OutlookApplication();
+
+            // the handler the add-in's start subscribes to UiActions.OnConferenceAlert, on two ticks
+            OutlookAdaptor.MonitorConference(conference);
+            OutlookAdaptor.MonitorConference(conference);
+
+            RunningConference call = conferences.Running(conference.R2ConfGuid);
+            Assert.True(WaitFor(() => conferences.LegsOf(call).Count(l => l.Renamed) == 2));
+            Assert.Equal(new[] { "Dana Contact", "Frank Exchange", "+15550000000" }, conferences.LegsOf(call).Select(l => l.Name));
+            control.Execute("end " + conference.AccessCodeLeader);
+            Assert.True(WaitFor(() => AltairAdapter.GetActiveConferenceMonitor().Count == 0));
+            Conference.SetCachedConferenceActiveState(conference, false);
+        }
+
+        [Fact]
+        public void AContactMatchesOnTheLastEightDigitsOfAnyOfItsNumbers()
+        {
+            OutlookAdaptor.OlApp = new OutlookStandIn.OutlookApplication();
+
+            // stubs/OutlookStandIn/addressbook.xml: contacts Dana (home) and Erin (mobile); in the
+            // global address list the Exchange user Frank (business) and the contact Grace (home)
+            Assert.Equal("Dana Contact", OutlookAdaptor.SearchContactProfile("+1 555 123 0001"));
+            Assert.Equal("Erin Contact", OutlookAdaptor.SearchContactProfile("0044 5 1230002"));
+            Assert.Equal("Frank Exchange", OutlookAdaptor.SearchContactProfile("+15551230003"));
+            Assert.Equal("Grace Gal", OutlookAdaptor.SearchContactProfile("15551230004"));
+            Assert.Null(OutlookAdaptor.SearchContactProfile("+15551230005"));
+            Assert.Null(OutlookAdaptor.SearchContactProfile(""));
         }
 
         [Fact]

@@ -188,7 +188,7 @@ namespace com.nordelor.jalvotix.adaptor
         /// Handler of UiActions.OnConferenceAlert: creates the conference's monitor once, hands it
         /// SearchContactProfile to name the legs, and starts it.
         /// </summary>
-        internal static void MonitorConference(Object conference)
+        public static void MonitorConference(Object conference)
         {
             List<ConferenceMonitor> running = AltairAdapter.GetActiveConferenceMonitor();
             AltairAdapter.InitConferenceMonitor(conference);
