@@ -17,7 +17,7 @@ namespace EldeTix
                 this.installerProcess.StartInfo.RedirectStandardOutput = true;
                 this.installerProcess.StartInfo.RedirectStandardError = true;
                 this.installerProcess.StartInfo.Verb = "runas";
-                this.installerProcess.StartInfo.FileName = "msiexec.exe";
+                this.installerProcess.StartInfo.FileName = "msiexec";
                 this.installerProcess.StartInfo.Arguments = "/i \"" + argPath + "\" " + arg;
                 this.installerProcess.Start();
                 

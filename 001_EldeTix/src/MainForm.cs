@@ -1,4 +1,3 @@
-using EldeTix.Utilities;
 using System;
 using System.Drawing;
 using System.Diagnostics;
@@ -17,7 +16,7 @@ namespace EldeTix
         /// <summary>
         /// Shared by the form thread and the install logic. An auto-reset event releases one
         /// waiting thread per Set and then resets. While nobody waits, extra Set calls stay as one
-        /// pending signal. It is set on Load, on FormClosing, and by each choice button.
+        /// pending signal. It is set on Shown, on FormClosing, and by each choice button.
         /// </summary>
         public static EventWaitHandle waitHandle = new AutoResetEvent(false);
 
@@ -46,7 +45,7 @@ namespace EldeTix
 
         /// <summary>
         /// Runs the form on its own foreground STA thread with its own message loop, so this
-        /// returns before the form exists. Callers can wait on waitHandle, which Load sets. A
+        /// returns before the form exists. Callers can wait on waitHandle, which Shown sets. A
         /// second call is ignored once mainForm is assigned. Being a foreground thread, it keeps
         /// the process alive until the form closes.
         /// </summary>
@@ -568,9 +567,10 @@ namespace EldeTix
             waitHandle.Set();
         }
 
-        private void MainForm_Load(object sender, EventArgs e)
+        private void MainForm_Shown(object sender, EventArgs e)
         {
-            // Signals that the window now exists, so Invoke calls from other threads can reach it.
+            // Signals that the window is now shown, so Invoke calls from other threads can reach it.
+            // Load would be too early under Mono, whose first show runs such calls before it ends.
             SetWaitHandler();
         }
 
