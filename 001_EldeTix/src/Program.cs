@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
-using System.Windows.Forms;
 using EldeTix.Properties;
 
 namespace EldeTix
@@ -10,6 +9,7 @@ namespace EldeTix
     static class Program
     {
         // The add-in's installer packages lie beside this program.
+        public static readonly string PackageFolder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
         public const string Package32FileName = "AddIn_x86.msi";
         public const string Package64FileName = "AddIn_x64.msi";
         public const string MsiexecArguments = "/qn /norestart";
@@ -64,12 +64,12 @@ namespace EldeTix
             MainForm.installer = new Installer();
 
             MainForm.SetProgressBar("Installing the add-in (32-bit)...", 50);
-            int statusCode32 = MainForm.installer.Run(Path.Combine(Application.StartupPath, Package32FileName), MsiexecArguments);
+            int statusCode32 = MainForm.installer.Run(Path.Combine(PackageFolder, Package32FileName), MsiexecArguments);
             int statusCode64 = 0;
             if (is64BitOperatingSystem)
             {
                 MainForm.SetProgressBar("Installing the add-in (64-bit)...", 75);
-                statusCode64 = MainForm.installer.Run(Path.Combine(Application.StartupPath, Package64FileName), MsiexecArguments);
+                statusCode64 = MainForm.installer.Run(Path.Combine(PackageFolder, Package64FileName), MsiexecArguments);
             }
 
             MainForm.ShowResultForm(statusCode32 == 0 && statusCode64 == 0, statusCode32, statusCode64,
