@@ -1,7 +1,9 @@
 #!/usr/bin/env bash
 # Makes the stand-in servers' HTTPS certificate (for localhost and 127.0.0.1) and a test CA that issues it,
 # in stubs/StandInServers/cert/ (kept out of git), unless they are there already, then makes Mono trust the
-# CA for this user (cert-sync --user). The servers give Mono's HttpListener server.cer and server.pvk.
+# CA: as root machine-wide (added to the system CA list, which update-ca-certificates hands to Mono through
+# ca-certificates-mono), otherwise for this user (cert-sync --user, which sets the user's Mono store to this
+# CA alone). The servers give Mono's HttpListener server.cer and server.pvk.
 set -euo pipefail
 cd "$(dirname "$0")"
 mkdir -p cert
@@ -15,4 +17,9 @@ if [ ! -f server.pvk ]; then
   openssl x509 -in server.crt -outform DER -out server.cer
   openssl rsa -in server.key -outform PVK -pvk-none -out server.pvk
 fi
-cert-sync --user ca.crt
+if [ "$(id -u)" = 0 ] && [ -x /etc/ca-certificates/update.d/mono-keystore ]; then
+  cp ca.crt /usr/local/share/ca-certificates/stand-in-servers-test-ca.crt
+  update-ca-certificates
+else
+  cert-sync --user ca.crt
+fi
