@@ -9,7 +9,8 @@ cd "$(dirname "$0")"
 mkdir -p cert
 cd cert
 if [ ! -f server.pvk ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -keyout ca.key -out ca.crt -days 3650 -subj "/CN=Stand-in servers test CA" \
+  # A name of its own, so that CAs made in other checkouts on this machine are not taken for this one.
+  openssl req -x509 -newkey rsa:2048 -nodes -keyout ca.key -out ca.crt -days 3650 -subj "/CN=Stand-in servers test CA $(date +%s)-$RANDOM" \
     -addext "basicConstraints=critical,CA:TRUE" -addext "keyUsage=critical,keyCertSign,cRLSign"
   openssl req -newkey rsa:2048 -nodes -keyout server.key -out server.csr -subj "/CN=localhost"
   printf 'basicConstraints=CA:FALSE\nsubjectAltName=DNS:localhost,IP:127.0.0.1\nextendedKeyUsage=serverAuth\nkeyUsage=digitalSignature,keyEncipherment\n' > server.ext
@@ -18,7 +19,7 @@ if [ ! -f server.pvk ]; then
   openssl rsa -in server.key -outform PVK -pvk-none -out server.pvk
 fi
 if [ "$(id -u)" = 0 ] && [ -x /etc/ca-certificates/update.d/mono-keystore ]; then
-  cp ca.crt /usr/local/share/ca-certificates/stand-in-servers-test-ca.crt
+  cp ca.crt "/usr/local/share/ca-certificates/stand-in-servers-$(openssl x509 -hash -noout -in ca.crt).crt"
   update-ca-certificates
 else
   cert-sync --user ca.crt

@@ -132,7 +132,8 @@ namespace com.nordelor.jalvotix.adaptor
         /// </summary>
         public static void StopAllConferenceMonitor()
         {
-            foreach (ConferenceMonitor confMonitor in confMonintorColl.Values)
+            // A copy, since each stopped monitor removes itself from the collection on its own thread.
+            foreach (ConferenceMonitor confMonitor in confMonintorColl.Values.ToList())
             {
                 if (!EndedMonitorColl.Contains(confMonitor.R2ConfGuid) && !string.IsNullOrEmpty(confMonitor.R2ConfGuid))
                 {
