@@ -306,10 +306,10 @@ namespace com.nordelor.jalvotix.forms
             int start = linkLabelControl.Text.IndexOf(clickableText, StringComparison.OrdinalIgnoreCase); // Disregard the case of the text we are searching for
             if (start != -1)
             {
-                LinkLabel.Link link = new LinkLabel.Link();
+                // Start and length go in through the constructor: Mono's Start and Length setters
+                // need the link to belong to a LinkLabel already.
+                LinkLabel.Link link = new LinkLabel.Link(start, clickableText.Length);
                 link.Name = linkName;
-                link.Start = start;
-                link.Length = clickableText.Length;
                 linkLabelControl.Links.Add(link);
             }
             else
