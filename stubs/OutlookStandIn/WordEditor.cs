@@ -2,7 +2,7 @@
 // which the add-in drives late-bound through Type.InvokeMember. Without COM, InvokeMember binds to these
 // classes' public members by name: Document.Windows (enumerated through GetEnumerator), Window.Selection,
 // Selection.Font/TypeText/Range/InlineShapes/Style/MoveRight, Document.Hyperlinks/Tables, Table.Cell/
-// Style/Select, InlineShapes.AddPicture. The document is the item's body as plain text, as Outlook shows
+// Style/Select, InlineShapes.AddPicture. Arguments passed as Type.Missing need optional parameters. The document is the item's body as plain text, as Outlook shows
 // it as text: a hyperlink reads "label <address>", a table one line a row with its cells tab-separated,
 // a picture "[picture: file]".
 using System;
@@ -155,7 +155,7 @@ namespace OutlookStandIn
         }
 
         /// <summary>A link at a range: its text, then its address, replace the range.</summary>
-        public WordHyperlink Add(object Anchor, object Address, object SubAddress, object ScreenTip, object TextToDisplay, object Target)
+        public WordHyperlink Add(object Anchor, object Address, object SubAddress = null, object ScreenTip = null, object TextToDisplay = null, object Target = null)
         {
             var range = (WordRange)Anchor;
             string label = TextToDisplay as string;
@@ -233,7 +233,7 @@ namespace OutlookStandIn
             this.document = document;
         }
 
-        public WordTable Add(object Range, int NumRows, int NumColumns, object DefaultTableBehavior, object AutoFitBehavior)
+        public WordTable Add(object Range, int NumRows, int NumColumns, object DefaultTableBehavior = null, object AutoFitBehavior = null)
         {
             var range = (WordRange)Range;
             var table = new WordTable(document, range.Start, NumRows, NumColumns);
