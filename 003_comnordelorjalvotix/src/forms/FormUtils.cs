@@ -306,12 +306,8 @@ namespace com.nordelor.jalvotix.forms
             int start = linkLabelControl.Text.IndexOf(clickableText, StringComparison.OrdinalIgnoreCase); // Disregard the case of the text we are searching for
             if (start != -1)
             {
-<<<<<<< HEAD
                 // Start and length go in through the constructor: Mono's Start and Length setters
                 // need the link to belong to a LinkLabel already.
-=======
-                // Start and length go through the constructor: Mono's setters need the link already added.
->>>>>>> host
                 LinkLabel.Link link = new LinkLabel.Link(start, clickableText.Length);
                 link.Name = linkName;
                 linkLabelControl.Links.Add(link);
