@@ -144,6 +144,8 @@ namespace Enterprise.Tests
                 Segment.Defaults.Host = "http://localhost:" + port;
                 AppSettings.SegmentWriteKey = "test-write-key";
                 AppSettings.R2UserGuid = "u-1";
+                // as at log-in: a client made for this host, whatever ran before
+                AnalyticsAdaptor.Identify();
 
                 AnalyticsAdaptor.Track(AnalyticsAdaptor.TRACK_EVENT_NAME_MEETING_LINK_COPIED,
                     new Dictionary<string, string> { { AnalyticsAdaptor.TRACK_PROPERTY_NAME_VIA, "Ribbon button" } });
