@@ -149,7 +149,7 @@ namespace OutlookStandIn
         public WordHyperlink Add(object Anchor, object Address)
         {
             var shape = (WordInlineShape)Anchor;
-            string text = " <" + Address + ">";
+            string text = string.IsNullOrEmpty(Address as string) ? "" : " <" + Address + ">";
             document.Item.ReplaceRange(shape.End, 0, text);
             return add(shape.Start, shape.End + text.Length, (string)Address);
         }
