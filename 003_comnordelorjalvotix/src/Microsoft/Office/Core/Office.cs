@@ -121,6 +121,47 @@ namespace Microsoft.Office.Core
 		void InvalidateControl([In, MarshalAs(UnmanagedType.BStr)] string ControlID);
 	}
 	/// <summary>
+	/// The host asks the add-in's ribbon object for its markup once per ribbon id (explorer, each
+	/// kind of item window); null means no markup for that id.
+	/// </summary>
+	[ComImport]
+	[Guid("000C0396-0000-0000-C000-000000000046")]
+	public interface IRibbonExtensibility
+	{
+		[DispId(1)]
+		[return: MarshalAs(UnmanagedType.BStr)]
+		string GetCustomUI([In, MarshalAs(UnmanagedType.BStr)] string RibbonID);
+	}
+	/// <summary>
+	/// Passed to each ribbon callback: the control's id and tag from the markup, and the window
+	/// (Explorer or Inspector) the control sits in.
+	/// </summary>
+	[ComImport]
+	[Guid("000C0395-0000-0000-C000-000000000046")]
+	public interface IRibbonControl
+	{
+		string Id
+		{
+			[DispId(1)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+
+		object Context
+		{
+			[DispId(2)]
+			[return: MarshalAs(UnmanagedType.IDispatch)]
+			get;
+		}
+
+		string Tag
+		{
+			[DispId(3)]
+			[return: MarshalAs(UnmanagedType.BStr)]
+			get;
+		}
+	}
+	/// <summary>
 	/// CancelDefault is passed by reference; setting it to true suppresses the built-in action.
 	/// </summary>
 	public delegate void _CommandBarButtonEvents_ClickEventHandler([MarshalAs(UnmanagedType.Interface), In] CommandBarButton Ctrl, [In, Out] ref bool CancelDefault);
