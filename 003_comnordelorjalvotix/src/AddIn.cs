@@ -36,5 +36,14 @@ namespace com.nordelor.jalvotix
         {
             OutlookAdaptor.AddInShutdown();
         }
+
+        /// <summary>
+        /// The mail client asks for the ribbon as it loads the add-in, before Startup; its
+        /// controls stay hidden until the add-in is ready to paint them.
+        /// </summary>
+        public Microsoft.Office.Core.IRibbonExtensibility CreateRibbonExtensibilityObject()
+        {
+            return new Ribbon();
+        }
     }
 }

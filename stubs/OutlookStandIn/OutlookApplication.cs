@@ -73,6 +73,7 @@ namespace OutlookStandIn
             inspector.Window.Activated += (s, e) => activeInspector = inspector;
             inspector.Window.FormClosed += (s, e) => { if (activeInspector == inspector) activeInspector = null; };
             activeInspector = inspector;
+            RibbonView.Show(inspector.Window.ToolbarArea, RibbonView.RibbonIdOf(item), inspector);
             inspectors.RaiseNewInspector(inspector);
             if (modal)
             {

@@ -15,6 +15,8 @@ namespace OutlookStandIn
             var app = new OutlookApplication();
             OutlookExplorer explorer = app.OpenExplorer();
             var addIn = new AddIn();
+            RibbonView.Ribbon = addIn.CreateRibbonExtensibilityObject();
+            RibbonView.Show(explorer.Window.ToolbarArea, "Microsoft.Outlook.Explorer", explorer);
             explorer.Window.Shown += (s, e) => addIn.Startup(app);
             explorer.Window.FormClosed += (s, e) => addIn.Shutdown();
             System.Windows.Forms.Application.Run(explorer.Window);
