@@ -94,7 +94,7 @@ namespace OutlookStandIn
             foreach (XElement group in doc.Descendants().Where(e => e.Name.LocalName == "group"))
             {
                 GroupBox box = new GroupBox { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Name = (string)group.Attribute("id") };
-                FlowLayoutPanel row = new FlowLayoutPanel { AutoSize = true, Location = new System.Drawing.Point(3, 16), WrapContents = false };
+                FlowLayoutPanel row = new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Location = new System.Drawing.Point(3, 16), WrapContents = false };
                 box.Controls.Add(row);
                 Controls.Add(box);
                 shown.Add(new KeyValuePair<XElement, object>(group, box));
