@@ -65,12 +65,12 @@ namespace OutlookStandIn
         // Markup is asked once per ribbon id, and the load callback runs as each is first loaded.
         static readonly Dictionary<string, XDocument> markup = new Dictionary<string, XDocument>();
 
-        readonly object ribbon;
+        readonly IRibbonExtensibility ribbon;
         readonly List<KeyValuePair<XElement, object>> shown = new List<KeyValuePair<XElement, object>>();
         readonly object context;
         readonly ToolTip tips = new ToolTip();
 
-        internal RibbonView(object ribbon, string ribbonId, object context)
+        internal RibbonView(IRibbonExtensibility ribbon, string ribbonId, object context)
         {
             this.ribbon = ribbon;
             this.context = context;
@@ -79,7 +79,7 @@ namespace OutlookStandIn
             XDocument doc;
             if (!markup.TryGetValue(ribbonId, out doc))
             {
-                string xml = ((IRibbonExtensibility)ribbon).GetCustomUI(ribbonId);
+                string xml = ribbon.GetCustomUI(ribbonId);
                 doc = xml == null ? null : XDocument.Parse(xml);
                 markup[ribbonId] = doc;
                 if (doc != null && doc.Root.Attribute("onLoad") != null)
@@ -163,7 +163,15 @@ namespace OutlookStandIn
             {
                 Control c = (Control)shownAs;
                 // A group's caption names its tab too, as every tab's groups show at once here.
-                c.Text = c is GroupBox ? element.Parent.Attribute("idMso").Value + ": " + label : label;
+                if (c is GroupBox)
+                {
+                    c.Text = element.Parent.Attribute("idMso").Value + ": " + label;
+                    c.MinimumSize = new System.Drawing.Size(TextRenderer.MeasureText(c.Text, c.Font).Width + 16, 0);
+                }
+                else
+                {
+                    c.Text = label;
+                }
                 c.Visible = isVisible;
                 tips.SetToolTip(c, tip);
             }
