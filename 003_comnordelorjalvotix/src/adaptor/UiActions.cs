@@ -965,6 +965,13 @@ namespace com.nordelor.jalvotix.adaptor
 							copyMeetingLink(conference);
 							break;
 
+						case ConferenceAction.Join:
+							Logger.Log("Determined that correct action for action=" + action + " is to choose a number to join from.");
+
+							// will return true if the user went Back from the number form
+							showChooseMyConferenceAgain = joinConference(conference);
+							break;
+
 						default:
 							throw new Exception("The Choose Conference form does not support mode \"" + action + "\"");
 					}
@@ -1021,6 +1028,52 @@ namespace com.nordelor.jalvotix.adaptor
 			}
 
 			Logger.Log("The choose conference dialog was closed (action=" + action + ")");
+		}
+
+		//
+		// Number, then billing code when one is asked for, then the web client. Back on the billing code
+		// form returns to the number form; Back on the number form returns true, to choose the conference again.
+		//
+		private static bool joinConference(Conference conference)
+		{
+			disposeForm(frmChooseNumber);
+			frmChooseNumber = new FrmChooseNumber(conference, brand.Name);
+			while (true)
+			{
+				frmChooseNumber.ShowDialog();
+				if (DialogResult.OK != frmChooseNumber.DialogResult)
+				{
+					return DialogResult.Ignore == frmChooseNumber.DialogResult;
+				}
+
+				string billingCode = string.Empty;
+				string promptForBillingCode = OrionAdaptor.PromptForBillingCode_Server;
+				if ("required" == promptForBillingCode || (("prompt" == promptForBillingCode || "optional" == promptForBillingCode) && AppSettings.PromptBillingCode))
+				{
+					disposeForm(frmChooseBillingCode);
+					frmChooseBillingCode = new FrmChooseBillingCode(conference, brand.Name);
+					frmChooseBillingCode.ShowDialog();
+					if (DialogResult.Ignore == frmChooseBillingCode.DialogResult)
+					{
+						continue;
+					}
+					if (DialogResult.OK != frmChooseBillingCode.DialogResult)
+					{
+						return false;
+					}
+					billingCode = frmChooseBillingCode.SelectedBillingCode;
+				}
+
+				try
+				{
+					ShowJoinAndMonitorWindowInBrowser(conference, StripNonDiallableChars(frmChooseNumber.JoinE164), frmChooseNumber.JoinDisplayName, billingCode);
+				}
+				catch (Exception)
+				{
+					// already logged and shown to the user; there is no other way to join
+				}
+				return false;
+			}
 		}
 
 		//called by form class
