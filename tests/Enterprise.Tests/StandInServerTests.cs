@@ -11,8 +11,6 @@ using com.nordelor.jalvotix.util;
 using StandInServers;
 using Xunit;
 
-// 002's adaptors keep their state in statics and in the settings folder, which other test classes change too.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Enterprise.Tests
 {

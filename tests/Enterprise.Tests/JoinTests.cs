@@ -1,0 +1,242 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security;
+using System.Windows.Forms;
+using com.nordelor.jalvotix;
+using com.nordelor.jalvotix.adaptor;
+using com.nordelor.jalvotix.cfg;
+using com.nordelor.jalvotix.data;
+using com.nordelor.jalvotix.util;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    // 003: joining a conference (number, billing code, web client) and the rules of the number and
+    // billing-code forms, driven through the forms' own buttons.
+    public class JoinTests
+    {
+        static readonly Assembly Addin = typeof(Icons).Assembly;
+
+        static JoinTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "join-tests-" + Guid.NewGuid().ToString("N")));
+            // the browser: stubs/xdg-open first on PATH records each URL in $XDG_OPEN_LOG
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(dir, "stubs")))
+            {
+                dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            Environment.SetEnvironmentVariable("PATH", Path.Combine(dir, "stubs") + ":" + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", OpenedUrls);
+        }
+
+        private static string E(string name, string value)
+        {
+            return "<elem name=\"" + name + "\">" + SecurityElement.Escape(value) + "</elem>";
+        }
+
+        private static string Bag(string name, params string[] items)
+        {
+            return "<elem name=\"" + name + "\"><databag name=\"" + name + "\">" + string.Concat(items) + "</databag></elem>";
+        }
+
+        // A logged-in profile with one conference and two company numbers.
+        private static void LogIn(string projectCodePrompt, string defaultProjectCode = "")
+        {
+            File.Delete(OpenedUrls);
+            var brand = new Brand();
+            Utils.Init(brand);
+            OrionAdaptor.Init(brand);
+            TiomanAdaptor.Init(brand);
+            OrionAdaptor.CachedProfile = new OrionProfile("<root><databag name=\".\">" + E("STATUS", "200")
+                + Bag("UC", E("DISPLAY_NAME_USER", "Alice"), E("R2USER_GUID", "u-1"), E("IETF_RFC4646", "en-US"), E("E164_WORK", "15550142001"))
+                + Bag("XP", Bag("CLIENTPACK", E("WEBCLIENT_HOST", "http://webclient.test"), E("WEBCLIENT_PATH", "/join?dn=$dn&nam=$nam&pc=$pc&lg=$lg")),
+                    Bag("USERCAP", E("FEATURE_PROJECT_CODE_PROMPT", projectCodePrompt), E("DIALOUT_ONNET", "1")))
+                + Bag("CC", E("_CONFERENCE_COUNT", "1"), Bag("CONF[1]", E("CONFERENCE_NAME", "Weekly"), E("ACCESSCODE_LEADER", "1111"),
+                    E("ACCESSCODE_PARTICIPANT", "2222"), E("R2CONF_GUID", "c-1"), E("GUID_JOIN_LEADER", "lg-1"), E("DEFAULT_PROJECT_CODE", defaultProjectCode), E("_DIALIN_COUNT", "0")))
+                + Bag("JF", E("_JOIN_FROM_COUNT", "2"))
+                + Bag("JF[1]", E("DISPLAY_NAME", "Head office"), E("E164", "15550100200"))
+                + Bag("JF[2]", E("DISPLAY_NAME", "London office"), E("E164", "442079460200"))
+                + "</databag></root>");
+        }
+
+        static readonly string OpenedUrls = Path.Combine(Path.GetTempPath(), "join-tests-urls-" + Guid.NewGuid().ToString("N"));
+
+        private static string LastOpenedUrl()
+        {
+            for (int i = 0; i < 100 && !File.Exists(OpenedUrls); i++)
+            {
+                System.Threading.Thread.Sleep(50);
+            }
+            return File.ReadAllLines(OpenedUrls).Last();
+        }
+
+        private static object Field(object form, string name)
+        {
+            return form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static object Call(object target, string name, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                .Invoke(target is Type ? null : target, args);
+        }
+
+        private static void Click(Form form, string button)
+        {
+            Call(form, button + "_Click", form, EventArgs.Empty);
+        }
+
+        private static Form NewForm(string name, params object[] args)
+        {
+            return (Form)Activator.CreateInstance(Addin.GetType("com.nordelor.jalvotix.forms." + name), BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, args, null);
+        }
+
+        // Answers the modal dialogs the code under test opens, one action each, in order, from a
+        // timer ticking inside their message loops.
+        private static Timer Answer(params Action<Form>[] answers)
+        {
+            var answered = new HashSet<Form>();
+            int next = 0;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !answered.Contains(f));
+                if (modal == null || next >= answers.Length)
+                {
+                    return;
+                }
+                answered.RemoveWhere(f => !f.Visible);
+                answered.Add(modal);
+                Action<Form> answer = answers[next++];
+                // outside the tick, so a dialog the answer opens gets its own answer
+                modal.BeginInvoke(new Action(() => answer(modal)));
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static void SelectRow(Form form, string list, string text)
+        {
+            var view = (ListView)Field(form, list);
+            view.Items.Cast<ListViewItem>().First(i => i.Text == text).Focused = true;
+            view.Items.Cast<ListViewItem>().First(i => i.Text == text).Selected = true;
+        }
+
+        [Fact]
+        public void JoinGoesFromTheNumberThroughTheBillingCodeToTheWebClient()
+        {
+            LogIn("required");
+            using (Answer(
+                number => { SelectRow(number, "listViewJoinNumbers", "Head office"); Click(number, "buttonJoin"); },
+                billing => { Click(billing, "buttonAddNew"); Click(billing, "buttonNext"); },
+                code => { ((TextBox)Field(code, "textBoxBillingCode")).Text = "P-1"; Click(code, "buttonDone"); }))
+            {
+                // what the host's Join button raises
+                Call(typeof(OutlookAdaptor), "ButtonJoinConf_Click", null, false);
+            }
+            Assert.Equal("http://webclient.test/join?dn=15550100200&nam=Head office&pc=P-1&lg=lg-1", LastOpenedUrl());
+        }
+
+        [Fact]
+        public void AnOptionalBillingCodeIsNotAskedForUnlessTheUserSettingAsks()
+        {
+            LogIn("optional");
+            AppSettings.PromptBillingCode = false;
+            using (Answer(number => { SelectRow(number, "listViewJoinNumbers", "London office"); Click(number, "buttonJoin"); }))
+            {
+                Call(typeof(OutlookAdaptor), "ButtonJoinConf_Click", null, false);
+            }
+            Assert.Equal("http://webclient.test/join?dn=442079460200&nam=London office&pc=&lg=lg-1", LastOpenedUrl());
+        }
+
+        [Fact]
+        public void ABillingCodeMustHaveTextOtherThanSpacesOrNoneAndIsKeptAsTyped()
+        {
+            LogIn("required");
+            foreach (string refused in new[] { "", "   ", "none" })
+            {
+                Form form = NewForm("FrmAddOrEditBillingCode", Constants.BRANDING.MISALIN);
+                ((TextBox)Field(form, "textBoxBillingCode")).Text = refused;
+                Click(form, "buttonDone");
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            }
+            Form accepted = NewForm("FrmAddOrEditBillingCode", Constants.BRANDING.MISALIN);
+            ((TextBox)Field(accepted, "textBoxBillingCode")).Text = " P 1";
+            Click(accepted, "buttonDone");
+            Assert.Equal(DialogResult.OK, accepted.DialogResult);
+            Assert.Equal(" P 1", Call(accepted, "get_NewOrEditedBillingCode"));
+        }
+
+        [Fact]
+        public void ADuplicateBillingCodeIsRefusedAndTheListIsSavedAfterEachChange()
+        {
+            LogIn("required");
+            Form choose = NewForm("FrmChooseBillingCode", OrionAdaptor.CachedProfile.ConferenceList[0], Constants.BRANDING.MISALIN);
+            choose.Show();
+            Action<Form> typeP1 = f => { ((TextBox)Field(f, "textBoxBillingCode")).Text = "P-1"; Click(f, "buttonDone"); };
+            using (Answer(typeP1)) Click(choose, "buttonAddNew");
+            using (Answer(typeP1)) Click(choose, "buttonAddNew");
+            Assert.Equal("<BillingCodes><BillingCode>P-1</BillingCode></BillingCodes>", Utils.ReadEncryptedBinaryValueFromSettingsFiles("b"));
+
+            SelectRow(choose, "listViewBillingCodes", "P-1");
+            using (Answer(f => f.DialogResult = DialogResult.Yes)) Click(choose, "buttonDelete");
+            Assert.Equal("<BillingCodes />", Utils.ReadEncryptedBinaryValueFromSettingsFiles("b"));
+        }
+
+        [Fact]
+        public void ANumberNeedsALabelACountryAndOnlyDiallableCharacters()
+        {
+            LogIn("skip");
+            Action<Form, string, string, string> fill = (f, label, country, number) =>
+            {
+                ((TextBox)Field(f, "textBoxLabel")).Text = label;
+                ((ComboBox)Field(f, "comboBoxCountry")).SelectedValue = country;
+                ((TextBox)Field(f, "textBoxNumber")).Text = number;
+                Click(f, "buttonDone");
+            };
+            foreach (var refused in new[] { new[] { "", "44", "20 7946 0300" }, new[] { "Desk", "", "20 7946 0300" },
+                new[] { "Desk", "44", "" }, new[] { "Desk", "44", "20/7946" } })
+            {
+                Form form = NewForm("FrmAddOrEditNumber", Constants.BRANDING.MISALIN);
+                fill(form, refused[0], refused[1], refused[2]);
+                Assert.NotEqual(DialogResult.OK, form.DialogResult);
+            }
+            Form accepted = NewForm("FrmAddOrEditNumber", Constants.BRANDING.MISALIN);
+            fill(accepted, "Desk", "44", "20 7946 0300");
+            Assert.Equal(DialogResult.OK, accepted.DialogResult);
+            Assert.Equal("4420 7946 0300", ((EditableJoinNumber)Call(accepted, "get_NewOrEditedJoinNumber")).E164);
+            Assert.Equal("44", AppSettings.LastJoinNumCountryCode);
+        }
+
+        [Fact]
+        public void MyNumbersAreSavedWhenAddedEditedAndDeleted()
+        {
+            LogIn("skip");
+            EditableJoinNumber.ClearManuallyAddedNumbersFromSettingsFiles();
+            Form choose = NewForm("FrmChooseNumber", OrionAdaptor.CachedProfile.ConferenceList[0], Constants.BRANDING.MISALIN);
+            choose.Show();
+            using (Answer(f =>
+            {
+                ((TextBox)Field(f, "textBoxLabel")).Text = "Cell";
+                ((ComboBox)Field(f, "comboBoxCountry")).SelectedValue = "44";
+                ((TextBox)Field(f, "textBoxNumber")).Text = "7700900123";
+                Click(f, "buttonDone");
+            })) Click(choose, "buttonAddNew");
+            Assert.Contains("E164=\"447700900123\"", Utils.ReadEncryptedBinaryValueFromSettingsFiles("j"));
+
+            // the profile's work number, edited, is kept in the user's settings
+            SelectRow(choose, "listViewJoinNumbers", "Work");
+            using (Answer(f => { ((TextBox)Field(f, "textBoxNumber")).Text = "5550142999"; Click(f, "buttonDone"); })) Click(choose, "buttonEdit");
+            Assert.Equal("15550142999", AppSettings.E164Work);
+
+            SelectRow(choose, "listViewJoinNumbers", "Cell");
+            using (Answer(f => f.DialogResult = DialogResult.Yes)) Click(choose, "buttonDelete");
+            Assert.Equal("<PersonalNumbers />", Utils.ReadEncryptedBinaryValueFromSettingsFiles("j"));
+        }
+    }
+}
