@@ -44,10 +44,10 @@ namespace Enterprise.Tests
         }
 
         // A logged-in profile with one conference and two company numbers.
-        private static void LogIn(string projectCodePrompt, string defaultProjectCode = "")
+        private static void LogIn(string projectCodePrompt, Brand brand = null)
         {
             File.Delete(OpenedUrls);
-            var brand = new Brand();
+            brand = brand ?? new Brand();
             Utils.Init(brand);
             OrionAdaptor.Init(brand);
             TiomanAdaptor.Init(brand);
@@ -56,7 +56,7 @@ namespace Enterprise.Tests
                 + Bag("XP", Bag("CLIENTPACK", E("WEBCLIENT_HOST", "http://webclient.test"), E("WEBCLIENT_PATH", "/join?dn=$dn&nam=$nam&pc=$pc&lg=$lg")),
                     Bag("USERCAP", E("FEATURE_PROJECT_CODE_PROMPT", projectCodePrompt), E("DIALOUT_ONNET", "1")))
                 + Bag("CC", E("_CONFERENCE_COUNT", "1"), Bag("CONF[1]", E("CONFERENCE_NAME", "Weekly"), E("ACCESSCODE_LEADER", "1111"),
-                    E("ACCESSCODE_PARTICIPANT", "2222"), E("R2CONF_GUID", "c-1"), E("GUID_JOIN_LEADER", "lg-1"), E("DEFAULT_PROJECT_CODE", defaultProjectCode), E("_DIALIN_COUNT", "0")))
+                    E("ACCESSCODE_PARTICIPANT", "2222"), E("R2CONF_GUID", "c-1"), E("GUID_JOIN_LEADER", "lg-1"), E("_DIALIN_COUNT", "0")))
                 + Bag("JF", E("_JOIN_FROM_COUNT", "2"))
                 + Bag("JF[1]", E("DISPLAY_NAME", "Head office"), E("E164", "15550100200"))
                 + Bag("JF[2]", E("DISPLAY_NAME", "London office"), E("E164", "442079460200"))
@@ -143,15 +143,78 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void AnOptionalBillingCodeIsNotAskedForUnlessTheUserSettingAsks()
+        public void ThePreferencesBillingCodeBoxDecidesWhetherAnOptionalCodeIsAsked()
         {
             LogIn("optional");
             AppSettings.PromptBillingCode = false;
-            using (Answer(number => { SelectRow(number, "listViewJoinNumbers", "London office"); Click(number, "buttonJoin"); }))
+            Action<Form> joinFromLondon = number => { SelectRow(number, "listViewJoinNumbers", "London office"); Click(number, "buttonJoin"); };
+            using (Answer(joinFromLondon))
             {
                 Call(typeof(OutlookAdaptor), "ButtonJoinConf_Click", null, false);
             }
             Assert.Equal("http://webclient.test/join?dn=442079460200&nam=London office&pc=&lg=lg-1", LastOpenedUrl());
+
+            // what the host's Preferences menu item raises, then the box ticked
+            Call(typeof(OutlookAdaptor), "ButtonPreferences_Click", null, false);
+            Form preferences = Application.OpenForms.Cast<Form>().Last(f => f.Name == "FrmPreferences");
+            ((CheckBox)Field(preferences, "checkBoxPromptBillingCode")).Checked = true;
+            preferences.Hide();
+            File.Delete(OpenedUrls);
+            bool asked = false;
+            using (Answer(joinFromLondon, billing => { asked = true; Click(billing, "buttonSkip"); }))
+            {
+                Call(typeof(OutlookAdaptor), "ButtonJoinConf_Click", null, false);
+            }
+            Assert.True(asked);
+            Assert.Equal("http://webclient.test/join?dn=442079460200&nam=London office&pc=&lg=lg-1", LastOpenedUrl());
+        }
+
+        [Fact]
+        public void EnterMyMeetingOpensTheWebClient()
+        {
+            LogIn("skip");
+            Call(typeof(OutlookAdaptor), "ButtonMonitorConf_Click", null, false);
+            Assert.Equal("http://webclient.test/join?dn=&nam=&pc=&lg=", LastOpenedUrl());
+        }
+
+        [Fact]
+        public void UpgradePromptsFollowTheClientPackVersionsAndTheUsersChoice()
+        {
+            // what the start sets for a build that is not a debug build
+            var brand = new Brand { Environment = Constants.Environment.Prod, BUILD_NUMBER = "4.0.0.1" };
+            LogIn("skip", brand);
+            try
+            {
+                Call(typeof(UiActions), "InstantiateForms", brand);
+                AppSettings.UpgradeUrl = "http://upgrade.test/setup.msi";
+                AppSettings.MinimumVersion = "4.0.0.0";
+                AppSettings.CurrentVersion = "4.1.0.0";
+                AppSettings.UpgradeRemindAfterTicks = 0;
+                Func<string, Form> shown = name => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Name == name && f.Visible);
+
+                // an available upgrade is offered only on request while reminders are off in the pack
+                Call(typeof(UiActions), "UiTimerTick", null, EventArgs.Empty);
+                Assert.Null(shown("FrmUpgradeAvailable"));
+                UiActions.CheckForUpgrade();
+                Click(shown("FrmUpgradeAvailable"), "buttonRemindLater");
+                Assert.True(AppSettings.UpgradeRemindAfterTicks > DateTime.Now.AddDays(9).Ticks);
+                Call(typeof(UiActions), "UiTimerTick", null, EventArgs.Empty);
+                Assert.Null(shown("FrmUpgradeAvailable"));
+
+                AppSettings.MinimumVersion = "4.1.0.0";
+                Call(typeof(UiActions), "UiTimerTick", null, EventArgs.Empty);
+                File.Delete(OpenedUrls);
+                Click(shown("FrmUpgradeRequired"), "buttonUpgradeNow");
+                Assert.Equal("http://upgrade.test/setup.msi", LastOpenedUrl());
+                Assert.True(AppSettings.UpgradeRequiredSuppress);
+                Call(typeof(UiActions), "UiTimerTick", null, EventArgs.Empty);
+                Assert.Null(shown("FrmUpgradeRequired"));
+            }
+            finally
+            {
+                AppSettings.MinimumVersion = AppSettings.CurrentVersion = string.Empty;
+                LogIn("skip");
+            }
         }
 
         [Fact]
