@@ -25,6 +25,7 @@ namespace Enterprise.Tests
     {
         public readonly string Root, ConfigDir, DataDir, BrowserLog;
         public readonly StandIns Servers;
+        public readonly System.Collections.Generic.Dictionary<string, int> Ports;
         public OutlookApplication App;
         public OutlookExplorer Explorer;
         private readonly string previousConfig;
@@ -45,9 +46,9 @@ namespace Enterprise.Tests
             Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs") + ":" + Environment.GetEnvironmentVariable("PATH"));
             DataDir = Path.Combine(temp, "data");
             copyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), DataDir);
-            var ports = StandIns.DefaultPorts().ToDictionary(p => p.Key, p => p.Value + 11000);
-            Servers = new StandIns(DataDir, Path.Combine(temp, "out"), ports);
-            Utils.WriteStringKeyValueToSettingsFiles("PROV_AUTODETECT_HOSTNAME", "localhost:" + ports["orion"]);
+            Ports = StandIns.DefaultPorts().ToDictionary(p => p.Key, p => freePort());
+            Servers = new StandIns(DataDir, Path.Combine(temp, "out"), Ports);
+            Utils.WriteStringKeyValueToSettingsFiles("PROV_AUTODETECT_HOSTNAME", "localhost:" + Ports["orion"]);
             Utils.WriteStringKeyValueToSettingsFiles("PARTNER_URI", "urn:partner:standin");
             Utils.WriteStringKeyValueToSettingsFiles("l", "1");
 
@@ -64,6 +65,15 @@ namespace Enterprise.Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             Assert.True(started.WaitOne(60000), "the add-in did not start");
+        }
+
+        private static int freePort()
+        {
+            var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
         }
 
         private static void copyFolder(string from, string to)
@@ -373,7 +383,7 @@ namespace Enterprise.Tests
             host.WaitFor(() => meeting.Location != "", "the location");
             Assert.Equal("Conference call: Bob sales call", meeting.Location);
             Assert.Contains("Leader code: 2222333", meeting.Body);
-            Assert.Contains("<http://localhost:" + (8083 + 11000) + "/webclient/join?pg=", meeting.Body);
+            Assert.Contains("<http://localhost:" + host.Ports["tioman"] + "/webclient/join?pg=", meeting.Body);
             host.Ui(() => ((OutlookInspector)host.App.ActiveInspector()).Window.Close());
         }
 
@@ -437,7 +447,7 @@ namespace Enterprise.Tests
                 HostFixture.Press(choose, "buttonAction");
             });
             host.WaitFor(() => Clipboard.ContainsText(), "the clipboard");
-            Assert.Equal("http://localhost:" + (8083 + 11000) + "/webclient/join?pg=3444", host.Ui(() => Clipboard.GetText()));
+            Assert.Equal("http://localhost:" + host.Ports["tioman"] + "/webclient/join?pg=3444", host.Ui(() => Clipboard.GetText()));
         }
 
         [Fact]
