@@ -37,6 +37,7 @@ namespace Enterprise.Tests
 
         public AlertTests()
         {
+            FreshProcess.Reset();
             var ports = new Dictionary<string, int>();
             users = new Users(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")) { HostOf = name => ports.ContainsKey(name) ? "localhost:" + ports[name] : null };
             var rds = new RdsServer(path => users.All.Find(u => Users.RdsPath(u) == path)?.RdsToken);

@@ -33,6 +33,7 @@ namespace Enterprise.Tests
 
         public HostFixture()
         {
+            FreshProcess.Reset();
             Root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(Root, "Enterprise.sln"))) Root = Path.GetDirectoryName(Root.TrimEnd('/'));
             string temp = Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N"));
@@ -225,6 +226,7 @@ namespace Enterprise.Tests
             ui.Join(30000);
             Servers.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfig);
+            FreshProcess.Reset();
         }
     }
 

@@ -33,6 +33,11 @@ namespace Enterprise.Tests
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", OpenedUrls);
         }
 
+        public JoinTests()
+        {
+            FreshProcess.Reset();
+        }
+
         private static string E(string name, string value)
         {
             return "<elem name=\"" + name + "\">" + SecurityElement.Escape(value) + "</elem>";

@@ -39,6 +39,11 @@ namespace Enterprise.Tests
             }
         }
 
+        public RibbonTests()
+        {
+            FreshProcess.Reset();
+        }
+
         [Fact]
         public void GroupsFollowTheLogInStateThroughInvalidation()
         {

@@ -23,6 +23,7 @@ namespace Enterprise.Tests
 
         public StandInServerTests()
         {
+            FreshProcess.Reset();
             string source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
             {

@@ -131,8 +131,13 @@ namespace com.nordelor.jalvotix.adaptor
                     {
                         Logger.Log("Calling csaServerThread.Join() with no limit on wait time ...");
                         // This Join has no timeout. If the thread is busy in a long HTTP post,
-                        // Stop blocks until that post returns or times out.
-                        csaServerThread.Join();
+                        // Stop blocks until that post returns or times out. An interrupt that lands
+                        // in the post is spent there (pollCsaServer catches it), so it is sent again
+                        // until one reaches the sleep between polls.
+                        while (!csaServerThread.Join(1000))
+                        {
+                            csaServerThread.Interrupt();
+                        }
                         Logger.Log("csaServerThread.Join appears to have completed, so csaServerThread should now have stopped");
                     }
                     catch (Exception ex)
