@@ -47,7 +47,9 @@ namespace Enterprise.Tests
             Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs") + ":" + Environment.GetEnvironmentVariable("PATH"));
             DataDir = Path.Combine(temp, "data");
             copyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), DataDir);
-            Ports = StandIns.DefaultPorts().ToDictionary(p => p.Key, p => freePort());
+            var probes = new System.Collections.Generic.List<System.Net.Sockets.TcpListener>();
+            Ports = StandIns.DefaultPorts().ToDictionary(p => p.Key, p => freePort(probes));
+            probes.ForEach(p => p.Stop()); // held until all are taken, so no two servers are given the same port
             Servers = new StandIns(DataDir, Path.Combine(temp, "out"), Ports);
             Utils.WriteStringKeyValueToSettingsFiles("PROV_AUTODETECT_HOSTNAME", "localhost:" + Ports["orion"]);
             Utils.WriteStringKeyValueToSettingsFiles("PARTNER_URI", "urn:partner:standin");
@@ -68,13 +70,12 @@ namespace Enterprise.Tests
             Assert.True(started.WaitOne(60000), "the add-in did not start");
         }
 
-        private static int freePort()
+        private static int freePort(System.Collections.Generic.List<System.Net.Sockets.TcpListener> probes)
         {
             var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
+            probes.Add(free);
+            return ((IPEndPoint)free.LocalEndpoint).Port;
         }
 
         private static void copyFolder(string from, string to)

@@ -32,13 +32,18 @@ namespace Enterprise.Tests
                 File.Copy(file, copy);
             }
             var ports = StandIns.DefaultPorts();
+            // each probe is held until all are taken, so no two servers are given the same port
+            var probes = new System.Collections.Generic.List<TcpListener>();
             foreach (string name in ports.Keys.ToList())
             {
-                var free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                ports[name] = ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
+                do
+                {
+                    probes.Add(new TcpListener(IPAddress.Loopback, 0));
+                    probes.Last().Start();
+                    ports[name] = ((IPEndPoint)probes.Last().LocalEndpoint).Port;
+                } while (ports[name].ToString().EndsWith("443")); // the monitor takes a port ending in 443 for https
             }
+            probes.ForEach(p => p.Stop());
             standIns = new StandIns(dataDir, Path.Combine(dataDir, "out"), ports);
             // a dev build takes the provisioning host and partner from its settings files
             Utils.WriteStringKeyValueToSettingsFiles("PROV_AUTODETECT_HOSTNAME", "localhost:" + ports["orion"]);
