@@ -16,7 +16,7 @@ namespace Enterprise.Tests
 {
     // 003: joining a conference (number, billing code, web client) and the rules of the number and
     // billing-code forms, driven through the forms' own buttons.
-    public class JoinTests
+    public class JoinTests : IDisposable
     {
         static readonly Assembly Addin = typeof(Icons).Assembly;
 
@@ -36,6 +36,16 @@ namespace Enterprise.Tests
         public JoinTests()
         {
             FreshProcess.Reset();
+        }
+
+        // The forms a test shows belong to its thread, which pumps no messages once the test ends: a
+        // window left there would take a later UI thread's focus messages and never answer them.
+        public void Dispose()
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+            {
+                form.Dispose();
+            }
         }
 
         private static string E(string name, string value)
