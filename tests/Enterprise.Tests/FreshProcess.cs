@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using com.nordelor.jalvotix.adaptor;
 using com.nordelor.jalvotix.data;
 using com.nordelor.jalvotix.util;
@@ -15,6 +17,8 @@ namespace Enterprise.Tests
     /// </summary>
     internal static class FreshProcess
     {
+        private static readonly List<object> Kept = new List<object>();
+
         internal static void Reset()
         {
             CsaServerAdaptor.Stop();
@@ -34,6 +38,12 @@ namespace Enterprise.Tests
             };
             foreach (Type type in types)
             {
+                // what is let go stays referenced: Mono's finalizer thread, freeing a form or toolbar
+                // of another thread, would meet the UI thread in X11 and libgdiplus (a crash)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    Kept.Add(field.GetValue(null));
+                }
                 type.TypeInitializer.Invoke(null, null);
             }
         }
