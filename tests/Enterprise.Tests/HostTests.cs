@@ -223,6 +223,15 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
+            // the add-in's and the host's other windows go with the host, as at a process's end: left on
+            // this thread once it has ended, a later test's dialogs reached them (a native crash)
+            Ui(() =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != Explorer.Window && !f.InvokeRequired).ToList())
+                {
+                    form.Dispose();
+                }
+            });
             Ui(() => Explorer.Window.Close());
             ui.Join(30000);
             Servers.Dispose();
