@@ -33,6 +33,7 @@ namespace Enterprise.Tests
 
         public HostFixture()
         {
+            FreshProcess.Reset();
             Root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(Root, "Enterprise.sln"))) Root = Path.GetDirectoryName(Root.TrimEnd('/'));
             string temp = Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N"));
@@ -46,7 +47,9 @@ namespace Enterprise.Tests
             Environment.SetEnvironmentVariable("PATH", Path.Combine(Root, "stubs") + ":" + Environment.GetEnvironmentVariable("PATH"));
             DataDir = Path.Combine(temp, "data");
             copyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"), DataDir);
-            Ports = StandIns.DefaultPorts().ToDictionary(p => p.Key, p => freePort());
+            var probes = new System.Collections.Generic.List<System.Net.Sockets.TcpListener>();
+            Ports = StandIns.DefaultPorts().ToDictionary(p => p.Key, p => freePort(probes));
+            probes.ForEach(p => p.Stop()); // held until all are taken, so no two servers are given the same port
             Servers = new StandIns(DataDir, Path.Combine(temp, "out"), Ports);
             Utils.WriteStringKeyValueToSettingsFiles("PROV_AUTODETECT_HOSTNAME", "localhost:" + Ports["orion"]);
             Utils.WriteStringKeyValueToSettingsFiles("PARTNER_URI", "urn:partner:standin");
@@ -67,13 +70,12 @@ namespace Enterprise.Tests
             Assert.True(started.WaitOne(60000), "the add-in did not start");
         }
 
-        private static int freePort()
+        private static int freePort(System.Collections.Generic.List<System.Net.Sockets.TcpListener> probes)
         {
             var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
+            probes.Add(free);
+            return ((IPEndPoint)free.LocalEndpoint).Port;
         }
 
         private static void copyFolder(string from, string to)
@@ -221,10 +223,20 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
+            // the add-in's and the host's other windows go with the host, as at a process's end: left on
+            // this thread once it has ended, a later test's dialogs reached them (a native crash)
+            Ui(() =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != Explorer.Window && !f.InvokeRequired).ToList())
+                {
+                    form.Dispose();
+                }
+            });
             Ui(() => Explorer.Window.Close());
             ui.Join(30000);
             Servers.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfig);
+            FreshProcess.Reset();
         }
     }
 
