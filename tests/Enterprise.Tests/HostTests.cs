@@ -52,6 +52,12 @@ namespace Enterprise.Tests
             Utils.WriteStringKeyValueToSettingsFiles("PARTNER_URI", "urn:partner:standin");
             Utils.WriteStringKeyValueToSettingsFiles("l", "1");
 
+            // As at a process start: no add-in window left from other tests, made on their threads, nor
+            // their log-in forms listening for the login method.
+            foreach (var field in typeof(UiActions).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Where(f => typeof(Form).IsAssignableFrom(f.FieldType)))
+                field.SetValue(null, null);
+            typeof(GetLoginMethodResult.GetLoginMethodHelper).GetField("GetLoginMethodUpdated", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(GetLoginMethodResult.Helper, null);
             var started = new ManualResetEvent(false);
             ui = new Thread(() =>
             {
@@ -221,8 +227,19 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
-            Ui(() => Explorer.Window.Close());
+            // Closing its windows, as the user would, lets the log-in form let go of the add-in's events.
+            Ui(() =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != Explorer.Window).ToList()) form.Close();
+                Explorer.Window.Close();
+            });
             ui.Join(30000);
+            // Shut down, the add-in lets go of its window lists; a new process would start with empty ones.
+            foreach (string wrapper in new[] { "ExplorerWrapper", "InspectorWrapper" })
+            {
+                var list = typeof(AddIn).Assembly.GetType("com.nordelor.jalvotix.adaptor." + wrapper).GetField(char.ToLower(wrapper[0]) + wrapper.Substring(1) + "List", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+                list.SetValue(null, Activator.CreateInstance(list.FieldType));
+            }
             Servers.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfig);
         }
