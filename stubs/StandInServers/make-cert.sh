@@ -20,7 +20,8 @@ if [ ! -f server.pvk ]; then
 fi
 if [ "$(id -u)" = 0 ] && [ -x /etc/ca-certificates/update.d/mono-keystore ]; then
   cp ca.crt "/usr/local/share/ca-certificates/stand-in-servers-$(openssl x509 -hash -noout -in ca.crt).crt"
-  update-ca-certificates
+  # one update at a time: another checkout's run, rebuilding the list beside this one, could drop this CA
+  flock /tmp/stand-in-servers-ca.lock update-ca-certificates
 else
   cert-sync --user ca.crt
 fi

@@ -67,6 +67,7 @@ namespace Enterprise.Tests
             CsaServerAdaptor.Stop();
             PushNotificationAdaptor.Dispose();
             servers.ForEach(s => s.Dispose());
+            UiThread.CloseWindows();
         }
 
         /// <summary>Signs the add-in's state in as the stand-in user: the profile Orion would answer, cached.</summary>
@@ -163,10 +164,11 @@ namespace Enterprise.Tests
             CsaServerAdaptor.ProcessCSAPushMessage(DateTime.UtcNow.AddSeconds(-598).ToString("yyyy-MM-ddTHH:mm:ss"), conference.AccessCodeLeader);
             var tick = typeof(UiActions).GetMethod("UiTimerTick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
 
-            tick.Invoke(null, new object[] { null, EventArgs.Empty });
+            // the UI timer ticks on the UI thread, where the alert window is shown
+            UiThread.Run(() => tick.Invoke(null, new object[] { null, EventArgs.Empty }));
             Assert.True(Conference.GetCachedConferenceActiveState(conference));
             Thread.Sleep(3000);
-            tick.Invoke(null, new object[] { null, EventArgs.Empty });
+            UiThread.Run(() => tick.Invoke(null, new object[] { null, EventArgs.Empty }));
             Assert.False(Conference.GetCachedConferenceActiveState(conference));
         }
 

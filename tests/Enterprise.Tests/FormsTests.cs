@@ -51,7 +51,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void EveryFormIsBuiltFromItsResources()
+        public void EveryFormIsBuiltFromItsResources() => UiThread.Run(() =>
         {
             // a signed-in profile, as the stand-in Orion server answers it for the first user
             var users = new StandInServers.Users(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
@@ -102,6 +102,6 @@ namespace Enterprise.Tests
                 }
                 form.Dispose();
             }
-        }
+        });
     }
 }

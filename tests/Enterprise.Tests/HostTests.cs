@@ -19,7 +19,7 @@ namespace Enterprise.Tests
     /// <summary>
     /// The add-in started through its start class in the Outlook stand-in, once for all host tests (the
     /// add-in starts once a process), against the stand-in servers on their own ports, with its settings in
-    /// a folder of its own. Its windows live on one UI thread; tests act there as a user would.
+    /// a folder of its own. Its windows live on the tests' one UI thread; tests act there as a user would.
     /// </summary>
     public class HostFixture : IDisposable
     {
@@ -29,7 +29,6 @@ namespace Enterprise.Tests
         public OutlookApplication App;
         public OutlookExplorer Explorer;
         private readonly string previousConfig;
-        private readonly Thread ui;
 
         public HostFixture()
         {
@@ -56,17 +55,15 @@ namespace Enterprise.Tests
             Utils.WriteStringKeyValueToSettingsFiles("l", "1");
 
             var started = new ManualResetEvent(false);
-            ui = new Thread(() =>
+            UiThread.Run(() =>
             {
                 App = new OutlookApplication();
                 Explorer = App.OpenExplorer();
                 var addIn = new AddIn();
                 Explorer.Window.Shown += (s, e) => { addIn.Startup(App); started.Set(); };
                 Explorer.Window.FormClosed += (s, e) => addIn.Shutdown();
-                System.Windows.Forms.Application.Run(Explorer.Window);
+                Explorer.Window.Show();
             });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
             Assert.True(started.WaitOne(60000), "the add-in did not start");
         }
 
@@ -223,8 +220,7 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
-            // the add-in's and the host's other windows go with the host, as at a process's end: left on
-            // this thread once it has ended, a later test's dialogs reached them (a native crash)
+            // the add-in's and the host's other windows go with the host, as at a process's end
             Ui(() =>
             {
                 foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != Explorer.Window && !f.InvokeRequired).ToList())
@@ -233,7 +229,6 @@ namespace Enterprise.Tests
                 }
             });
             Ui(() => Explorer.Window.Close());
-            ui.Join(30000);
             Servers.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfig);
             FreshProcess.Reset();
@@ -347,7 +342,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void SingleSignOnEndsAtTheRedirectTheLogInFormWaitsFor()
+        public void SingleSignOnLogsInWithTheLoginGuidAfterTheRedirect()
         {
             if (host.Ui(() => OrionAdaptor.IsClientLoggedIn())) host.LogOut();
             host.Click(BrandConstants.EXPL_TBAR_BUTTON_NAME_LOGIN);
@@ -373,8 +368,12 @@ namespace Enterprise.Tests
             using (var answer = (HttpWebResponse)post.GetResponse()) redirect = answer.Headers["Location"];
             Assert.True(host.Ui(() => OrionAdaptor.IsSuccessfulIdpAuthRedirectUrl(new Uri(redirect))));
 
-            // Mono's browser panel loads no page (its Document stays null), so the form's own handling of
-            // this navigation, which ends the browser session and logs in with the login GUID, is not run.
+            // Mono's browser panel loads no page (its Document stays null), so the form's handling of this
+            // navigation is not run: what it calls next logs in with the login GUID.
+            host.Ui(() => typeof(UiActions).GetMethod("LoginWithLoginGuid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null));
+            host.WaitFor(() => OrionAdaptor.IsClientLoggedIn(), "log-in with the login GUID");
+            Assert.Equal(new[] { "Carol board call" }, host.Ui(() => OrionAdaptor.CachedProfile.ConferenceList.Select(c => c.ConferenceName).ToArray()));
+            host.WaitFor(() => host.Shows(BrandConstants.EXPL_TBAR_BUTTON_NAME_JOIN_CONFERENCE), "the join button");
             host.Ui(() => login.Hide());
         }
 

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    public class InstallerTests : IDisposable
+    public class InstallerTests : IDisposable, IClassFixture<InstallerTests.WizardWindow>
     {
         const string NetKey = @"Software\Microsoft\NET Framework Setup\NDP\v4\Full";
         const string VstoKey32 = @"SOFTWARE\Microsoft\VSTO Runtime Setup\v4R";
@@ -24,6 +24,20 @@ namespace Enterprise.Tests
             public bool successShown;
             public bool errorShown;
             public string msiexecLog;
+        }
+
+        // The wizard's window is closed once the class's tests have run, so the thread the installer runs it
+        // on ends, and draws nothing beside the windows of the tests that follow.
+        public class WizardWindow : IDisposable
+        {
+            public void Dispose()
+            {
+                if (!wizard.IsValueCreated)
+                    return;
+                Thread formThread = OnForm(() => Thread.CurrentThread);
+                MainForm.CloseForm();
+                Assert.True(formThread.Join(30000), "the wizard's window did not close");
+            }
         }
 
         static void SetRegistry(string key, string name, object value)

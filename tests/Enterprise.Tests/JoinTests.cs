@@ -15,7 +15,7 @@ using Xunit;
 namespace Enterprise.Tests
 {
     // 003: joining a conference (number, billing code, web client) and the rules of the number and
-    // billing-code forms, driven through the forms' own buttons.
+    // billing-code forms, driven through the forms' own buttons on the tests' UI thread.
     public class JoinTests : IDisposable
     {
         static readonly Assembly Addin = typeof(Icons).Assembly;
@@ -38,14 +38,10 @@ namespace Enterprise.Tests
             FreshProcess.Reset();
         }
 
-        // The forms a test shows belong to its thread, which pumps no messages once the test ends: a
-        // window left there would take a later UI thread's focus messages and never answer them.
+        // The forms a test shows go with it, so no later window lies under or beside them.
         public void Dispose()
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
-            {
-                form.Dispose();
-            }
+            UiThread.CloseWindows();
         }
 
         private static string E(string name, string value)
@@ -143,7 +139,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void JoinGoesFromTheNumberThroughTheBillingCodeToTheWebClient()
+        public void JoinGoesFromTheNumberThroughTheBillingCodeToTheWebClient() => UiThread.Run(() =>
         {
             LogIn("required");
             using (Answer(
@@ -155,10 +151,10 @@ namespace Enterprise.Tests
                 Call(typeof(OutlookAdaptor), "ButtonJoinConf_Click", null, false);
             }
             Assert.Equal("http://webclient.test/join?dn=15550100200&nam=Head office&pc=P-1&lg=lg-1", LastOpenedUrl());
-        }
+        });
 
         [Fact]
-        public void ThePreferencesBillingCodeBoxDecidesWhetherAnOptionalCodeIsAsked()
+        public void ThePreferencesBillingCodeBoxDecidesWhetherAnOptionalCodeIsAsked() => UiThread.Run(() =>
         {
             LogIn("optional");
             AppSettings.PromptBillingCode = false;
@@ -182,18 +178,18 @@ namespace Enterprise.Tests
             }
             Assert.True(asked);
             Assert.Equal("http://webclient.test/join?dn=442079460200&nam=London office&pc=&lg=lg-1", LastOpenedUrl());
-        }
+        });
 
         [Fact]
-        public void EnterMyMeetingOpensTheWebClient()
+        public void EnterMyMeetingOpensTheWebClient() => UiThread.Run(() =>
         {
             LogIn("skip");
             Call(typeof(OutlookAdaptor), "ButtonMonitorConf_Click", null, false);
             Assert.Equal("http://webclient.test/join?dn=&nam=&pc=&lg=", LastOpenedUrl());
-        }
+        });
 
         [Fact]
-        public void UpgradePromptsFollowTheClientPackVersionsAndTheUsersChoice()
+        public void UpgradePromptsFollowTheClientPackVersionsAndTheUsersChoice() => UiThread.Run(() =>
         {
             // what the start sets for a build that is not a debug build
             var brand = new Brand { Environment = Constants.Environment.Prod, BUILD_NUMBER = "4.0.0.1" };
@@ -230,10 +226,10 @@ namespace Enterprise.Tests
                 AppSettings.MinimumVersion = AppSettings.CurrentVersion = string.Empty;
                 LogIn("skip");
             }
-        }
+        });
 
         [Fact]
-        public void ABillingCodeMustHaveTextOtherThanSpacesOrNoneAndIsKeptAsTyped()
+        public void ABillingCodeMustHaveTextOtherThanSpacesOrNoneAndIsKeptAsTyped() => UiThread.Run(() =>
         {
             LogIn("required");
             foreach (string refused in new[] { "", "   ", "none" })
@@ -248,10 +244,10 @@ namespace Enterprise.Tests
             Click(accepted, "buttonDone");
             Assert.Equal(DialogResult.OK, accepted.DialogResult);
             Assert.Equal(" P 1", Call(accepted, "get_NewOrEditedBillingCode"));
-        }
+        });
 
         [Fact]
-        public void ADuplicateBillingCodeIsRefusedAndTheListIsSavedAfterEachChange()
+        public void ADuplicateBillingCodeIsRefusedAndTheListIsSavedAfterEachChange() => UiThread.Run(() =>
         {
             LogIn("required");
             Form choose = NewForm("FrmChooseBillingCode", OrionAdaptor.CachedProfile.ConferenceList[0], Constants.BRANDING.MISALIN);
@@ -264,10 +260,10 @@ namespace Enterprise.Tests
             SelectRow(choose, "listViewBillingCodes", "P-1");
             using (Answer(f => f.DialogResult = DialogResult.Yes)) Click(choose, "buttonDelete");
             Assert.Equal("<BillingCodes />", Utils.ReadEncryptedBinaryValueFromSettingsFiles("b"));
-        }
+        });
 
         [Fact]
-        public void ANumberNeedsALabelACountryAndOnlyDiallableCharacters()
+        public void ANumberNeedsALabelACountryAndOnlyDiallableCharacters() => UiThread.Run(() =>
         {
             LogIn("skip");
             Action<Form, string, string, string> fill = (f, label, country, number) =>
@@ -289,10 +285,10 @@ namespace Enterprise.Tests
             Assert.Equal(DialogResult.OK, accepted.DialogResult);
             Assert.Equal("4420 7946 0300", ((EditableJoinNumber)Call(accepted, "get_NewOrEditedJoinNumber")).E164);
             Assert.Equal("44", AppSettings.LastJoinNumCountryCode);
-        }
+        });
 
         [Fact]
-        public void MyNumbersAreSavedWhenAddedEditedAndDeleted()
+        public void MyNumbersAreSavedWhenAddedEditedAndDeleted() => UiThread.Run(() =>
         {
             LogIn("skip");
             EditableJoinNumber.ClearManuallyAddedNumbersFromSettingsFiles();
@@ -315,6 +311,6 @@ namespace Enterprise.Tests
             SelectRow(choose, "listViewJoinNumbers", "Cell");
             using (Answer(f => f.DialogResult = DialogResult.Yes)) Click(choose, "buttonDelete");
             Assert.Equal("<PersonalNumbers />", Utils.ReadEncryptedBinaryValueFromSettingsFiles("j"));
-        }
+        });
     }
 }
