@@ -10,8 +10,8 @@ namespace Enterprise.Tests
     /// <summary>
     /// The add-in keeps its forms, toolbars, alert monitors and event subscribers in statics, as one
     /// process holds them from its start to its shutdown. A test class that starts the add-in or its
-    /// adaptors leaves them to the next: a shut-down add-in's emptied toolbar lists, forms of a UI thread
-    /// that has ended (whose log-in form still takes GetLoginMethodUpdated first), running polls and
+    /// adaptors leaves them to the next: a shut-down add-in's emptied toolbar lists, the disposed forms of
+    /// a closed host (whose log-in form still takes GetLoginMethodUpdated first), running polls and
     /// monitors of servers that are gone. Reset stops what runs and puts those statics back as a new
     /// process has them.
     /// </summary>
