@@ -67,7 +67,7 @@ namespace Enterprise.Tests
             Assert.True(started.WaitOne(60000), "the add-in did not start");
         }
 
-        private static int freePort(System.Collections.Generic.List<System.Net.Sockets.TcpListener> probes)
+        internal static int freePort(System.Collections.Generic.List<System.Net.Sockets.TcpListener> probes)
         {
             var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             free.Start();
@@ -221,13 +221,7 @@ namespace Enterprise.Tests
         public void Dispose()
         {
             // the add-in's and the host's other windows go with the host, as at a process's end
-            Ui(() =>
-            {
-                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f != Explorer.Window && !f.InvokeRequired).ToList())
-                {
-                    form.Dispose();
-                }
-            });
+            UiThread.CloseWindows(Explorer.Window);
             Ui(() => Explorer.Window.Close());
             Servers.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfig);

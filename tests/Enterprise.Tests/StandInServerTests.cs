@@ -36,12 +36,8 @@ namespace Enterprise.Tests
             var probes = new System.Collections.Generic.List<TcpListener>();
             foreach (string name in ports.Keys.ToList())
             {
-                do
-                {
-                    probes.Add(new TcpListener(IPAddress.Loopback, 0));
-                    probes.Last().Start();
-                    ports[name] = ((IPEndPoint)probes.Last().LocalEndpoint).Port;
-                } while (ports[name].ToString().EndsWith("443")); // the monitor takes a port ending in 443 for https
+                do ports[name] = HostFixture.freePort(probes);
+                while (ports[name].ToString().EndsWith("443")); // the monitor takes a port ending in 443 for https
             }
             probes.ForEach(p => p.Stop());
             standIns = new StandIns(dataDir, Path.Combine(dataDir, "out"), ports);

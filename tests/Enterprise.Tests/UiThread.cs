@@ -44,12 +44,12 @@ namespace Enterprise.Tests
             return (T)Pump.Invoke(function);
         }
 
-        /// <summary>Disposes every window left open, as a process's end takes them.</summary>
-        internal static void CloseWindows()
+        /// <summary>Disposes every window left open but the one kept, as a process's end takes them.</summary>
+        internal static void CloseWindows(Form kept = null)
         {
             Run(() =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != kept && !f.InvokeRequired).ToList())
                 {
                     form.Dispose();
                 }
