@@ -155,6 +155,8 @@ namespace Enterprise.Tests
             string receiptsUrl = "http://localhost:" + new Uri(XpClientPack.GetCachedOverridableStringValue("PUSH_ACK_URL", "")).Port + "/receipts";
             WaitFor(() => new WebClient().DownloadString(receiptsUrl).Contains(eventId));
             Assert.StartsWith(eventId + " ", new WebClient().DownloadString(receiptsUrl));
+            // the receipt is posted on its own thread before the event is handled, so the alert state may follow it
+            WaitFor(() => Conference.GetCachedConferenceActiveState(Cached("2222333")));
             Assert.True(Conference.GetCachedConferenceActiveState(Cached("2222333")));
         }
     }
