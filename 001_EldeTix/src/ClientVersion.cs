@@ -21,7 +21,7 @@ namespace EldeTix
                     cleanVersionString = cleanVersionString + subString;
                 }
             }
-            segments = versionString.Split(separator);
+            segments = cleanVersionString.Split(separator);
         }
 
         public int CompareTo(ClientVersion otherVersion)
@@ -72,9 +72,9 @@ namespace EldeTix
 
         private ClientVersion FourSegmentingVersion(ClientVersion threeSegmentedClientVersion)
         {
-            threeSegmentedClientVersion.versionString = threeSegmentedClientVersion.versionString.Insert(8, ".");
-            threeSegmentedClientVersion.cleanVersionString = threeSegmentedClientVersion.cleanVersionString.Insert(8, ".");
-            threeSegmentedClientVersion.segments = threeSegmentedClientVersion.versionString.Split(separator);
+            threeSegmentedClientVersion.versionString = threeSegmentedClientVersion.versionString.Insert(Math.Min(8, threeSegmentedClientVersion.versionString.Length), ".");
+            threeSegmentedClientVersion.cleanVersionString = threeSegmentedClientVersion.cleanVersionString.Insert(Math.Min(8, threeSegmentedClientVersion.cleanVersionString.Length), ".");
+            threeSegmentedClientVersion.segments = threeSegmentedClientVersion.cleanVersionString.Split(separator);
             return threeSegmentedClientVersion;
         }
     }

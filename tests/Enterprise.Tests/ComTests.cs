@@ -122,6 +122,11 @@ namespace Enterprise.Tests
             // a three-segment version counts as build 0 of that day
             AppSettings.MinimumVersion = "24.06.01";
             Assert.False(OrionAdaptor.IsUpgradeRequired());
+            // a segment's letters are left out, and a short three-segment version is padded too
+            AppSettings.MinimumVersion = "24.06.01.10f";
+            Assert.True(OrionAdaptor.IsUpgradeRequired());
+            AppSettings.MinimumVersion = "24.6.1";
+            Assert.False(OrionAdaptor.IsUpgradeRequired());
 
             AppSettings.UpgradeUrl = "https://upgrade.test/setup.exe";
             AppSettings.CurrentVersion = "24.10.01.1";
