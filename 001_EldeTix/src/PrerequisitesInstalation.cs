@@ -69,7 +69,7 @@ namespace EldeTix
                     foreach (Prerequisites.Prerequisite prerequisite in RequiredPrerequisites)
                     {
                         prerequisiteResult = prerequisite.install();
-                        if (prerequisiteResult != 0)
+                        if (prerequisiteResult != 0 && prerequisiteResult != 3010) // 3010: success, restart required
                         {
                             result = false;
                             break;
