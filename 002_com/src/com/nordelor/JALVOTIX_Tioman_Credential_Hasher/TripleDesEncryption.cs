@@ -61,6 +61,8 @@ namespace com.nordelor.JALVOTIX_Tioman_Credential_Hasher
 			byte[] bytearrayinput = data.getBytes( );
 			MemoryStream memoryStream = new MemoryStream( bytearrayinput, 0, bytearrayinput.Length );
 			byte[] bytearrayoutput = new byte[data.getBytes().Length - 1];
+			int totalRead = 0;
+			int bytesRead;
 
 			// validate key and iv
 			this.validateKeyAndIv( false );
@@ -71,7 +73,11 @@ namespace com.nordelor.JALVOTIX_Tioman_Credential_Hasher
 
 			try
 			{
-				cryptoStream.Read( bytearrayoutput, 0, bytearrayoutput.Length );
+				while ( totalRead < bytearrayoutput.Length &&
+						( bytesRead = cryptoStream.Read( bytearrayoutput, totalRead, bytearrayoutput.Length - totalRead ) ) > 0 )
+				{
+					totalRead += bytesRead;
+				}
 			}
 			catch ( CryptographicException ce )
 			{
@@ -83,6 +89,7 @@ namespace com.nordelor.JALVOTIX_Tioman_Credential_Hasher
 				memoryStream.Close( );
 			}
 
+			System.Array.Resize( ref bytearrayoutput, totalRead );
 			result = new Data( bytearrayoutput );
 			return result;
 		}
