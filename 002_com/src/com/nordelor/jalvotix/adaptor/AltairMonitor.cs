@@ -80,9 +80,9 @@ namespace com.nordelor.jalvotix.adaptor
 
                 case "CLUPNAM":
                     url += "&C20A0028=" + this.ActionGuid;
-                    url += "&C20A0032=" + _legid;
+                    url += "&C20A0032=" + Uri.EscapeDataString(_legid ?? String.Empty);
                     url += "&C20A0043=1"; // assume always user is leader, maybe need to get role from CLNAM
-                    url += "&C20A0058=" + _newDisplayName;
+                    url += "&C20A0058=" + Uri.EscapeDataString(_newDisplayName ?? String.Empty);
                     url += "&C20A0002=" + sessionid;
                     break;
             }
@@ -212,7 +212,7 @@ namespace com.nordelor.jalvotix.adaptor
         public void CLUPNAMState(String legid, String displayname, String _txId, String randomString)
         {
             // The leg and name are kept in fields because GenerateUrl reads them there. They are
-            // added to the URL without encoding.
+            // added to the URL escaped as query data.
             _legid = legid;
             _newDisplayName = displayname;
 
