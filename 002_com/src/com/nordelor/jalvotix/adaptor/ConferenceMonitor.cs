@@ -238,6 +238,7 @@ namespace com.nordelor.jalvotix.adaptor
                         if (!_resolvedLegColl.Contains(legid))
                         {
                             // ask for new name (note, it might be incorrect)
+                            changed = null;
                             if (OnSearchDisplayName != null)
                             {
                                 changed = OnSearchDisplayName(legname);
