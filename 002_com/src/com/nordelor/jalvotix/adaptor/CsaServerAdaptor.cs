@@ -132,8 +132,8 @@ namespace com.nordelor.jalvotix.adaptor
                         Logger.Log("Calling csaServerThread.Join() with no limit on wait time ...");
                         // This Join has no timeout. If the thread is busy in a long HTTP post,
                         // Stop blocks until that post returns or times out. An interrupt that lands
-                        // in the post is spent there (pollCsaServer catches it), so it is sent again
-                        // until one reaches the sleep between polls.
+                        // where library code swallows it is spent there, so it is sent again until
+                        // one ends the poll loop.
                         while (!csaServerThread.Join(1000))
                         {
                             csaServerThread.Interrupt();
@@ -260,17 +260,16 @@ namespace com.nordelor.jalvotix.adaptor
         {
             Dictionary<String, Conference> tmpConferenceDictionary = new Dictionary<string, Conference>();
 
-            // Dictionary.Add throws on a duplicate access code, for example two conferences
-            // sharing a code or a leader code equal to a participant code. The whole map then
-            // keeps its old contents.
+            // A duplicate access code, for example two conferences sharing a code or a leader
+            // code equal to a participant code, maps to the last conference listed with it.
             foreach (Conference conference in OrionAdaptor.CachedProfile.ConferenceList)
             {
                 // CSA applies only to non-delegated conferences
                 if (!conference.IsDelegatedToMe)
                 {
                     // Conference includes one entry per token
-                    tmpConferenceDictionary.Add(conference.AccessCodeLeader, conference);
-                    tmpConferenceDictionary.Add(conference.AccessCodeParticipant, conference);
+                    tmpConferenceDictionary[conference.AccessCodeLeader] = conference;
+                    tmpConferenceDictionary[conference.AccessCodeParticipant] = conference;
                 }
             }
 
@@ -491,6 +490,10 @@ namespace com.nordelor.jalvotix.adaptor
                 {
                     Logger.LogException("Caught exception when processing a WebException from the CsaServer to set OverrideCsaPollIntervalSeconds", ex);
                 }
+            }
+            catch (ThreadInterruptedException)
+            {
+                throw;
             }
             catch (Exception ex)
             {
