@@ -37,7 +37,7 @@ namespace StandInServers
             this.users = users;
         }
 
-        /// <summary>Splits a&amp;b=c pairs; the add-in sends them unencoded, a browser form encoded (formEncoded).</summary>
+        /// <summary>Splits a&amp;b=c pairs; the add-in escapes only the log-in alias and password (provisioning, formEncoded), a browser form all.</summary>
         public static Dictionary<string, string> ParsePairs(string body, bool formEncoded)
         {
             var pairs = new Dictionary<string, string>();
@@ -63,7 +63,7 @@ namespace StandInServers
             switch (path)
             {
                 case "/orion/cs_autoprovisioning.aspx":
-                    Reply(response, 200, Provisioning(ParsePairs(ReadBody(request), false), host));
+                    Reply(response, 200, Provisioning(ParsePairs(ReadBody(request), true), host));
                     break;
                 case "/orion/cs_jalvotix.aspx":
                     Reply(response, 200, ProfileAnswer(ParsePairs(ReadBody(request), false), request.RemoteEndPoint.Address.ToString()), "text/xml; charset=utf-8");

@@ -116,6 +116,11 @@ namespace Enterprise.Tests
             Assert.Equal(OrionAdaptor.RESPONSE_STATUS_CHALLENGE_USER_7404, OrionAdaptor.CachedProfile.Status);
             Assert.Equal("LOGIN_MESSAGE_NOT_FOUND", OrionAdaptor.OrionMessage.Message);
             Assert.Equal(string.Empty, AppSettings.R2UserGuid);
+
+            // the form's own characters in a right password reach the server as typed
+            standIns.Users.ByEmail(Alice).Password = "alice&pass+1";
+            LogIn(Alice, "alice&pass+1");
+            Assert.Equal(200, OrionAdaptor.CachedProfile.Status);
         }
 
         [Fact]

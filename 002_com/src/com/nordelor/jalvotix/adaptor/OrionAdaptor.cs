@@ -625,7 +625,12 @@ namespace com.nordelor.jalvotix.adaptor {
 					break;
 				case RESPONSE_STATUS_SERVER_ERROR_7500:
 					//moved here because we don't want to log out the user anymore if they have a good profile but session manager reports 7500
-					LogOut(lastOrionProfile, "LOGIN_MESSAGE_SERVER_ERROR", true);
+					if (RESPONSE_STATUS_OK_200 == cachedProfile.Status) {
+						sendOrionMessage(lastOrionProfile.Status, "LOGIN_MESSAGE_SERVER_ERROR");
+						sleepBetweenProfileRefreshes();
+					} else {
+						LogOut(lastOrionProfile, "LOGIN_MESSAGE_SERVER_ERROR", true);
+					}
 					keepRunning = false;
 					break;
 				default:
@@ -994,7 +999,7 @@ namespace com.nordelor.jalvotix.adaptor {
 				if (null != accessCodePair && !string.IsNullOrEmpty(accessCodePair.AccessCodeParticipant)) {
 					// The participant code is sent as USER_PASSWORD, so it is masked in the logged
 					// copy only. The real payload still carries it.
-					loggedPayload = payload.Replace(@"&USER_PASSWORD=" + accessCodePair.AccessCodeParticipant, @"&USER_PASSWORD=********");
+					loggedPayload = payload.Replace(@"&USER_PASSWORD=" + Uri.EscapeDataString(accessCodePair.AccessCodeParticipant), @"&USER_PASSWORD=********");
 				}
 				var requestHeader = @"provAutoDetect " + url.UrlString + Environment.NewLine + loggedPayload;
 				var logData = LogData.CreateLogData(null, null, 0, requestHeader, ACTION_VALUE_PROV_AUTODETECT, @"REQUEST", txId); //don't have ufkR2User or ufkAccount yet
@@ -1593,7 +1598,7 @@ namespace com.nordelor.jalvotix.adaptor {
 			result += @"&TXID=" + txId;
 			result += @"&CLIENTID=" + Utils.ClientId(Utils.MainAddInCodeNamePrefix);
 			result += @"&DEVICE_TYPE=" + Utils.GetDeviceType();
-			result += @"&LOGIN_ALIAS=" + email;
+			result += @"&LOGIN_ALIAS=" + Uri.EscapeDataString(Utils.NonNullString(email));
 			result += @"&DEVICE_IMEI=" + Utils.GetDeviceImei();
 			return result;
 		}
@@ -1627,8 +1632,8 @@ namespace com.nordelor.jalvotix.adaptor {
 			if (!string.IsNullOrEmpty(accessCodePair.DeviceEmailList)) {
 				result += @"&DEVICE_EMAIL_LIST=" + accessCodePair.DeviceEmailList;
 			} else {
-				result += @"&LOGIN_ALIAS=" + accessCodePair.AccessCodeLeader;
-				result += @"&USER_PASSWORD=" + accessCodePair.AccessCodeParticipant;
+				result += @"&LOGIN_ALIAS=" + Uri.EscapeDataString(Utils.NonNullString(accessCodePair.AccessCodeLeader));
+				result += @"&USER_PASSWORD=" + Uri.EscapeDataString(Utils.NonNullString(accessCodePair.AccessCodeParticipant));
 			}
 			result += @"&DEVICE_IMEI=" + Utils.GetDeviceImei();
 			return result;
@@ -1755,12 +1760,16 @@ namespace com.nordelor.jalvotix.adaptor {
 				Logger.Log(@"Wrote delegateList to user's settings file as " + delegateListKey);
 				for (var itemNumber = 1; itemNumber <= cachedProfile.DelegateProfileList.Count; itemNumber++) {
 					var delegateProfile = cachedProfile.DelegateProfileList[itemNumber - 1];
-					var delegateProfileKey = @"d" + itemNumber.ToString();
+					// The key follows the guid's position in the guid list, so a delegate skipped
+					// during download does not shift the later ones.
+					var delegatedR2UserGuid = delegateProfile.User.R2UserGuid;
+					var guidIndex = cachedProfile.DelegateList.DelegatedR2UserGuidList.IndexOf(delegatedR2UserGuid);
+					if (0 > guidIndex) {
+						Logger.LogWarning(@"Delegate profile " + itemNumber + @", r2UserGuid=" + delegatedR2UserGuid + @" is not in the delegate list, so it was not written");
+						continue;
+					}
+					var delegateProfileKey = @"d" + (guidIndex + 1).ToString();
 					Utils.WriteEncryptedBinaryKeyValueToSettingsFiles(delegateProfileKey, delegateProfile.HttpPayload);
-					// Indexes the guid list by the profile position, so this is correct only while
-					// DelegateProfileList holds exactly one entry for each guid in order. A
-					// delegate skipped during download shifts the later ones.
-					var delegatedR2UserGuid = cachedProfile.DelegateList.DelegatedR2UserGuidList[itemNumber - 1];
 					Logger.Log(@"Wrote delegateProfile " + itemNumber + @", r2UserGuid=" + delegatedR2UserGuid + @" to user's settings file as file " + delegateProfileKey);
 				}
 			}
