@@ -291,14 +291,14 @@ namespace Enterprise.Tests
             host.Click(BrandConstants.EXPL_TBAR_BUTTON_NAME_MODIFY_CONF_SETTINGS);
             host.Click(BrandConstants.EXPL_TBAR_BUTTON_NAME_VIEW_CALL_HISTORY);
             host.Click(BrandConstants.EXPL_TBAR_BUTTON_NAME_MANAGE_DELEGATES);
-            host.WaitFor(() => host.BrowserUrls().Count(u => u.Contains("np=/tioman/")) >= 3, "the account pages");
+            host.WaitFor(() => host.BrowserUrls().Count(u => u.Contains("np=%2Ftioman%2F")) >= 3, "the account pages");
             string[] urls = host.BrowserUrls();
             Assert.Contains(BrandConstants.DEFAULT_SUPPORT_LINK, urls);
             Assert.Contains(BrandConstants.DEFAULT_UI_SCREEN_URL_EULA, urls);
             Assert.Contains(BrandConstants.DEFAULT_PRIVACY_POLICY_URL, urls);
             foreach (string page in new[] { "/tioman/settings", "/tioman/history", "/tioman/delegates" })
             {
-                string url = urls.Last(u => u.EndsWith("np=" + page));
+                string url = urls.Last(u => u.EndsWith("np=" + Uri.EscapeDataString(page)));
                 Assert.Contains("Signed in as alice@example.com", new WebClient().DownloadString(url));
             }
         }

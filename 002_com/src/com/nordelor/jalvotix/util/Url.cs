@@ -67,7 +67,7 @@ namespace com.nordelor.jalvotix.util
 				this.urlString = this.urlString + "?";
 			}
 
-			this.urlString = this.urlString + name + "=" + value;
+			this.urlString = this.urlString + name + "=" + (value == null ? string.Empty : Uri.EscapeDataString(value));
 			this.hasParams = true;
 		}
 	}
