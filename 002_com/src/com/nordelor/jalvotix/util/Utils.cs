@@ -68,7 +68,7 @@ namespace com.nordelor.jalvotix.util
 						string val = null;
 						int offsetVal = 0;
 						foundEquals = arg_Response.IndexOf('=', dataIndx);
-						if(foundEquals > 0)
+						if(foundEquals >= 0)
 						{
 						    name = arg_Response.Substring(dataIndx,foundEquals - dataIndx);
 							foundEquals++;
