@@ -42,8 +42,8 @@ namespace com.nordelor.jalvotix.adaptor
         }
 
         /// <summary>
-        /// A wrapper that fails during construction leaves null here, yet the list still gets that
-        /// null, and later loops dereference it.
+        /// A wrapper that fails during construction leaves null here, and that null is not added
+        /// to the list.
         /// </summary>
         internal static void AddExplorer(Explorer explorer)
         {
@@ -63,7 +63,8 @@ namespace com.nordelor.jalvotix.adaptor
 
                 // Added even when toolbar creation threw, so a partly built wrapper still receives
                 // visibility updates.
-                explorerWrapperList.Add(wrapper);
+                if (wrapper != null)
+                    explorerWrapperList.Add(wrapper);
             }
             else
             {
