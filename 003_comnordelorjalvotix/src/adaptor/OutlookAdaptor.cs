@@ -967,9 +967,8 @@ namespace com.nordelor.jalvotix.adaptor
                 for (int jCounter = 1; jCounter < (defaultContacts.Items.Count + 1); jCounter++)
                 {
                     // Outlook collections are 1-based, which is why jCounter starts at 1. An item
-                    // that is not a ContactItem makes this cast throw. That ends the whole search
-                    // through the catch, and null is returned.
-                    contactItem = (ContactItem)defaultContacts.Items[jCounter];
+                    // that is not a ContactItem gives null here and is skipped.
+                    contactItem = defaultContacts.Items[jCounter] as ContactItem;
                     if (contactItem != null)
                     {
                         homePhoneNumber = Utils.GetRightToLeftPhoneString(contactItem.HomeTelephoneNumber);
