@@ -237,12 +237,12 @@ namespace com.nordelor.jalvotix.forms
 
                     // A heading is added each time the owner GUID differs from the previous listed
                     // conference. One owner's conferences must be adjacent to share a heading.
-                    // ownerIndex counts groups from 1 and is compared with the drop-down position
-                    // (1 = me, then delegators).
+                    // ownerIndex is the owner's drop-down position (1 = me, then delegators) and is
+                    // compared with the drop-down selection.
                     if (conference.OwnerR2UserGuid != conferenceOwner && isDelegateConferenceAvailable)
                     {
                         conferenceOwner = conference.OwnerR2UserGuid;
-                        ownerIndex++;
+                        ownerIndex = conference.IsDelegatedToMe ? conferenceOwnerList.IndexOf(conference.OwnerDisplayName, 2) : 1;
 
                         string heading = labelShowWhat.Text + "  " + conference.OwnerDisplayName;
                         addOwnerHeadingToListView(heading, conferenceIndex, ownerIndex);
