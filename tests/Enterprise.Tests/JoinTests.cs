@@ -55,7 +55,7 @@ namespace Enterprise.Tests
         }
 
         // A logged-in profile with one conference and two company numbers.
-        private static void LogIn(string projectCodePrompt, Brand brand = null)
+        private static void LogIn(string projectCodePrompt, Brand brand = null, string dialoutOnNet = "1")
         {
             File.Delete(OpenedUrls);
             brand = brand ?? new Brand();
@@ -65,7 +65,7 @@ namespace Enterprise.Tests
             OrionAdaptor.CachedProfile = new OrionProfile("<root><databag name=\".\">" + E("STATUS", "200")
                 + Bag("UC", E("DISPLAY_NAME_USER", "Alice"), E("R2USER_GUID", "u-1"), E("IETF_RFC4646", "en-US"), E("E164_WORK", "15550142001"))
                 + Bag("XP", Bag("CLIENTPACK", E("WEBCLIENT_HOST", "http://webclient.test"), E("WEBCLIENT_PATH", "/join?dn=$dn&nam=$nam&pc=$pc&lg=$lg")),
-                    Bag("USERCAP", E("FEATURE_PROJECT_CODE_PROMPT", projectCodePrompt), E("DIALOUT_ONNET", "1")))
+                    Bag("USERCAP", E("FEATURE_PROJECT_CODE_PROMPT", projectCodePrompt), E("DIALOUT_ONNET", dialoutOnNet)))
                 + Bag("CC", E("_CONFERENCE_COUNT", "1"), Bag("CONF[1]", E("CONFERENCE_NAME", "Weekly"), E("ACCESSCODE_LEADER", "1111"),
                     E("ACCESSCODE_PARTICIPANT", "2222"), E("R2CONF_GUID", "c-1"), E("GUID_JOIN_LEADER", "lg-1"), E("_DIALIN_COUNT", "0")))
                 + Bag("JF", E("_JOIN_FROM_COUNT", "2"))
@@ -311,6 +311,19 @@ namespace Enterprise.Tests
             SelectRow(choose, "listViewJoinNumbers", "Cell");
             using (Answer(f => f.DialogResult = DialogResult.Yes)) Click(choose, "buttonDelete");
             Assert.Equal("<PersonalNumbers />", Utils.ReadEncryptedBinaryValueFromSettingsFiles("j"));
+            choose.Close();
+
+            // an On-Net number kept from when the profile allowed it is hidden, and a row after it deletes its own number
+            EditableJoinNumber.ManuallyAddedNumberList.Add(new EditableJoinNumber("Bridge", "local:", "1234"));
+            EditableJoinNumber.ManuallyAddedNumberList.Add(new EditableJoinNumber("Cell", "44", "7700900123"));
+            EditableJoinNumber.WriteManuallyAddedNumbersToSettingsFiles();
+            LogIn("skip", dialoutOnNet: "0");
+            choose = NewForm("FrmChooseNumber", OrionAdaptor.CachedProfile.ConferenceList[0], Constants.BRANDING.MISALIN);
+            choose.Show();
+            SelectRow(choose, "listViewJoinNumbers", "Cell");
+            using (Answer(f => f.DialogResult = DialogResult.Yes)) Click(choose, "buttonDelete");
+            Assert.Contains("local:1234", Utils.ReadEncryptedBinaryValueFromSettingsFiles("j"));
+            Assert.DoesNotContain("447700900123", Utils.ReadEncryptedBinaryValueFromSettingsFiles("j"));
         });
     }
 }

@@ -224,8 +224,9 @@ namespace com.nordelor.jalvotix.forms
         {
             // This count covers every row added so far: the three my-number rows plus the
             // profile's company numbers. Edit, delete and selection code converts a list index to
-            // a ManuallyAddedNumberList index by subtracting it. That only works while the manual
-            // rows are appended after all server rows, in the same order as the manual list.
+            // a ManuallyAddedNumberList index by counting the shown manual entries after it. That
+            // only works while the manual rows are appended after all server rows, in the same
+            // order as the manual list.
             this.serverNumbersCount = listViewJoinNumbers.Items.Count;
             EditableJoinNumber.ReadManuallyAddedNumbersFromSettingsFiles();
             foreach (EditableJoinNumber ejn in EditableJoinNumber.ManuallyAddedNumberList)
@@ -233,7 +234,7 @@ namespace com.nordelor.jalvotix.forms
                 bool showNumber = true;
                 // On-Net entries are left out of the list when the profile's DialoutOnNet
                 // capability is 0.
-                if (ejn.E164.StartsWith("local:") && OrionAdaptor.CachedProfile.XpUserCap.DialoutOnNet == 0)
+                if (!isManualNumberShown(ejn))
                 {
                     showNumber = false;
                 }
@@ -242,6 +243,56 @@ namespace com.nordelor.jalvotix.forms
                     addNumberToListView(ejn.DisplayName, ejn.E164, lvgCompanyNumbers);
                 }
             }
+        }
+
+        /// <summary>
+        /// Whether a manually added number gets a row in the list.
+        /// </summary>
+        private static bool isManualNumberShown(EditableJoinNumber ejn)
+        {
+            return !(ejn.E164.StartsWith("local:") && OrionAdaptor.CachedProfile.XpUserCap.DialoutOnNet == 0);
+        }
+
+        /// <summary>
+        /// Converts a list row to a ManuallyAddedNumberList index; negative for server rows.
+        /// </summary>
+        private int manualIndexForRow(int listPos)
+        {
+            var list = EditableJoinNumber.ManuallyAddedNumberList;
+            int row = this.serverNumbersCount;
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (isManualNumberShown(list[i]))
+                {
+                    if (row == listPos)
+                    {
+                        return i;
+                    }
+                    row++;
+                }
+            }
+            return listPos - this.serverNumbersCount;
+        }
+
+        /// <summary>
+        /// Converts a ManuallyAddedNumberList index to a list row; -1 when it has no row.
+        /// </summary>
+        private int rowForManualIndex(int manualIndex)
+        {
+            var list = EditableJoinNumber.ManuallyAddedNumberList;
+            if (manualIndex < 0 || manualIndex >= list.Count || !isManualNumberShown(list[manualIndex]))
+            {
+                return -1;
+            }
+            int row = this.serverNumbersCount;
+            for (int i = 0; i < manualIndex; i++)
+            {
+                if (isManualNumberShown(list[i]))
+                {
+                    row++;
+                }
+            }
+            return row;
         }
 
         /// <summary>
@@ -404,7 +455,7 @@ namespace com.nordelor.jalvotix.forms
                     // list row is 6.
                     int listPos = EditableJoinNumber.ManuallyAddedNumberList.FindIndex(this.IsNewOrEditedJoinNumber);
                     //adjust for preceding server set numbers in total list
-                    listPos += this.serverNumbersCount;
+                    listPos = rowForManualIndex(listPos);
 
                     // The rebuild below calls ReadManuallyAddedNumbersFromSettingsFiles, so the
                     // list has to be written first or the new entry would not appear in the
@@ -483,7 +534,7 @@ namespace com.nordelor.jalvotix.forms
                     // This turns a list row into a manual-list index. Example: row 7 with 5 server
                     // rows gives manual index 2. A negative result means the row is a server row,
                     // which is never removed.
-                    int manuallyAddedNumberIndex = listPos - this.serverNumbersCount;
+                    int manuallyAddedNumberIndex = manualIndexForRow(listPos);
                     if (manuallyAddedNumberIndex >= 0)
                     {
                         EditableJoinNumber element = EditableJoinNumber.ManuallyAddedNumberList[manuallyAddedNumberIndex];
@@ -596,9 +647,9 @@ namespace com.nordelor.jalvotix.forms
                 else
                 {
                     isServerSet = false;
-                    // Manual rows are edited in place in the shared list, at the row index minus
-                    // serverNumbersCount.
-                    selectedJoinNumber = EditableJoinNumber.ManuallyAddedNumberList[listPos - serverNumbersCount];
+                    // Manual rows are edited in place in the shared list, at the manual index for
+                    // the row.
+                    selectedJoinNumber = EditableJoinNumber.ManuallyAddedNumberList[manualIndexForRow(listPos)];
                 }
                 try
                 {
@@ -635,14 +686,14 @@ namespace com.nordelor.jalvotix.forms
                         }
                         else //if the selected item was manually set then update the json first, then the list, and set the selection after the edit - to the changed number
                         {
-                            EditableJoinNumber.ManuallyAddedNumberList[listPos - serverNumbersCount] = frmAddOrEditNumber.NewOrEditedJoinNumber;
+                            EditableJoinNumber.ManuallyAddedNumberList[manualIndexForRow(listPos)] = frmAddOrEditNumber.NewOrEditedJoinNumber;
                             //sort the manualy added numbers - and then calc the newly selected index in the list - this is not very efficient on large lists...
                             EditableJoinNumber.ManuallyAddedNumberList.Sort();
                             EditableJoinNumber.WriteManuallyAddedNumbersToSettingsFiles();
 
                             listPosAfterEdit = EditableJoinNumber.ManuallyAddedNumberList.FindIndex(this.IsNewOrEditedJoinNumber);
                             //adjust for preceding server set numbers in total list
-                            listPosAfterEdit += this.serverNumbersCount;
+                            listPosAfterEdit = rowForManualIndex(listPosAfterEdit);
                         }
 
                         initialiseListOfNumbers();
