@@ -95,9 +95,19 @@ namespace R2ClientNotificationLib
                 {
                     // The sender puts the serialized JSON into the message as a string, so the
                     // body must be read back as a String.
-                    String messageBody = brokeredMessage.GetBody<String>();
-                    Event theEvent = JsonConvert.DeserializeObject<Event>(messageBody);
-                    callback(theEvent);
+                    try
+                    {
+                        String messageBody = brokeredMessage.GetBody<String>();
+                        Event theEvent = JsonConvert.DeserializeObject<Event>(messageBody);
+                        callback(theEvent);
+                    }
+                    catch (Exception ex)
+                    {
+                        Event error = new Event();
+                        error.TS = DateTime.Now.ToString();
+                        error.Message = JObject.FromObject(ex);
+                        onErrorCallbackHandler?.Invoke(error);
+                    }
                 });
             }
             
@@ -263,15 +273,9 @@ namespace R2ClientNotificationLib
                     // TTL is in seconds, e.g. 90 becomes 00:01:30.
                     bm.TimeToLive = new TimeSpan(0, 0, theEvent.TTL);
                 }
-                // The send is not awaited, so the exception rethrown in the continuation never
-                // reaches the caller of sendMessage.
-                queueClient.SendAsync(bm).ContinueWith((t) =>
-                {
-                    if (t.Exception != null)
-                    {
-                        throw t.Exception.Flatten();
-                    }
-                });
+                // The send completes before returning, so a failure reaches the caller of
+                // sendMessage.
+                queueClient.SendAsync(bm).GetAwaiter().GetResult();
             }
             else if (clientConfig.NotificationMethod == NotificationMethod.RDS)
             {
