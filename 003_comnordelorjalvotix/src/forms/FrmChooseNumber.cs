@@ -755,7 +755,7 @@ namespace com.nordelor.jalvotix.forms
                 // "44207946", and "On-Net:1234" becomes "1234". An empty result means the row has
                 // no number, so joining is refused.
                 string displayNumberDigitsOnly = Utils.StripDisallowedChars(displayNumberWithNonDigits, "1234567890");
-                //Feature #6658 param checks -start
+                //param checks - start
                 SetDisplayName(lvi.SubItems[0].Text);
                 // JoinE164 keeps the displayed form, including its "+" or "On-Net:" prefix, not
                 // the digits-only string.
@@ -807,7 +807,7 @@ namespace com.nordelor.jalvotix.forms
                         // The form is hidden, not closed, so the caller can still read
                         // DialogResult, JoinDisplayName and JoinE164.
                         this.Hide();
-                        //Feature #6658 param checks - end
+                        //param checks - end
                     }
                 }
                 else

@@ -478,7 +478,7 @@ namespace com.nordelor.jalvotix.adaptor
             catch (WebException webEx)
             {
                 Logger.LogException("Caught WebException when polling the CsaServer", webEx);
-                // D-101: If we know there had been an error when attempting to communicate with the CSA server, we poll more frequently by setting the OverrideCsaPollInterval and using that in sleepBetweenCsaServerPolls
+                // If we know there had been an error when attempting to communicate with the CSA server, we poll more frequently by setting the OverrideCsaPollInterval and using that in sleepBetweenCsaServerPolls
                 try
                 {
                     // After a network error, the error interval replaces the poll interval. A

@@ -314,7 +314,7 @@ namespace com.nordelor.jalvotix.cfg {
         // Invite Template Related Constants
         // =========================================================
 
-        public const string INVITE_TEMPLATE_DIAL_IN_INFO = "<<DIAL_IN_INFORMATION>>";  // This is legacy deprecated value as of CLIENT-5400
+        public const string INVITE_TEMPLATE_DIAL_IN_INFO = "<<DIAL_IN_INFORMATION>>";  // This is legacy deprecated value
         /// <summary>
         /// This token is treated the same as DIAL_IN_INFORMATION, so template code should handle
         /// both tokens the same way.

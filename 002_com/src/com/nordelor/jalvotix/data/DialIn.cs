@@ -27,7 +27,7 @@ namespace com.nordelor.jalvotix.data {
         /// </summary>
         private const string CREATE_TS = "____CREATE_TS";
 
-        private const string DNR_VCF_UF1 = "DNR_VCF_UF1"; // Bug 34275: Available number added to dial-in list for SYRIVO SAP
+        private const string DNR_VCF_UF1 = "DNR_VCF_UF1"; // Available number added to dial-in list for SYRIVO SAP
 
         private const string DNRG_TYPE_ID = "DNRG_TYPE_ID";
 
