@@ -67,21 +67,21 @@ namespace com.nordelor.jalvotix.cfg
         #region Constants - branding
 
         // End branding points
-        public static string PARTNER_URI { get { string x = String.Empty; x = "com.misalin"; return x; } }
-        public static string BRAND { get { string x = String.Empty; x = "misalin"; return x; } }
+        public static string PARTNER_URI { get { return "com.misalin"; } }
+        public static string BRAND { get { return "misalin"; } }
 
         // Login Screen
-        public static Color LOGIN_MESSAGE_HIGHLIGHT_COLOUR { get { Color x = Color.Transparent; x = Color.FromArgb(214, 32, 44); return x; } }
-        public static Color LOGIN_MESSAGE_FORGOT_PASSWORD { get { Color x = Color.Transparent; x = Color.FromArgb(46, 153, 206); return x; } }
+        public static Color LOGIN_MESSAGE_HIGHLIGHT_COLOUR { get { return Color.FromArgb(214, 32, 44); } }
+        public static Color LOGIN_MESSAGE_FORGOT_PASSWORD { get { return Color.FromArgb(46, 153, 206); } }
 
         // Conference dialog
-        public static string CHOOSE_CONFERENCE_VERB_TAG { get { string x = String.Empty; x = "<<VERB>>"; return x; } }
-        public static string CHOOSE_CONFERENCE_BTN_NAME_TAG { get { string x = String.Empty; x = "<<BTN_NAME>>"; return x; } }
+        public static string CHOOSE_CONFERENCE_VERB_TAG { get { return "<<VERB>>"; } }
+        public static string CHOOSE_CONFERENCE_BTN_NAME_TAG { get { return "<<BTN_NAME>>"; } }
 
         // Join Dialog
-        public static Color LIST_VIEW_BACKGROUND_COLOUR_NORMAL { get { Color x = Color.Transparent; x = Color.FromArgb(0xFF, 0xFF, 0xFF); return x; } }
-        public static Color LIST_VIEW_BACKGROUND_COLOUR_HIGHLIGHTED { get { Color x = Color.Transparent; x = Color.FromArgb(0xE4, 0xE4, 0xE4); return x; } }
-        public static string DEFAULT_URL_FORGOT_PASSWORD { get { string x = String.Empty; x = "https://my.conference-provider.example/v2/forgotpassword.aspx"; return x; } }
+        public static Color LIST_VIEW_BACKGROUND_COLOUR_NORMAL { get { return Color.FromArgb(0xFF, 0xFF, 0xFF); } }
+        public static Color LIST_VIEW_BACKGROUND_COLOUR_HIGHLIGHTED { get { return Color.FromArgb(0xE4, 0xE4, 0xE4); } }
+        public static string DEFAULT_URL_FORGOT_PASSWORD { get { return "https://my.conference-provider.example/v2/forgotpassword.aspx"; } }
 
         /// <summary>
         /// Returns the primary provisioning host for the given environment. Any environment value
@@ -136,17 +136,17 @@ namespace com.nordelor.jalvotix.cfg
         }
 
         // Privacy Policy link
-        public static string DEFAULT_PRIVACY_POLICY_URL { get { string x = String.Empty; x = "http://conference-provider.example/privacy.html"; return x; } }
+        public static string DEFAULT_PRIVACY_POLICY_URL { get { return "http://conference-provider.example/privacy.html"; } }
 
         // "Not a customer? Click here to find out more"
-        public static string URL_WHAT_IS_MISALIN_ON_OUTLOOK { get { string x = String.Empty; x = "http://conference-provider.example/get-apps.html"; return x; } }
+        public static string URL_WHAT_IS_MISALIN_ON_OUTLOOK { get { return "http://conference-provider.example/get-apps.html"; } }
 
         // Autofill code
-        public static string ALLOWED_CHARS_IN_JOIN_NUMBER { get { string x = String.Empty; x = " 1234567890([])-.x,"; return x; } }
-        public static string DIALLABLE_CHARS { get { string x = String.Empty; x = "1234567890x,"; return x; } }
+        public static string ALLOWED_CHARS_IN_JOIN_NUMBER { get { return " 1234567890([])-.x,"; } }
+        public static string DIALLABLE_CHARS { get { return "1234567890x,"; } }
 
         // Account Setup Wizard - Special Optionals
-        public static string DEFAULT_UI_SCREEN_URL_EULA { get { string x = String.Empty; x = "http://www.conference-provider.example/eula.html"; return x; } }
+        public static string DEFAULT_UI_SCREEN_URL_EULA { get { return "http://www.conference-provider.example/eula.html"; } }
 
 
         public static string DEFAULT_SUPPORT_LINK { get { return @"http://conference-provider.example/support/contact-support/"; } }
