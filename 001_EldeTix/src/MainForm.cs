@@ -443,9 +443,9 @@ namespace EldeTix
         {
             // The child controls are toggled as well as the panel, so the buttons inside follow
             // the panel's state.
-            foreach (Control figure in mainForm.panelCheckOutlookBeforeInstallation.Controls)
+            foreach (Control control in mainForm.panelCheckOutlookBeforeInstallation.Controls)
             {
-                figure.Visible = isShown;
+                control.Visible = isShown;
             }
 
             if (isShown)

@@ -23,12 +23,12 @@ namespace EldeTix
         {
             Prerequisites = new List<Prerequisites.Prerequisite>();
 
-            Prerequisites.Prerequisite installer = new Prerequisites.NET_4_5(is64BitOperatingSystem);
-            Prerequisites.Add(installer);
-            installer = new Prerequisites.VSTO_Prerequisite_X86(is64BitOperatingSystem);
-            Prerequisites.Add(installer);
-            installer = new Prerequisites.VSTO_Prerequisite_X64(is64BitOperatingSystem);
-            Prerequisites.Add(installer);
+            Prerequisites.Prerequisite prerequisite = new Prerequisites.NET_4_5(is64BitOperatingSystem);
+            Prerequisites.Add(prerequisite);
+            prerequisite = new Prerequisites.VSTO_Prerequisite_X86(is64BitOperatingSystem);
+            Prerequisites.Add(prerequisite);
+            prerequisite = new Prerequisites.VSTO_Prerequisite_X64(is64BitOperatingSystem);
+            Prerequisites.Add(prerequisite);
         }
 
         public void checkRequiredPrerequisites()
