@@ -85,7 +85,7 @@ namespace R2ClientNotificationLib
                 // Calling OnMessage again replaces the timer without disposing the old one, so the
                 // earlier poller keeps firing until it is collected.
                 poller = new Timer(poll);
-                poller.Change(0, 3000);
+                poller.Change(0, Constants.CheckRDSQueuePoolInterval);
             }
             else if(queueClient!=null)
             {
@@ -162,8 +162,7 @@ namespace R2ClientNotificationLib
                         {
                             try
                             {
-                                Event theEvent = new Event();
-                                theEvent = JsonConvert.DeserializeObject<Event>(responseValue);
+                                Event theEvent = JsonConvert.DeserializeObject<Event>(responseValue);
                                 // Events whose names are not subscribed are already removed from
                                 // the queue by the DELETE and are discarded here.
                                 if (clientConfig.ListOfEvents.Contains(theEvent.Name))
