@@ -19,13 +19,13 @@ namespace com.nordelor.JALVOTIX_Tioman_Credential_Hasher
 
         public string getEncryptedToken() 
         {
-            string temp = "";
+            string plainToken = "";
             DateTime startTime = System.DateTime.UtcNow;
-            temp += startTime.ToString("HH:mm:ss") + ";" + leaderCode + ";" + participantCode + ";";
-            temp += startTime.ToString("yyyy-MM-dd") + ";" + loginAlias + ";" + startTime.ToString("fff");
+            plainToken += startTime.ToString("HH:mm:ss") + ";" + leaderCode + ";" + participantCode + ";";
+            plainToken += startTime.ToString("yyyy-MM-dd") + ";" + loginAlias + ";" + startTime.ToString("fff");
 
             TripleDesEncryption desEncrypter = new TripleDesEncryption(new Data(DEFAULT_KEY));
-            Data encryptedData = desEncrypter.Encrypt(new Data(temp));
+            Data encryptedData = desEncrypter.Encrypt(new Data(plainToken));
 
             string hexString = encryptedData.getHexString();
             return hexString;

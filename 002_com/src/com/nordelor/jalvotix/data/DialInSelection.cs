@@ -22,15 +22,15 @@ namespace com.nordelor.jalvotix.data
             try
             {
                 XmlElement rootElement;
-                var savedSelectionsEncryptedXmlString = Utils.ReadEncryptedBinaryValueFromSettingsFiles("s");
-                if (string.IsNullOrEmpty(savedSelectionsEncryptedXmlString))
+                var savedSelectionsXml = Utils.ReadEncryptedBinaryValueFromSettingsFiles("s");
+                if (string.IsNullOrEmpty(savedSelectionsXml))
                 {
                     rootElement = savedSelectionsXmlDocument.CreateElement(TAG_ROOT);
                     savedSelectionsXmlDocument.AppendChild(rootElement);
                 }
                 else
                 {
-                    savedSelectionsXmlDocument.LoadXml(savedSelectionsEncryptedXmlString);
+                    savedSelectionsXmlDocument.LoadXml(savedSelectionsXml);
                     rootElement = (XmlElement)savedSelectionsXmlDocument.SelectSingleNode(TAG_ROOT);
                 }
                 foreach (var conference in conferenceList)
@@ -167,15 +167,15 @@ namespace com.nordelor.jalvotix.data
             try
             {
                 XmlElement rootElement;
-                var savedSelectionsEncryptedXmlString = Utils.ReadEncryptedBinaryValueFromSettingsFiles("s");
-                if (string.IsNullOrEmpty(savedSelectionsEncryptedXmlString))
+                var savedSelectionsXml = Utils.ReadEncryptedBinaryValueFromSettingsFiles("s");
+                if (string.IsNullOrEmpty(savedSelectionsXml))
                 {
                     rootElement = savedSelectionsXmlDocument.CreateElement(TAG_ROOT);
                     savedSelectionsXmlDocument.AppendChild(rootElement);
                 }
                 else
                 {
-                    savedSelectionsXmlDocument.LoadXml(savedSelectionsEncryptedXmlString);
+                    savedSelectionsXmlDocument.LoadXml(savedSelectionsXml);
                     rootElement = (XmlElement)savedSelectionsXmlDocument.SelectSingleNode(TAG_ROOT);
                 }
                 var conferenceId = conferenceToSave.R2ConfGuid;

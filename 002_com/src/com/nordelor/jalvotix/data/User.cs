@@ -19,11 +19,7 @@ namespace com.nordelor.jalvotix.data {
         private const string ISO3166_3 = "ISO3166_3";
         private const string R2USER_GUID = "R2USER_GUID";
         private const string USER_STATUS_ID = "USER_STATUS_ID";
-        /// <summary>
-        /// The constant is named UKF_USER but its value is "UFK_USER"; the value is the key looked
-        /// up, and UfkUser is filled from it.
-        /// </summary>
-        private const string UKF_USER = "UFK_USER";
+        private const string UFK_USER = "UFK_USER";
 
         private string displayNameUser = string.Empty;
         private string displayTitle = string.Empty;
@@ -75,7 +71,7 @@ namespace com.nordelor.jalvotix.data {
                 iso3166_3 = OrionXmlHelper.GetSubAttributeElementStringValue(ucXml, ISO3166_3);
                 r2UserGuid = OrionXmlHelper.GetSubAttributeElementStringValue(ucXml, R2USER_GUID);
                 userStatusId = OrionXmlHelper.GetSubAttributeElementStringValue(ucXml, USER_STATUS_ID);
-                ufkUser = OrionXmlHelper.GetSubAttributeElementStringValue(ucXml, UKF_USER);
+                ufkUser = OrionXmlHelper.GetSubAttributeElementStringValue(ucXml, UFK_USER);
             }
         }
     }

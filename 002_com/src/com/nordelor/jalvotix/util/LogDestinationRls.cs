@@ -117,9 +117,9 @@ namespace com.nordelor.jalvotix.util
             this.rlsServerHostName = brand.RlsServer;
         }
 
-        private static void DoWork(object sender)
+        private static void DoWork(object state)
         {
-            LogData logData = (LogData)sender;
+            LogData logData = (LogData)state;
             if (null != logData)
             {
                 try

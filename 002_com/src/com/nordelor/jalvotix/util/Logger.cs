@@ -71,27 +71,27 @@ namespace com.nordelor.jalvotix.util
 
         public static void Start()
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Start();
+                destination.Start();
             }
         }
 
         public static void Stop()
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Stop();
+                destination.Stop();
             }
         }
 
         public static void Log(string msg)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
                 // Plain messages are always sent at Debug level, so destinations that do not
                 // accept Debug drop them.
-                temp.Log(msg, Constants.LogLevel.Debug);
+                destination.Log(msg, Constants.LogLevel.Debug);
             }
         }
 
@@ -100,66 +100,66 @@ namespace com.nordelor.jalvotix.util
             // Zero or negative ticks log nothing.
             if (0 < ticksRemaining)
             {
-                foreach (ILogDestination temp in logDestinations)
+                foreach (ILogDestination destination in logDestinations)
                 {
-                    temp.Log(msg, Constants.LogLevel.Debug);
+                    destination.Log(msg, Constants.LogLevel.Debug);
                 }
             }
         }
 
         public static void Log(LogData argLogData)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Log(argLogData, Constants.LogLevel.Debug);
+                destination.Log(argLogData, Constants.LogLevel.Debug);
             }
         }
 
         public static void Log(string msg, Constants.LogLevel logLevel)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Log(msg, logLevel);
+                destination.Log(msg, logLevel);
             }
         }
 
         public static void Log(LogData argLogData, Constants.LogLevel logLevel)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Log(argLogData, logLevel);
+                destination.Log(argLogData, logLevel);
             }
         }
 
         public static void LogException(string msg, Exception ex)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Log(msg, Constants.LogLevel.Exception, ex);
+                destination.Log(msg, Constants.LogLevel.Exception, ex);
             }
         }
 
         public static void LogException(Exception ex)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Log("[no msg]", Constants.LogLevel.Exception, ex);
+                destination.Log("[no msg]", Constants.LogLevel.Exception, ex);
             }
         }
 
         public static void LogWarning(string msg)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Log(msg, Constants.LogLevel.Warn);
+                destination.Log(msg, Constants.LogLevel.Warn);
             }
         }
 
         public static void LogWarning(string msg, Exception ex)
         {
-            foreach (ILogDestination temp in logDestinations)
+            foreach (ILogDestination destination in logDestinations)
             {
-                temp.Log(msg, Constants.LogLevel.Warn, ex);
+                destination.Log(msg, Constants.LogLevel.Warn, ex);
             }
         }
 
@@ -227,44 +227,44 @@ namespace com.nordelor.jalvotix.util
                 // empty result.
                 if (4 < stackTrace.FrameCount)
                 {
-                    string unknownClass = "[UnknownClass]";
+                    string className = "[UnknownClass]";
                     StackFrame stackFrame = stackTrace.GetFrame(4);
 
                     if (string.Empty != Utils.NonNullString(stackFrame.GetMethod().DeclaringType.Name))
                     {
-                        unknownClass = stackFrame.GetMethod().DeclaringType.Name;
+                        className = stackFrame.GetMethod().DeclaringType.Name;
 
                         // When frame 4 is still the destination type itself, frame 5 is used to
                         // reach the real caller.
-                        if (unknownClass == callerType.Name)
+                        if (className == callerType.Name)
                         {
                             if (5 < stackTrace.FrameCount)
                             {
                                 stackFrame = stackTrace.GetFrame(5); // we found ourselves in the Logger method call chain, with of the Logger type, go one higher
-                                unknownClass = stackFrame.GetMethod().DeclaringType.Name;
+                                className = stackFrame.GetMethod().DeclaringType.Name;
                             }
                         }
                     }
 
-                    result = result + unknownClass + "\t";
+                    result = result + className + "\t";
 
-                    string unknownMethod = "[UnknownMethod]";
+                    string methodName = "[UnknownMethod]";
                     if (string.Empty != Utils.NonNullString(stackFrame.GetMethod().Name))
                     {
-                        unknownMethod = stackFrame.GetMethod().Name;
+                        methodName = stackFrame.GetMethod().Name;
                     }
 
-                    result = result + unknownMethod + "\t";
+                    result = result + methodName + "\t";
 
-                    string unknownLine = string.Empty;
+                    string lineText = string.Empty;
                     // Zero means no line information (no symbols), so the field is left empty
                     // rather than "line 0".
                     if (0 != stackFrame.GetFileLineNumber())
                     {
-                        unknownLine = "line " + stackFrame.GetFileLineNumber().ToString();
+                        lineText = "line " + stackFrame.GetFileLineNumber().ToString();
                     }
 
-                    result = result + unknownLine;
+                    result = result + lineText;
                 }
             }
             catch

@@ -97,23 +97,23 @@ namespace com.nordelor.jalvotix.util
              * Windows Server 2008 R2       6.1     2     Win32NT
              * Windows 7                    6.1     2     Win32NT
             */
-            string aosLabel = string.Empty;
+            string osName = string.Empty;
 
             if (os.Platform == PlatformID.Win32Windows) {
                 switch (vs.Minor) {
                     case 0:
-                        aosLabel = "Win95";
+                        osName = "Win95";
                         break;
                     case 10:
                         // Revision is an int, so its string form never equals "2222A" and this
                         // branch always yields "Win98".
                         if (vs.Revision.ToString() == "2222A")
-                            aosLabel = "Win98SE";
+                            osName = "Win98SE";
                         else
-                            aosLabel = "Win98";
+                            osName = "Win98";
                         break;
                     case 90:
-                        aosLabel = "WinMe";
+                        osName = "WinMe";
                         break;
                 }
             }
@@ -121,29 +121,29 @@ namespace com.nordelor.jalvotix.util
             if (os.Platform == PlatformID.Win32NT) {
                 switch (vs.Major) {
                     case 3:
-                        aosLabel = "NT3.51";
+                        osName = "NT3.51";
                         break;
                     case 4:
-                        aosLabel = "NT4";
+                        osName = "NT4";
                         break;
                     case 5: 
                         if (vs.Minor == 0)
-                            aosLabel = "W2K";
+                            osName = "W2K";
                         else 
-                            aosLabel = "XP";
+                            osName = "XP";
                         break;
                     // Every 6.x minor other than 0 is labelled Win7, so later versions reporting
                     // 6.2 or 6.3 also read as Win7.
                     case 6:
                         if (vs.Minor == 0)
-                            aosLabel = "Vista";
+                            osName = "Vista";
                         else
-                            aosLabel = "Win7";
+                            osName = "Win7";
                         break;
                 }
             }
 
-            return aosLabel;
+            return osName;
         }
 
         /// <summary>
