@@ -118,7 +118,7 @@ namespace com.nordelor.JALVOTIX_Tioman_Credential_Hasher
             try
             {
                 // An odd trailing digit is dropped, e.g. "ABC" gives one byte 0xAB.
-                int count = Convert.ToInt32(val.Length / 2);
+                int count = val.Length / 2;
                 byte[] bytes = new byte[count];
                 for (int i = 0; i < count; i++)
                 {

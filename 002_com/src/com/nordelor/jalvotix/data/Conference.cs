@@ -252,9 +252,9 @@ namespace com.nordelor.jalvotix.data
 						XmlNode    dialInXmlElement  = OrionXmlHelper.GetObjectElement( profileXmlElement, dialInArrayString );
 						DialIn     anotherDialInNumber = new DialIn( dialInXmlElement );
 						switch( anotherDialInNumber.DnrgTypeId ) {
-							case 100:  availableDialInList.Add( anotherDialInNumber );   break;
-							case 120:  defaultDialInList.Add( anotherDialInNumber );     break;
-							case 110:  primaryDialInList.Add( anotherDialInNumber );     break;
+							case DialIn.DNRG_TYPE_AVAILABLE_POOL:  availableDialInList.Add( anotherDialInNumber );   break;
+							case DialIn.DNRG_TYPE_DEFAULT_POOL:  defaultDialInList.Add( anotherDialInNumber );     break;
+							case DialIn.DNRG_TYPE_PRIMARY_POOL:  primaryDialInList.Add( anotherDialInNumber );     break;
 							default:   Logger.LogWarning( "Orion response contained DNR " + anotherDialInNumber.DnrVcfUf1 + " with unexpected DnrgTypeId=" + anotherDialInNumber.DnrgTypeId ); break;
 						}
 					}
@@ -739,13 +739,13 @@ namespace com.nordelor.jalvotix.data
 
 		public static string GetCachedConferenceCallStartTimeCaption(Conference conference)
 		{
-			string status = string.Empty;
+			string caption = string.Empty;
 
 			if (conference != null) 
 			{
 				if (cachedConferenceCallStartTimeCaption.ContainsKey(conference.R2ConfGuid)) 
 				{
-					status = cachedConferenceCallStartTimeCaption[conference.R2ConfGuid];
+					caption = cachedConferenceCallStartTimeCaption[conference.R2ConfGuid];
 					Logger.Log("Found existing cachedConferenceCallStartTimeCaption for conference " + conference.AccessCodeLeader);
 				}
 				else 
@@ -759,7 +759,7 @@ namespace com.nordelor.jalvotix.data
 				Logger.LogWarning("cachedConferenceCallStartTimeCaption was called with a null conference argument, and will return the empty string");
 			}
 
-			return status;
+			return caption;
 		}
 
 		public static void SetCachedConferenceCallStartTimeCaption(Conference conference, string csaTsCaption)

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using com.nordelor.jalvotix.cfg;
 using com.nordelor.jalvotix.util;
 using System.Xml;
 using System.Collections.Generic;
@@ -212,7 +213,7 @@ namespace com.nordelor.jalvotix.data
 
                 // The timeout is in seconds with a default of 20. It is passed on in milliseconds,
                 // so 20 becomes 20000.
-                int imageDownloadTimeoutSeconds = xpClientPack.GetOverridableIntValue("INVITE_TEMPLATE_IMAGE_DOWNLOAD_TIMEOUT_SECONDS", 20);
+                int imageDownloadTimeoutSeconds = xpClientPack.GetOverridableIntValue("INVITE_TEMPLATE_IMAGE_DOWNLOAD_TIMEOUT_SECONDS", Constants.DEFAULT_INVITE_TEMPLATE_IMAGE_DOWNLOAD_TIMEOUT_SECONDS);
 
                 // Images already cached are never refreshed. Clearing the cache is the only way to
                 // fetch them again.
@@ -297,20 +298,20 @@ namespace com.nordelor.jalvotix.data
             for (int i = 0; i < lines.Length; i++)
             {
                 string substituted = substituteInviteBodyTags(lines[i], conference);
-                string substituted2 = substituted;   // only ever to be used for removing the non-printing characters
-                substituted2 = substituted2.Replace(" ", string.Empty);
-                substituted2 = substituted2.Replace("\0", string.Empty);
-                substituted2 = substituted2.Replace("\a", string.Empty);
-                substituted2 = substituted2.Replace("\b", string.Empty);
-                substituted2 = substituted2.Replace("\f", string.Empty);
-                substituted2 = substituted2.Replace("\r", string.Empty);
-                substituted2 = substituted2.Replace("\t", string.Empty);
-                substituted2 = substituted2.Replace("\v", string.Empty);
+                string substitutedWithoutBlanks = substituted;   // only ever to be used for removing the non-printing characters
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace(" ", string.Empty);
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace("\0", string.Empty);
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace("\a", string.Empty);
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace("\b", string.Empty);
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace("\f", string.Empty);
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace("\r", string.Empty);
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace("\t", string.Empty);
+                substitutedWithoutBlanks = substitutedWithoutBlanks.Replace("\v", string.Empty);
                 // A line is dropped only if substitution changed it and what is left is just
                 // spaces or control characters. A line that was already blank in the template is
                 // kept, and so is "<<VCF_UF1>>" if VcfUf1 is non-empty. If VcfUf1 is empty, that
                 // line disappears.
-                if (string.Empty == substituted2 && lines[i] != substituted)
+                if (string.Empty == substitutedWithoutBlanks && lines[i] != substituted)
                 {
                     Logger.Log("Did not include the following line in the invite: " + lines[i]);
                     continue;

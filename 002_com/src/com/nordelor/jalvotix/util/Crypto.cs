@@ -10,8 +10,7 @@ namespace com.nordelor.jalvotix.util
 		private static String getPassPhrase()
 		{
 			String passPhrase;
-			byte[] passPhraseSeed = null;
-			passPhraseSeed = Utils.ReadBinaryValueFromSettings("k");
+			byte[] passPhraseSeed = Utils.ReadBinaryValueFromSettings("k");
 			if (passPhraseSeed == null)
 			{
 				passPhraseSeed = generateKeySeed();
@@ -117,12 +116,12 @@ namespace com.nordelor.jalvotix.util
 
 		public static byte[] Decrypt(byte[] cipheredData, string passPhrase)
 		{
-			byte[] plainStreamElement = null;
+			byte[] plainData = null;
 			TripleDESCryptoServiceProvider tdesCsp = null;
 			try
 			{
 				tdesCsp = getTDesCsp(passPhrase);
-				plainStreamElement = tdesCsp.CreateDecryptor().TransformFinalBlock(cipheredData, 0, cipheredData.Length);
+				plainData = tdesCsp.CreateDecryptor().TransformFinalBlock(cipheredData, 0, cipheredData.Length);
 			} catch (Exception e)
 			{
 				throw new Exception("Problem during decryption:", e);
@@ -145,7 +144,7 @@ namespace com.nordelor.jalvotix.util
 				}
 			}
 
-            return plainStreamElement;
+            return plainData;
 		}
 
 		private static TripleDESCryptoServiceProvider getTDesCsp()

@@ -92,7 +92,7 @@ namespace com.nordelor.jalvotix.util
                 }
                 finally
                 {
-                    int mills = XpClientPack.GetCachedOverridableIntValue("THREAD_STOP_TIME_MILLIS", 2000);
+                    int mills = XpClientPack.GetCachedOverridableIntValue("THREAD_STOP_TIME_MILLIS", Constants.DEFAULT_THREAD_STOP_TIME_MILLIS);
                     // Bounded wait; if the thread has not ended by then the field is cleared
                     // anyway.
                     loggingThread.Join(mills); // wait-out, interal Join-within-Join with this dummying thread prevents serial-restart collision

@@ -28,7 +28,7 @@ namespace com.nordelor.jalvotix.util
 		enum OfficeVersion { vers2007 = 2007, vers2010 = 2010, vers2013 = 2013, vers2016 = 2016, other = -1};
         private static string outlookVersion;
 
-        private static Random rndom = new Random();
+        private static Random random = new Random();
         private static CultureInfo currentCulture = null;
 
         /// <summary>
@@ -408,7 +408,7 @@ namespace com.nordelor.jalvotix.util
                 {
                     // Dev stores data gzipped but not encrypted, so data written under one
                     // environment does not decode under the other.
-                    if ((int)brand.Environment != (int)Constants.Environment.Dev)
+                    if (brand.Environment != Constants.Environment.Dev)
                     {
                         binBuffer = Crypto.Decrypt(binBuffer);
                     }
@@ -701,7 +701,7 @@ namespace com.nordelor.jalvotix.util
                 byte[] binBuffer = ReadBinaryValueFromSettings(key);
                 if (binBuffer != null && binBuffer.Length > 0)
                 {
-                    if ((int)brand.Environment != (int)Constants.Environment.Dev)
+                    if (brand.Environment != Constants.Environment.Dev)
                     {
                         binBuffer = Crypto.Decrypt(binBuffer);
                     }
@@ -730,7 +730,7 @@ namespace com.nordelor.jalvotix.util
                 // GZipMe may hand back the input uncompressed when gzip would make it larger. That
                 // data lacks the gzip magic bytes, and the reader then passes it through as is.
                 binBuffer = GZipMe(binBuffer, CompressionMode.Compress);
-                if ((int)brand.Environment != (int)Constants.Environment.Dev)
+                if (brand.Environment != Constants.Environment.Dev)
                 {
                     binBuffer = Crypto.Encrypt(binBuffer);
                 }
@@ -756,23 +756,23 @@ namespace com.nordelor.jalvotix.util
                 {
                     // "l" and "k" are copied as is. "a", "j", "p" and "s" are decoded from the
                     // registry and then re-encoded for the files.
-                    string localization = ReadStringValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "l");
-                    WriteStringKeyValueToSettingsFiles("l", localization);
+                    string loggingSetting = ReadStringValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "l");
+                    WriteStringKeyValueToSettingsFiles("l", loggingSetting);
 
-                    byte[] clibinregpas = ReadBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "k");
-                    WriteBinaryKeyValueToSettingsFiles("k", clibinregpas);
+                    byte[] keySeed = ReadBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "k");
+                    WriteBinaryKeyValueToSettingsFiles("k", keySeed);
 
-                    string clinumbersandcontacts = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "a");
-                    WriteEncryptedBinaryKeyValueToSettingsFiles("a", clinumbersandcontacts);
+                    string appSettingsXml = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "a");
+                    WriteEncryptedBinaryKeyValueToSettingsFiles("a", appSettingsXml);
 
-                    string qsjson = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "j");
-                    WriteEncryptedBinaryKeyValueToSettingsFiles("j", qsjson);
+                    string personalJoinNumbersXml = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "j");
+                    WriteEncryptedBinaryKeyValueToSettingsFiles("j", personalJoinNumbersXml);
 
-                    string xid = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "p");
-                    WriteEncryptedBinaryKeyValueToSettingsFiles("p", xid);
+                    string profilePayload = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "p");
+                    WriteEncryptedBinaryKeyValueToSettingsFiles("p", profilePayload);
 
-                    string prefs = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "s");
-                    WriteEncryptedBinaryKeyValueToSettingsFiles("s", prefs);
+                    string dialInSelectionsXml = ReadEncryptedBinaryValueFromRegistry("Software\\Nordelor\\ConferencingAddInOutlook", "s");
+                    WriteEncryptedBinaryKeyValueToSettingsFiles("s", dialInSelectionsXml);
 
                     // The key is deleted only after every copy. If anything throws first, the key
                     // stays and the next call tries the migration again.
@@ -943,7 +943,7 @@ namespace com.nordelor.jalvotix.util
 		    try
 		    {
 		        // Accept any kind of certificate policy, avoid .net error for request to staging server
-                if ((int)brand.Environment == (int)Constants.Environment.Dev)
+                if (brand.Environment == Constants.Environment.Dev)
                 {
                     ServicePointManager.CertificatePolicy = new AcceptAllCertificate();
                     Logger.LogWarning("Accepting some invalid SSL certificates in DEV mode");
@@ -1078,7 +1078,7 @@ namespace com.nordelor.jalvotix.util
 
 		    try
 		    {
-                if ((int)brand.Environment == (int)Constants.Environment.Dev)
+                if (brand.Environment == Constants.Environment.Dev)
                 {
                     ServicePointManager.CertificatePolicy = new AcceptAllCertificate();
                     Logger.LogWarning("Accepting some invalid SSL certificates in DEV mode");
@@ -1236,7 +1236,7 @@ namespace com.nordelor.jalvotix.util
 		    try
 		    {
 		        // Accept any kind of certificate policy, avoid .net error for request to staging server
-                if ((int)brand.Environment == (int)Constants.Environment.Dev)
+                if (brand.Environment == Constants.Environment.Dev)
                 {
                     ServicePointManager.CertificatePolicy = new AcceptAllCertificate();
                     Logger.LogWarning("Accepting some invalid SSL certificates in DEV mode");
@@ -1409,7 +1409,7 @@ namespace com.nordelor.jalvotix.util
 		    }
 		    catch (Exception ex)
 		    {
-                if ((int)brand.Environment == (int)Constants.Environment.Dev)
+                if (brand.Environment == Constants.Environment.Dev)
                 {
                     Logger.LogException("Caught when trying to access " + url + ":\n", ex);
                 }
@@ -1455,7 +1455,7 @@ namespace com.nordelor.jalvotix.util
 	    public static string GenerateUniqueRandomString()
 	    {
 	        return "" + DateTime.Now.Hour + ":" + DateTime.Now.Minute + ":" + DateTime.Now.Second + ":" +
-                DateTime.Now.Millisecond + "." + (rndom.Next() * 999);
+                DateTime.Now.Millisecond + "." + (random.Next() * 999);
 	    }//GenerateUniqueRandomString
 
 		/// <summary>
@@ -1637,7 +1637,7 @@ namespace com.nordelor.jalvotix.util
         /// </summary>
         public static CultureInfo GetLocaleFromRegistry()
         {
-            int ret = 1033;
+            int ret = DetectedUiCulture.FallBackLanguageLcid;
             const string keyValueName = "UILanguage";
             string regKey;
             CultureInfo culture;
@@ -1702,7 +1702,7 @@ namespace com.nordelor.jalvotix.util
             // If nothing was found, fallback to English
             if (ret == -1)
             {
-                ret = 1033;
+                ret = DetectedUiCulture.FallBackLanguageLcid;
                 Logger.Log("cannot get the language code from the registry, setting it to english.");
             }
 
@@ -1798,8 +1798,8 @@ namespace com.nordelor.jalvotix.util
 	    /// </summary>
 	    private static string getOutlookVersion()
 	    {
-	        string autodiscoverVersion = outlookVersion;
-	        if (String.IsNullOrEmpty(autodiscoverVersion))
+	        string outlookFileVersion = outlookVersion;
+	        if (String.IsNullOrEmpty(outlookFileVersion))
 	        {
 	            string regKey = @"Software\Microsoft\Windows\CurrentVersion\App Paths\outlook.exe";
 	            // check in order HKCU then HKLM
@@ -1813,8 +1813,8 @@ namespace com.nordelor.jalvotix.util
 	                try
 	                {
 	                    FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(compFile);
-	                    autodiscoverVersion = fvi.FileVersion;
-	                    outlookVersion = autodiscoverVersion;
+	                    outlookFileVersion = fvi.FileVersion;
+	                    outlookVersion = outlookFileVersion;
 	                }
 	                catch (Exception ex)
 	                {
@@ -1822,7 +1822,7 @@ namespace com.nordelor.jalvotix.util
 	                }
 	            }
 	        }
-	        return autodiscoverVersion;
+	        return outlookFileVersion;
         }//getOutlookVersion
 
         /// <summary>
@@ -1961,8 +1961,7 @@ namespace com.nordelor.jalvotix.util
             string clientId = string.Empty;
 
             clientId += GetDeviceType() + "|";                      // device type
-            string tmp = clientId;
-            clientId = tmp + OutlookVersion + "/" + OsVersion.GetOsLabel + "|";     // operating system version and outlook version
+            clientId += OutlookVersion + "/" + OsVersion.GetOsLabel + "|";     // operating system version and outlook version
             clientId += brand.BrandClientId + "|";      // the customer
             clientId += "CONGO/2.5;PUSH_CSA|";
             clientId += codeNamePrefix + ";__" + brand.BUILD_NUMBER;    //this last portion of clientId is the build number
@@ -1996,8 +1995,7 @@ namespace com.nordelor.jalvotix.util
         {
             //returns {B92C1444-5C63-4E74-A5BC-8D060C616CA5}  NOTE that the leading and trailing curly brace chars are present
 
-            string imeiString = string.Empty;
-            imeiString = GetDeviceImei();
+            string imeiString = GetDeviceImei();
             if (!imeiString.StartsWith("{"))
             {
                 imeiString = "{" + imeiString;
