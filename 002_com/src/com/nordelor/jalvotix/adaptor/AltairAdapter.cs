@@ -34,8 +34,7 @@ namespace com.nordelor.jalvotix.adaptor
         {
             get
             {
-                string clientId = string.Empty;
-                clientId = com.nordelor.jalvotix.util.Utils.ClientId("oltcp-1");
+                string clientId = com.nordelor.jalvotix.util.Utils.ClientId("oltcp-1");
                 return clientId;
             }
         }

@@ -14,7 +14,7 @@ namespace com.nordelor.jalvotix.adaptor
         /// These two values are reset again in Initialise, so changing them here has no effect.
         /// </summary>
         private static bool setAsync = true;
-        private static int maxQueueSize = 5;
+        private static int maxQueueSize = HARDCODED_MAX_QUEUE_SIZE;
 
         private static string userId = string.Empty;
         private static string anonymousId = string.Empty;
@@ -111,7 +111,7 @@ namespace com.nordelor.jalvotix.adaptor
                 Stop();
 
                 setAsync = true;
-                maxQueueSize = 5;
+                maxQueueSize = HARDCODED_MAX_QUEUE_SIZE;
 
                 Config config = new Config();
                 config.SetAsync(setAsync);
@@ -256,18 +256,18 @@ namespace com.nordelor.jalvotix.adaptor
         {
             get
             {
-                bool b = false;
+                bool isEnabled = false;
 
                 // Reads the cached profile on every access, so a profile change takes effect on
                 // the next call.
-                int i = XpClientPack.GetCachedOverridableIntValue("SEGMENT_ENABLED", HARDCODED_SEGMENT_ENABLED);
+                int segmentEnabled = XpClientPack.GetCachedOverridableIntValue("SEGMENT_ENABLED", HARDCODED_SEGMENT_ENABLED);
 
-                if (1 == i)
+                if (1 == segmentEnabled)
                 {
-                    b = true;
+                    isEnabled = true;
                 }
 
-                return b;
+                return isEnabled;
             }
         }
 
@@ -277,9 +277,7 @@ namespace com.nordelor.jalvotix.adaptor
         /// </summary>
         private static string segmentWriteKey()
         {
-            string segmentWriteKey = string.Empty;
-
-            segmentWriteKey = XpClientPack.GetCachedOverridableStringValue("SEGMENT_WRITE_KEY", string.Empty);
+            string segmentWriteKey = XpClientPack.GetCachedOverridableStringValue("SEGMENT_WRITE_KEY", string.Empty);
             if (string.IsNullOrEmpty(segmentWriteKey))
             {
                 segmentWriteKey = AppSettings.SegmentWriteKey;

@@ -12,7 +12,7 @@ namespace com.nordelor.jalvotix.adaptor
     public class CsaServerAdaptor
     {
         private static Thread csaServerThread = null;
-        private static int lastNonZeroCsaServerPollIntervalSeconds = 10;
+        private static int lastNonZeroCsaServerPollIntervalSeconds = Constants.DEFAULT_CALL_START_ALERT_POLL_INTERVAL_SECONDS;
 
         /// <summary>
         /// These are default setting keys. Start(Brand) replaces them with the brand's keys.
@@ -309,7 +309,7 @@ namespace com.nordelor.jalvotix.adaptor
                         DateTime callStartTimeUtc = callStartTime.ToUniversalTime();
                         // The form hides this many seconds after the call start: with the default
                         // of 600, a call starting 10:00 UTC hides at 10:10 UTC.
-                        int pushNotificationDisplayDuration = XpClientPack.GetCachedOverridableIntValue("CSA_PUSH_NOTIFICATION_DISPLAY_DURATION_SECONDS",600);
+                        int pushNotificationDisplayDuration = XpClientPack.GetCachedOverridableIntValue("CSA_PUSH_NOTIFICATION_DISPLAY_DURATION_SECONDS",Constants.DEFAULT_CSA_PUSH_NOTIFICATION_DISPLAY_DURATION_SECONDS);
                         csaAutoHideDateTime = callStartTimeUtc.AddSeconds(pushNotificationDisplayDuration);
                     }
                     catch (Exception ex)
@@ -411,7 +411,7 @@ namespace com.nordelor.jalvotix.adaptor
                     List<Conference> conferenceList = profile.ConferenceList;
                     if (conferenceList != null && conferenceList.Count > 0)
                     {
-                        int sleepTimeSeconds = XpClientPack.GetCachedOverridableIntValue(pollIntervalKey, 10);
+                        int sleepTimeSeconds = XpClientPack.GetCachedOverridableIntValue(pollIntervalKey, Constants.DEFAULT_CALL_START_ALERT_POLL_INTERVAL_SECONDS);
 
                         // An interval of 0 turns polling off without stopping the thread. The
                         // sleep then uses the last non-zero interval.
@@ -437,7 +437,7 @@ namespace com.nordelor.jalvotix.adaptor
 
                             string pollCsaServerPayloadString = TiomanAdaptor.generatePollCsaServerPayload(profile, brand);
 
-                            int timeoutSeconds = XpClientPack.GetCachedOverridableIntValue(timeoutKey, 10);
+                            int timeoutSeconds = XpClientPack.GetCachedOverridableIntValue(timeoutKey, Constants.DEFAULT_CALL_START_ALERT_POLL_TIMEOUT_SECONDS);
 
                             if (Constants.ENV_IBM == brand.Environment)
                             {
@@ -448,10 +448,9 @@ namespace com.nordelor.jalvotix.adaptor
                                 Logger.Log("pollCsaServer timeoutSeconds = " + timeoutSeconds + ", csaServerMainIterations=" + csaServerMainIterations);
                             }
 
-                            String httpPayload = String.Empty;
                             // The timeout setting is in seconds and the post takes milliseconds:
                             // 10 becomes 10000.
-                            httpPayload = Utils.PostToUrl(pollCsaServerBaseUrlString, pollCsaServerPayloadString, 1000 * timeoutSeconds);
+                            String httpPayload = Utils.PostToUrl(pollCsaServerBaseUrlString, pollCsaServerPayloadString, 1000 * timeoutSeconds);
 
 
                             if (Constants.ENV_IBM == brand.Environment)
@@ -484,7 +483,7 @@ namespace com.nordelor.jalvotix.adaptor
                     // After a network error, the error interval replaces the poll interval. A
                     // value of -1 (missing setting) keeps the normal interval. The override is not
                     // cleared here.
-                    TiomanAdaptor.OverrideCsaPollIntervalSeconds = XpClientPack.GetCachedOverridableIntValue(CsaServerAdaptor.ErrorIntervalKey, -1);
+                    TiomanAdaptor.OverrideCsaPollIntervalSeconds = XpClientPack.GetCachedOverridableIntValue(CsaServerAdaptor.ErrorIntervalKey, TiomanAdaptor.OVERRIDE_INTERVAL_DEFAULT);
                 }
                 catch (Exception ex)
                 {
@@ -503,9 +502,9 @@ namespace com.nordelor.jalvotix.adaptor
 
         private static void sleepBetweenCsaServerPolls()
         {
-            int sleepTimeSeconds = XpClientPack.GetCachedOverridableIntValue(pollIntervalKey, 10);
+            int sleepTimeSeconds = XpClientPack.GetCachedOverridableIntValue(pollIntervalKey, Constants.DEFAULT_CALL_START_ALERT_POLL_INTERVAL_SECONDS);
             // -1 means no override.
-            if (-1 != TiomanAdaptor.OverrideCsaPollIntervalSeconds)
+            if (TiomanAdaptor.OVERRIDE_INTERVAL_DEFAULT != TiomanAdaptor.OverrideCsaPollIntervalSeconds)
             {
                 sleepTimeSeconds = TiomanAdaptor.OverrideCsaPollIntervalSeconds;
                 Logger.Log("Using OverrideCsaPollIntervalSeconds=" + sleepTimeSeconds);

@@ -5,10 +5,10 @@ namespace com.nordelor.jalvotix.adaptor
 {
     public class GetLoginMethodResult
     {
-        public static GetLoginMethodResult noResponse = new GetLoginMethodResult(-1);
-        public static GetLoginMethodResult connectFailure = new GetLoginMethodResult(-9);
-        public static GetLoginMethodResult timeout = new GetLoginMethodResult(-8);
-        public static GetLoginMethodResult webException = new GetLoginMethodResult(-10);
+        public static GetLoginMethodResult noResponse = new GetLoginMethodResult(OrionAdaptor.FAKE_RESPONSE_NO_RESPONSE);
+        public static GetLoginMethodResult connectFailure = new GetLoginMethodResult(OrionAdaptor.FAKE_RESPONSE_CONNECT_FAILURE);
+        public static GetLoginMethodResult timeout = new GetLoginMethodResult(OrionAdaptor.FAKE_RESPONSE_TIMEOUT);
+        public static GetLoginMethodResult webException = new GetLoginMethodResult(OrionAdaptor.FAKE_RESPONSE_WEB_EXCEPTION);
 
         /// <summary>
         /// Raises GetLoginMethodUpdated when a GET_LOGIN_METHOD lookup has finished, whatever its

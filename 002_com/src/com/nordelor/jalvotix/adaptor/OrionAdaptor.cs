@@ -315,7 +315,7 @@ namespace com.nordelor.jalvotix.adaptor {
 					// Waits up to THREAD_STOP_TIME_MILLIS, 2000 ms by default, for the worker to
 					// leave its sleep or request. The reference is dropped even if the thread is
 					// still running.
-					var customThreadTime = XpClientPack.GetCachedOverridableIntValue(@"THREAD_STOP_TIME_MILLIS", 2000);
+					var customThreadTime = XpClientPack.GetCachedOverridableIntValue(@"THREAD_STOP_TIME_MILLIS", Constants.DEFAULT_THREAD_STOP_TIME_MILLIS);
 					orionThread.Join(customThreadTime);
 					orionThread = null;
 				}
@@ -808,10 +808,9 @@ namespace com.nordelor.jalvotix.adaptor {
 			try {
 				var url = new Url(protocol, hostName, @"/orion/cs_autoprovisioning.aspx?");
 				var payload = generateGetLoginMethodPayload(email, txId); //have to create this again because we run through the different servers
-				// The default of 100 comes from reusing the value of
-				// RESPONSE_STATUS_PROVISIONING_PENDING_100 as a number of seconds; it is
-				// multiplied by 1000 before being passed to PostToUrl.
-				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"PROV_AUTODETECT_REQUEST_TIMEOUT_SECONDS", RESPONSE_STATUS_PROVISIONING_PENDING_100);
+				// The default of 100 seconds is multiplied by 1000 before being passed to
+				// PostToUrl.
+				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"PROV_AUTODETECT_REQUEST_TIMEOUT_SECONDS", Constants.DEFAULT_PROV_AUTODETECT_REQUEST_TIMEOUT_SECONDS);
 				Logger.Log(@"geLoginMethod timeoutSeconds = " + payloadTimeout + @", orionMainIterations=" + orionMainIterations);
 				var requestHeader = @"geLoginMethod " + url.UrlString + Environment.NewLine + payload;
 				var logData = LogData.CreateLogData(null, null, 0, requestHeader, ACTION_VALUE_GET_LOGIN_METHOD, @"REQUEST", txId); //don't have ufkR2User or ufkAccount yet
@@ -990,9 +989,8 @@ namespace com.nordelor.jalvotix.adaptor {
 				} else {
 					throw new Exception(@"Incorrect arguments were provided to getProvAutodetect.  Login will not be attempted.");
 				}
-				// With no override the timeout is 100 seconds, the value of
-				// RESPONSE_STATUS_PROVISIONING_PENDING_100, turned into 100000 ms below.
-				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"PROV_AUTODETECT_REQUEST_TIMEOUT_SECONDS", RESPONSE_STATUS_PROVISIONING_PENDING_100);
+				// With no override the timeout is 100 seconds, turned into 100000 ms below.
+				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"PROV_AUTODETECT_REQUEST_TIMEOUT_SECONDS", Constants.DEFAULT_PROV_AUTODETECT_REQUEST_TIMEOUT_SECONDS);
 				Logger.Log(@"provAutoDetect timeoutSeconds = " + payloadTimeout + @", orionMainIterations=" + orionMainIterations);
 				//do not write the password to the log
 				var loggedPayload = payload;
@@ -1041,9 +1039,8 @@ namespace com.nordelor.jalvotix.adaptor {
 			try {
 				var url = new Url(protocol, argHostName, @"/orion/cs_jalvotix.aspx?");
 				var payload = generateUserBindToDevicePayload(argTxId); //have to create this again because we run through the different servers
-				// Default of 100 seconds, the value of RESPONSE_STATUS_PROVISIONING_PENDING_100,
-				// with no minimum enforced here.
-				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_BIND_TO_DEVICE_REQUEST_TIMEOUT_SECONDS", RESPONSE_STATUS_PROVISIONING_PENDING_100);
+				// Default of 100 seconds, with no minimum enforced here.
+				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_BIND_TO_DEVICE_REQUEST_TIMEOUT_SECONDS", Constants.DEFAULT_USER_BIND_TO_DEVICE_REQUEST_TIMEOUT_SECONDS);
 				Logger.Log(@"userBindToDevice timeoutSeconds = " + payloadTimeout + @", orionMainIterations=" + orionMainIterations);
 				var requestHeader = @"userBindToDevice " + url.UrlString + Environment.NewLine + payload;
 				var logData = LogData.CreateLogData(null, null, 0, requestHeader, ACTION_VALUE_USER_BIND_TO_DEVICE, @"REQUEST", argTxId); //don't have ufkR2User or ufkAccount yet
@@ -1123,14 +1120,12 @@ namespace com.nordelor.jalvotix.adaptor {
 			var payload = generateUserProfileLookupPayload(lastRefreshTs, txId);
 			var result = OrionProfile.NoResponse;
 			try {
-				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS", RESPONSE_STATUS_PROVISIONING_PENDING_100);
-				if(60 > payloadTimeout) {
+				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS", Constants.DEFAULT_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS);
+				if(Constants.MINIMUM_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS > payloadTimeout) {
 					Logger.LogWarning("Using hardcoded minimum for USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS because value in profile was "+ payloadTimeout);
-					// The fallback default passed here is
-					// RESPONSE_STATUS_PROVISIONING_PENDING_100, so with no override the timeout is
-					// 100 seconds; anything under 60 is raised to 60, e.g. an override of 30
+					// With no override the timeout is 100 seconds; anything under 60 is raised to 60, e.g. an override of 30
 					// becomes 60 and 60 * 1000 = 60000 ms goes to PostToUrl.
-					payloadTimeout = 60; //minimum is 30 seconds we force at least 60
+					payloadTimeout = Constants.MINIMUM_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS; //minimum is 30 seconds we force at least 60
 				}
 				Logger.Log(@"userProfileLookup timeoutSeconds = " + payloadTimeout + @", orionMainIterations=" + orionMainIterations);
 				var requestHeader = @"userProfileLookup " + url.UrlString + Environment.NewLine + payload;
@@ -1341,12 +1336,12 @@ namespace com.nordelor.jalvotix.adaptor {
 			// FAKE_RESPONSE_NO_RESPONSE (-1). The caller then falls back to the cache.
 			var result = new OrionUserDelegateList(FAKE_RESPONSE_NO_RESPONSE);
 			try {
-				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS", RESPONSE_STATUS_PROVISIONING_PENDING_100);
-				if(60 > payloadTimeout) {
+				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS", Constants.DEFAULT_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS);
+				if(Constants.MINIMUM_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS > payloadTimeout) {
 					Logger.LogWarning("Using hardcoded minimum for USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS because value in profile was "+ payloadTimeout);
 					// Same floor as the profile lookup: the delegate list request shares the
 					// USER_PROFILE_LOOKUP timeout key and is never given less than 60 seconds.
-					payloadTimeout = 60; //minimum is 30 seconds we force at least 60
+					payloadTimeout = Constants.MINIMUM_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS; //minimum is 30 seconds we force at least 60
 				}
 				Logger.Log(@"userDelegateListLookup timeoutSeconds = " + payloadTimeout + @", orionMainIterations=" + orionMainIterations);
 				var requestHeader = @"userDelegateListLookup " + url.UrlString + Environment.NewLine + payload;
@@ -1378,14 +1373,14 @@ namespace com.nordelor.jalvotix.adaptor {
 			// Sent to the last server tried, which after a bind or refresh is the server that
 			// answered the main profile request.
 			var url = new Url(protocol, lastServerNameTried, @"/orion/cs_jalvotix.aspx?");
-			var payload = generateUserDelegateProfileLookupUrl(argDelegatedR2UserGuid, argLastRefreshTs, argTxId); //same url is used for both
+			var payload = generateUserDelegateProfileLookupPayload(argDelegatedR2UserGuid, argLastRefreshTs, argTxId); //same url is used for both
 			try {
-				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS", RESPONSE_STATUS_PROVISIONING_PENDING_100);
-				if(60 > payloadTimeout) {
+				var payloadTimeout = XpClientPack.GetCachedOverridableIntValue(@"USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS", Constants.DEFAULT_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS);
+				if(Constants.MINIMUM_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS > payloadTimeout) {
 					Logger.LogWarning("Using hardcoded minimum for USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS because value in profile was "+ payloadTimeout);
 					// Same floor again for each delegate profile request, which also reads the
 					// USER_PROFILE_LOOKUP timeout key.
-					payloadTimeout = 60; //minimum is 30 seconds we force at least 60
+					payloadTimeout = Constants.MINIMUM_USER_PROFILE_LOOKUP_REQUEST_TIMEOUT_SECONDS; //minimum is 30 seconds we force at least 60
 				}
 				Logger.Log(@"userDelegateProfileLookup timeoutSeconds = " + payloadTimeout + @", orionMainIterations=" + orionMainIterations);
 				var requestHeader = @"userDelegateProfileLookup " + url.UrlString + Environment.NewLine + payload;
@@ -1705,7 +1700,7 @@ namespace com.nordelor.jalvotix.adaptor {
 			return result;
 		}
 
-		private static string generateUserDelegateProfileLookupUrl(string delegatedR2UserGuid, string lastRefreshTs, string argTxId) {
+		private static string generateUserDelegateProfileLookupPayload(string delegatedR2UserGuid, string lastRefreshTs, string argTxId) {
 			var result = string.Empty;
 			result += @"ACTION=USER_DELEGATE_PROFILE_LOOKUP";
 			result += @"&PARTNER_URI=" + LookupPartnerUri();
@@ -1777,8 +1772,7 @@ namespace com.nordelor.jalvotix.adaptor {
 
 		public static void ReadOrionProfileFromSettingsFiles() {
 			Logger.Log(@"Attempting to read profile from the user's settings files and store it to CachedProfile variable");
-			var httpPayload = string.Empty;
-			httpPayload = Utils.ReadEncryptedBinaryValueFromSettingsFiles(@"p");
+			var httpPayload = Utils.ReadEncryptedBinaryValueFromSettingsFiles(@"p");
 			Logger.Log(@"Read CachedProfile from settings files, length=" + httpPayload.Length);
 			// An empty or missing p file still produces a profile object, whose status decides
 			// whether the user counts as logged in.
@@ -1794,7 +1788,7 @@ namespace com.nordelor.jalvotix.adaptor {
 			}
 		}
 
-		private static void readDelegatedConferencesFromCache(OrionProfile cp) {
+		private static void readDelegatedConferencesFromCache(OrionProfile profile) {
 			try {
 				var cachedDelegateList = readCachedDelegateList();
 				var delegateProfileList = new List<OrionProfile>();
@@ -1808,11 +1802,11 @@ namespace com.nordelor.jalvotix.adaptor {
 							delegateProfileList.Add(delegateProfile);
 							foreach (var conf in delegateProfile.ConferenceList) {
 								conf.IsDelegatedToMe = true;
-								cp.ConferenceList.Add(conf);
+								profile.ConferenceList.Add(conf);
 							}
 						} else {
 							Logger.LogWarning(@"Could not load good delegate profile " + itemNumber + @", r2UserGuid=" + delegatedR2UserGuid + @" from cache");
-							cp.DelegateList = OrionUserDelegateList.DelegateDownloadProblem;
+							profile.DelegateList = OrionUserDelegateList.DelegateDownloadProblem;
 						}
 						Logger.Log(@"Added conferences for delegate " + itemNumber + @", r2UserGuid=" + delegatedR2UserGuid + @" to main conference list");
 					}
@@ -1820,13 +1814,13 @@ namespace com.nordelor.jalvotix.adaptor {
 				}
 				// The cached list is attached only if every delegate profile loaded. Otherwise the
 				// sentinel set above stays in place.
-				if (OrionUserDelegateList.DelegateDownloadProblem != cp.DelegateList) {
-					cp.DelegateList = cachedDelegateList;
-					cp.DelegateProfileList = delegateProfileList;
+				if (OrionUserDelegateList.DelegateDownloadProblem != profile.DelegateList) {
+					profile.DelegateList = cachedDelegateList;
+					profile.DelegateProfileList = delegateProfileList;
 				}
 			} catch (Exception e) {
 				Logger.LogException(@"Caught exception when reading delegates/conferences from cache, stack trace follows:", e);
-				cp.DelegateList = OrionUserDelegateList.DelegateDownloadProblem;
+				profile.DelegateList = OrionUserDelegateList.DelegateDownloadProblem;
 			}
 		}
 
@@ -1876,14 +1870,14 @@ namespace com.nordelor.jalvotix.adaptor {
 			get
 			{
 				var result = string.Empty; //12 hours for production (matches doubling strategy where profiles expire after 6 hours)
-				var intValue = XpClientPack.GetCachedOverridableIntValue(@"PROFILE_REFRESH_INTERVAL_SECONDS", 12 * 60 * 60);
+				var intValue = XpClientPack.GetCachedOverridableIntValue(@"PROFILE_REFRESH_INTERVAL_SECONDS", Constants.DEFAULT_PROFILE_REFRESH_INTERVAL_SECONDS);
 				// Values below one hour are raised to 3600. The TTL sent is twice the interval:
 				// the default 43200 gives "86400", and an override of 600 becomes 3600 and gives
 				// "7200".
-				if (3600 > intValue)
+				if (Constants.MINIMUM_PROFILE_REFRESH_INTERVAL_SECONDS > intValue)
 				{
 					Logger.LogWarning("Used minimum value for sleep time between profile refreshes because cached profile value was " + intValue);
-					intValue = 1 * 60 * 60;
+					intValue = Constants.MINIMUM_PROFILE_REFRESH_INTERVAL_SECONDS;
 				}
 				// The doubled value is returned as a string because it is concatenated straight
 				// into the REGISTRATION_TTL field of the bind and lookup payloads.

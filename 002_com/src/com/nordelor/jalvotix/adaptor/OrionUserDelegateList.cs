@@ -168,14 +168,11 @@ namespace com.nordelor.jalvotix.adaptor
 							// index-aligned.
 							if (userDelgateListElement != null)
 							{
-									string r2UserGuid = string.Empty;
-
-									r2UserGuid = OrionXmlHelper.GetSubAttributeElementStringValue(userDelgateListElement,
+									string r2UserGuid = OrionXmlHelper.GetSubAttributeElementStringValue(userDelgateListElement,
 											DELEGATE_R2USER_GUID);
 									this.delegatedR2UserGuidList.Add(r2UserGuid);
 
-									string displayName = string.Empty;
-									displayName = OrionXmlHelper.GetSubAttributeElementStringValue(userDelgateListElement,
+									string displayName = OrionXmlHelper.GetSubAttributeElementStringValue(userDelgateListElement,
 											DISPLAY_NAME_USER);
 									this.displayNameUserList.Add(displayName);
 							}
@@ -188,8 +185,8 @@ namespace com.nordelor.jalvotix.adaptor
         /// Shared instances: their mutable lists are returned by reference, so changing them
         /// changes every later use.
         /// </summary>
-        private static OrionUserDelegateList noResponse = new OrionUserDelegateList(-1);
-        private static OrionUserDelegateList delegateDownloadProblem = new OrionUserDelegateList(-13);
+        private static OrionUserDelegateList noResponse = new OrionUserDelegateList(OrionAdaptor.FAKE_RESPONSE_NO_RESPONSE);
+        private static OrionUserDelegateList delegateDownloadProblem = new OrionUserDelegateList(OrionAdaptor.FAKE_RESPONSE_DELEGATE_DOWNLOAD_PROBLEM);
         #endregion
     }
 }

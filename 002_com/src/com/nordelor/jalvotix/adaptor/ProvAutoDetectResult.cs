@@ -7,10 +7,10 @@ namespace com.nordelor.jalvotix.adaptor
 {
     public class ProvAutoDetectResult
     {
-        public static ProvAutoDetectResult noResponse = new ProvAutoDetectResult(-1);
-        public static ProvAutoDetectResult connectFailure = new ProvAutoDetectResult(-9);
-        public static ProvAutoDetectResult timeout = new ProvAutoDetectResult(-8);
-        public static ProvAutoDetectResult webException = new ProvAutoDetectResult(-10);
+        public static ProvAutoDetectResult noResponse = new ProvAutoDetectResult(OrionAdaptor.FAKE_RESPONSE_NO_RESPONSE);
+        public static ProvAutoDetectResult connectFailure = new ProvAutoDetectResult(OrionAdaptor.FAKE_RESPONSE_CONNECT_FAILURE);
+        public static ProvAutoDetectResult timeout = new ProvAutoDetectResult(OrionAdaptor.FAKE_RESPONSE_TIMEOUT);
+        public static ProvAutoDetectResult webException = new ProvAutoDetectResult(OrionAdaptor.FAKE_RESPONSE_WEB_EXCEPTION);
 
         public static ProvAutoDetectResult NoResponse
         {
@@ -95,9 +95,9 @@ namespace com.nordelor.jalvotix.adaptor
             this.status = status;
         }
 
-        private void addServerToList(Hashtable kevValueList, string key)
+        private void addServerToList(Hashtable keyValueTable, string key)
         {
-            var serverValue = Utils.StringValueFromKey(kevValueList, key);
+            var serverValue = Utils.StringValueFromKey(keyValueTable, key);
             if (!string.IsNullOrEmpty(serverValue))
             {
                 serverList.Add(serverValue);

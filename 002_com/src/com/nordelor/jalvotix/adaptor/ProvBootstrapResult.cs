@@ -16,10 +16,10 @@ namespace com.nordelor.jalvotix.adaptor
 		/// Public mutable static fields, so reassigning one changes what the matching property
 		/// returns.
 		/// </summary>
-		public static ProvBootstrapResult noResponse = new ProvBootstrapResult(-1);
-        public static ProvBootstrapResult connectFailure = new ProvBootstrapResult(-9);
-        public static ProvBootstrapResult timeout = new ProvBootstrapResult(-8);
-        public static ProvBootstrapResult webException = new ProvBootstrapResult(-10);
+		public static ProvBootstrapResult noResponse = new ProvBootstrapResult(OrionAdaptor.FAKE_RESPONSE_NO_RESPONSE);
+        public static ProvBootstrapResult connectFailure = new ProvBootstrapResult(OrionAdaptor.FAKE_RESPONSE_CONNECT_FAILURE);
+        public static ProvBootstrapResult timeout = new ProvBootstrapResult(OrionAdaptor.FAKE_RESPONSE_TIMEOUT);
+        public static ProvBootstrapResult webException = new ProvBootstrapResult(OrionAdaptor.FAKE_RESPONSE_WEB_EXCEPTION);
 		#endregion
 
     #endregion

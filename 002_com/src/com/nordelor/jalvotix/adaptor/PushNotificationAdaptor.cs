@@ -35,25 +35,25 @@ namespace com.nordelor.jalvotix.adaptor
         /// </summary>
         public static bool IsPushNotificationPack()
         {
-            bool b = false;
+            bool isPushPack = false;
 
             string pushPackCode = XpClientPack.GetCachedOverridableStringValue("NOTIFICATION_PACK", string.Empty);
             switch(pushPackCode) 
             {
                 case "NOTIFYPACK:AZURE":
-                    b = true;
+                    isPushPack = true;
                     break;
 
                 case "NOTIFYPACK:RDS":
-                    b = true;
+                    isPushPack = true;
                     break;
 
                 default:
-                    b = false;
+                    isPushPack = false;
                     break;
             }
 
-            return b;
+            return isPushPack;
         }
 
         /// <summary>
@@ -205,11 +205,8 @@ namespace com.nordelor.jalvotix.adaptor
                         // logs it, and the receipt has already been sent.
                         CSAMessage csaMessage = pushEvent.Message.ToObject<CSAMessage>();
                         Logger.Log("CSAMessage properties for event: " + csaMessageLoggingString(csaMessage));
-                        string timestamp = string.Empty;
-                        string accessCode = string.Empty;
-
-                        timestamp = pushEvent.TS;
-                        accessCode = csaMessage.ACCESSCODE;
+                        string timestamp = pushEvent.TS;
+                        string accessCode = csaMessage.ACCESSCODE;
 
                         CsaServerAdaptor.ProcessCSAPushMessage(timestamp, accessCode);
                         break;
@@ -418,9 +415,9 @@ namespace com.nordelor.jalvotix.adaptor
                     
                     loggingString += ", Message=" + message;
                 }
-                catch(Exception exVall)
+                catch(Exception ex)
                 {
-                    Logger.LogException("Could not parse the expected Exception object from errorEvent.Message: ", exVall);
+                    Logger.LogException("Could not parse the expected Exception object from errorEvent.Message: ", ex);
                 }
             }
 

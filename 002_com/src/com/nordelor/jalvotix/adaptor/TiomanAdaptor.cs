@@ -95,11 +95,10 @@ namespace com.nordelor.jalvotix.adaptor
         /// </summary>
         private static string generateUrlWithToken(string baseUrl, string nextPageUrl, Conference conference, string userEmail)
         {
-            Url url = new Url(String.Empty);
             nordelor.JALVOTIX_Tioman_Credential_Hasher.CredentialEncryptor credentialEncryptor = new nordelor.JALVOTIX_Tioman_Credential_Hasher.CredentialEncryptor(userEmail, conference.AccessCodeLeader, conference.AccessCodeParticipant);
             String token = credentialEncryptor.getEncryptedToken();
 
-            url = new Url(baseUrl);
+            Url url = new Url(baseUrl);
             url.AddNameValue(TIOMAN_TOKEN, token);
             url.AddNameValue(TIOMAN_NEXT_PAGE, nextPageUrl);
 
@@ -302,9 +301,9 @@ namespace com.nordelor.jalvotix.adaptor
                 // string otherwise.
                 if (OrionAdaptor.CachedProfile != null && OrionAdaptor.CachedProfile.ConferenceList.Count > 0)
                 {
-                    Conference confToModify = OrionAdaptor.CachedProfile.ConferenceList[0];
+                    Conference firstConference = OrionAdaptor.CachedProfile.ConferenceList[0];
 
-                    url = generateUrlWithToken(baseUrl, relativeUrl, confToModify, OrionAdaptor.CachedProfile.User.Email);
+                    url = generateUrlWithToken(baseUrl, relativeUrl, firstConference, OrionAdaptor.CachedProfile.User.Email);
                 }
             }
             catch (Exception ex)
@@ -331,10 +330,10 @@ namespace com.nordelor.jalvotix.adaptor
                 // string otherwise.
                 if (OrionAdaptor.CachedProfile != null && OrionAdaptor.CachedProfile.ConferenceList.Count > 0)
                 {
-                    Conference confToModify = OrionAdaptor.CachedProfile.ConferenceList[0];
+                    Conference firstConference = OrionAdaptor.CachedProfile.ConferenceList[0];
 
 
-                    url = generateUrlWithToken(baseUrl, relativeUrl, confToModify, OrionAdaptor.CachedProfile.User.Email);
+                    url = generateUrlWithToken(baseUrl, relativeUrl, firstConference, OrionAdaptor.CachedProfile.User.Email);
                 }
             }
             catch (Exception ex)
