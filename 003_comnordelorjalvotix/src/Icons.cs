@@ -48,17 +48,17 @@ namespace com.nordelor.jalvotix
         /// </summary>
         static Icons()
         {
-            iconList.Images.Add(EXPLORER_TOOLBAR_ICON, (Image)UtilsUI.GetImageFromResources("nordelor_conf"));
-            iconList.Images.Add(SCHEDULE_ICON, (Image)UtilsUI.GetImageFromResources("schedule_conf"));
-            iconList.Images.Add(INSERT_DETAILS_ICON, (Image)UtilsUI.GetImageFromResources("insert_conf_details"));
-            iconList.Images.Add(MONITOR_ICON, (Image)UtilsUI.GetImageFromResources("monitor_conf"));
-            iconList.Images.Add(JOIN_ICON, (Image)UtilsUI.GetImageFromResources("join_conf"));
+            iconList.Images.Add(EXPLORER_TOOLBAR_ICON, UtilsUI.GetImageFromResources("nordelor_conf"));
+            iconList.Images.Add(SCHEDULE_ICON, UtilsUI.GetImageFromResources("schedule_conf"));
+            iconList.Images.Add(INSERT_DETAILS_ICON, UtilsUI.GetImageFromResources("insert_conf_details"));
+            iconList.Images.Add(MONITOR_ICON, UtilsUI.GetImageFromResources("monitor_conf"));
+            iconList.Images.Add(JOIN_ICON, UtilsUI.GetImageFromResources("join_conf"));
 
-            iconList.Images.Add(EXPLORER_TOOLBAR_ICON_MASK, (Image)UtilsUI.GetImageFromResources("nordelor_conf_mask"));
-            iconList.Images.Add(SCHEDULE_ICON_MASK, (Image)UtilsUI.GetImageFromResources("schedule_conf_mask"));
-            iconList.Images.Add(INSERT_DETAILS_ICON_MASK, (Image)UtilsUI.GetImageFromResources("insert_conf_details_mask"));
-            iconList.Images.Add(MONITOR_ICON_MASK, (Image)UtilsUI.GetImageFromResources("monitor_conf_mask"));
-            iconList.Images.Add(JOIN_ICON_MASK, (Image)UtilsUI.GetImageFromResources("join_conf_mask"));
+            iconList.Images.Add(EXPLORER_TOOLBAR_ICON_MASK, UtilsUI.GetImageFromResources("nordelor_conf_mask"));
+            iconList.Images.Add(SCHEDULE_ICON_MASK, UtilsUI.GetImageFromResources("schedule_conf_mask"));
+            iconList.Images.Add(INSERT_DETAILS_ICON_MASK, UtilsUI.GetImageFromResources("insert_conf_details_mask"));
+            iconList.Images.Add(MONITOR_ICON_MASK, UtilsUI.GetImageFromResources("monitor_conf_mask"));
+            iconList.Images.Add(JOIN_ICON_MASK, UtilsUI.GetImageFromResources("join_conf_mask"));
         }
 
         #endregion Constructors

@@ -563,7 +563,7 @@ namespace com.nordelor.jalvotix.adaptor
             string strVia = String.Empty;
             string strMeetingOwner = String.Empty;
             string strNumbersEdited = String.Empty;
-            string strNumbersHidden = String.Empty;
+            string strHostCodeIncluded = String.Empty;
             string strDialInNumbersHidden = String.Empty;
 
             switch (action)
@@ -602,11 +602,11 @@ namespace com.nordelor.jalvotix.adaptor
             // IsDelegatedLeaderCodeTagEnabled.
             if (conference.IsDelegatedLeaderCodeTagEnabled)
             {
-                strNumbersHidden = "true";
+                strHostCodeIncluded = "true";
             }
             else
             {
-                strNumbersHidden = "false";
+                strHostCodeIncluded = "false";
             }
 
             if (isHideAllDialinNumbersChecked)
@@ -623,7 +623,7 @@ namespace com.nordelor.jalvotix.adaptor
                 { "via", strVia },
                 { "meetingOwner", strMeetingOwner },
                 { "numbersEdited", strNumbersEdited },
-                { "hostCodeIncluded", strNumbersHidden },
+                { "hostCodeIncluded", strHostCodeIncluded },
                 { "dialInNumbersHidden", strDialInNumbersHidden }
             };
 
@@ -845,15 +845,15 @@ namespace com.nordelor.jalvotix.adaptor
                 if(!string.IsNullOrEmpty(versionContainingOfficeAddinsRootRegKey))
                 {
                     // The key is opened writable because a matching value is deleted from it.
-                    RegistryKey rg = Registry.CurrentUser.OpenSubKey(versionContainingOfficeAddinsRootRegKey, true);
-                    if (rg != null)
+                    RegistryKey disabledItemsKey = Registry.CurrentUser.OpenSubKey(versionContainingOfficeAddinsRootRegKey, true);
+                    if (disabledItemsKey != null)
                     {
-                        for (int i = 0; i < rg.ValueCount; i++)
+                        for (int i = 0; i < disabledItemsKey.ValueCount; i++)
                         {
                             // The value names are read again on every pass. The loop stops right
                             // after a delete, so the index never points past a removed name. Only
                             // the first match is removed per call.
-                            string valueName = rg.GetValueNames()[i];
+                            string valueName = disabledItemsKey.GetValueNames()[i];
                             // When rawData is null the string stays empty and cannot match either
                             // add-in name.
                             byte[] rawData = Utils.ReadBinaryValueFromRegistry(versionContainingOfficeAddinsRootRegKey, valueName);
@@ -865,7 +865,7 @@ namespace com.nordelor.jalvotix.adaptor
                             if ((diabledItemsValue.Contains(JALVOTIX_NAME_32)
                                 || diabledItemsValue.Contains(JALVOTIX_NAME_64)))
                             {
-                                rg.DeleteValue(valueName);
+                                disabledItemsKey.DeleteValue(valueName);
                                 break;
                             }
                         }

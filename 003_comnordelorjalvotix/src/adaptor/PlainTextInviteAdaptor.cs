@@ -265,15 +265,15 @@ namespace com.nordelor.jalvotix.adaptor
             {
                 hdrLoc = "Location";
             }
-            string hdrLocBgc = InviteTemplate.GetParamValue(paramNameValues, "h2");
-            if (String.IsNullOrEmpty(hdrLocBgc))
+            string hdrNumber = InviteTemplate.GetParamValue(paramNameValues, "h2");
+            if (String.IsNullOrEmpty(hdrNumber))
             {
-                hdrLocBgc = "Number";
+                hdrNumber = "Number";
             }
-            string hdrNumBgc = InviteTemplate.GetParamValue(paramNameValues, "h3");
-            if (String.IsNullOrEmpty(hdrNumBgc))
+            string hdrNotes = InviteTemplate.GetParamValue(paramNameValues, "h3");
+            if (String.IsNullOrEmpty(hdrNotes))
             {
-                hdrNumBgc = "Notes";
+                hdrNotes = "Notes";
             }
 
             // When there are no data rows, no table is written at all, not even the headings.
@@ -288,8 +288,8 @@ namespace com.nordelor.jalvotix.adaptor
                     // With headings on, each column starts at least as wide as its heading text.
                     // Without headings, it starts at 0.
                     colWidths[0] = hdrLoc.Length;
-                    colWidths[1] = hdrLocBgc.Length;
-                    colWidths[2] = hdrNumBgc.Length;
+                    colWidths[1] = hdrNumber.Length;
+                    colWidths[2] = hdrNotes.Length;
                 }
                 foreach (DialIn dnr in dnrList)
                 {
@@ -316,8 +316,8 @@ namespace com.nordelor.jalvotix.adaptor
                 if (1 == rendermode)
                 {
                     outputPaddedString(hdrLoc, colWidths[0]);
-                    outputPaddedString(hdrLocBgc, colWidths[1]);
-                    outputPaddedString(hdrNumBgc, colWidths[2]);
+                    outputPaddedString(hdrNumber, colWidths[1]);
+                    outputPaddedString(hdrNotes, colWidths[2]);
                     typeText("\n");
                 }
                 
@@ -371,16 +371,16 @@ namespace com.nordelor.jalvotix.adaptor
         private void insertHyperlink(String url, String textToDisplay)
         {
             // Only the trimmed URL is written. Plain text has no place for the link itself.
-            string builder = url;
-            builder = Utils.StripLeadingSpaces(builder);
-            builder = Utils.StripTrailingSpaces(builder);
+            string trimmedUrl = url;
+            trimmedUrl = Utils.StripLeadingSpaces(trimmedUrl);
+            trimmedUrl = Utils.StripTrailingSpaces(trimmedUrl);
 
             StringBuilder stringBuilder = new StringBuilder();
             if (String.Empty != Utils.NonNullString(this.InviteText))
             {
                 stringBuilder.Append(this.InviteText);
             }
-            stringBuilder.Append(builder);
+            stringBuilder.Append(trimmedUrl);
             this.InviteText = stringBuilder.ToString();
         }
         

@@ -92,21 +92,21 @@ namespace com.nordelor.jalvotix.adaptor
 			uiUpdateTimer = new Timer();
 			Logger.Log("init_step:17");
 			// note it may pick up hardcoded default value
-			int intervalMs = XpClientPack.GetCachedOverridableIntValue("UI_UPDATE_TIMER_INTERVAL_MILLIS", 1000);
+			int intervalMs = XpClientPack.GetCachedOverridableIntValue("UI_UPDATE_TIMER_INTERVAL_MILLIS", Constants.DEFAULT_UI_UPDATE_TIMER_INTERVAL_MILLIS);
 			Logger.Log("init_step:18");
 			Logger.Log("uiUpdateTimer.Interval from clientpack/hardcoded default is " + intervalMs);
 			// The configured interval is clamped to the range 500 to 1000 ms. For example a pack
 			// value of 200 becomes 500 and 5000 becomes 1000, so the form checks run at least once
 			// a second and at most twice a second.
-			if (intervalMs < 500)
+			if (intervalMs < Constants.MIN_UI_UPDATE_TIMER_INTERVAL_MILLIS)
 			{
-				intervalMs = 500;
-				Logger.Log("uiUpdateTimer.Interval was below hardcoded min of " + 500 + ", so setting to " + 500);
+				intervalMs = Constants.MIN_UI_UPDATE_TIMER_INTERVAL_MILLIS;
+				Logger.Log("uiUpdateTimer.Interval was below hardcoded min of " + Constants.MIN_UI_UPDATE_TIMER_INTERVAL_MILLIS + ", so setting to " + Constants.MIN_UI_UPDATE_TIMER_INTERVAL_MILLIS);
 			}
-			if (intervalMs > 1000)
+			if (intervalMs > Constants.MAX_UI_UPDATE_TIMER_INTERVAL_MILLIS)
 			{
-				intervalMs = 1000;
-				Logger.Log("uiUpdateTimer.Interval was above hardcoded max of " + 1000 + ", so setting to " + 1000);
+				intervalMs = Constants.MAX_UI_UPDATE_TIMER_INTERVAL_MILLIS;
+				Logger.Log("uiUpdateTimer.Interval was above hardcoded max of " + Constants.MAX_UI_UPDATE_TIMER_INTERVAL_MILLIS + ", so setting to " + Constants.MAX_UI_UPDATE_TIMER_INTERVAL_MILLIS);
 			}
 			uiUpdateTimer.Interval = intervalMs;
 			Logger.Log("init_step:19");
@@ -192,32 +192,32 @@ namespace com.nordelor.jalvotix.adaptor
 			if (frmLoginMisaLin.Visible && frmLoginMisaLin.IsFrmLogin)
 			{
 				Logger.Log("tickCount=" + tickCount + ": login form is visible, newOrionStatus=" + orionMessage.StatusCode + ", newOrionMessage=" + orionMessage.ToString() + ", IsOrionThreadRunning=" + OrionAdaptor.IsOrionThreadRunning);
-				if (200 == orionMessage.StatusCode)						// Show Re-Login Form
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == orionMessage.StatusCode)						// Show Re-Login Form
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.JustLoggedIn);
 				}
-				else if (100 == orionMessage.StatusCode)				// Show Login Form with indeterminate progress bar
+				else if (OrionAdaptor.RESPONSE_STATUS_PROVISIONING_PENDING_100 == orionMessage.StatusCode)				// Show Login Form with indeterminate progress bar
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.Pending);
 				}
-				else if (-14 == orionMessage.StatusCode)		// Show loginform with indeterminte progress bar
+				else if (OrionAdaptor.FAKE_RESPONSE_SSO_AUTO_PROV_IN_PROGRESS == orionMessage.StatusCode)		// Show loginform with indeterminte progress bar
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.SsoAutoProvInProgress);
 				}
-				else if (orionMessage.StatusCode == -9 ||
-						 orionMessage.StatusCode == -8 ||
-						 orionMessage.StatusCode == -10)				// Show error msg : try to load cached profile if exist
+				else if (orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_CONNECT_FAILURE ||
+						 orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_TIMEOUT ||
+						 orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_WEB_EXCEPTION)				// Show error msg : try to load cached profile if exist
 				{
 					// The message may be a localisation key; when it has no localised value the
 					// raw text is shown instead, followed by the cached-profile notice on a new
 					// line.
-					string exceedMessage = UtilsUI.GetLocalizedValue(orionMessage.Message);
-					if (string.IsNullOrEmpty(exceedMessage))
+					string errorMessage = UtilsUI.GetLocalizedValue(orionMessage.Message);
+					if (string.IsNullOrEmpty(errorMessage))
 					{
-						exceedMessage = orionMessage.Message;
+						errorMessage = orionMessage.Message;
 					}
-					exceedMessage = exceedMessage + Environment.NewLine + UtilsUI.GetLocalizedValue("MESSAGE_LOAD_CACHED_PROFILE");
-					ShowMessageDialog(exceedMessage, null);
+					errorMessage = errorMessage + Environment.NewLine + UtilsUI.GetLocalizedValue("MESSAGE_LOAD_CACHED_PROFILE");
+					ShowMessageDialog(errorMessage, null);
 					frmLoginMisaLin.Hide();
 				}
 				else	// show login form with message
@@ -231,29 +231,29 @@ namespace com.nordelor.jalvotix.adaptor
 			else if (frmLoginMisaLin.Visible && frmLoginMisaLin.IsFrmLogout)											// Logout form is visible
 			{
 				Logger.Log("tickCount=" + tickCount + ": logout form is visible, orionMessage=" + orionMessage.ToString() + ", IsOrionThreadRunning=" + OrionAdaptor.IsOrionThreadRunning);
-				if (200 == orionMessage.StatusCode)						// Show Re-login form (with JustLoggedIn UI)
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == orionMessage.StatusCode)						// Show Re-login form (with JustLoggedIn UI)
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.JustLoggedIn);
 				}
-				else if (-14 == orionMessage.StatusCode)		// Show loginform with indeterminte progress bar
+				else if (OrionAdaptor.FAKE_RESPONSE_SSO_AUTO_PROV_IN_PROGRESS == orionMessage.StatusCode)		// Show loginform with indeterminte progress bar
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.SsoAutoProvInProgress);
 				}
-				else if (100 == orionMessage.StatusCode)				// Show Login Form with customMessage
+				else if (OrionAdaptor.RESPONSE_STATUS_PROVISIONING_PENDING_100 == orionMessage.StatusCode)				// Show Login Form with customMessage
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.Pending);
 				}
-				else if (orionMessage.StatusCode == -9 ||
-						 orionMessage.StatusCode == -8 ||
-						 orionMessage.StatusCode == -10)				// Show error msg : try to load cached profile if exist
+				else if (orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_CONNECT_FAILURE ||
+						 orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_TIMEOUT ||
+						 orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_WEB_EXCEPTION)				// Show error msg : try to load cached profile if exist
 				{
-					string exceedMessage = UtilsUI.GetLocalizedValue(orionMessage.Message);
-					if (string.IsNullOrEmpty(exceedMessage))
+					string errorMessage = UtilsUI.GetLocalizedValue(orionMessage.Message);
+					if (string.IsNullOrEmpty(errorMessage))
 					{
-						exceedMessage = orionMessage.Message;
+						errorMessage = orionMessage.Message;
 					}
-					exceedMessage = exceedMessage + Environment.NewLine + UtilsUI.GetLocalizedValue("MESSAGE_LOAD_CACHED_PROFILE");
-					ShowMessageDialog(exceedMessage, null);
+					errorMessage = errorMessage + Environment.NewLine + UtilsUI.GetLocalizedValue("MESSAGE_LOAD_CACHED_PROFILE");
+					ShowMessageDialog(errorMessage, null);
 					frmLoginMisaLin.Hide();
 				}
 				else	// show login div with customMessage
@@ -265,30 +265,30 @@ namespace com.nordelor.jalvotix.adaptor
 			else if (!frmLoginMisaLin.Visible)													// Neither form is currently visible
 			{
 				Logger.Log("tickCount=" + tickCount + ": no login/out forms are visible, orionMessage=" + orionMessage + ", IsOrionThreadRunning=" + OrionAdaptor.IsOrionThreadRunning);
-				if (200 == orionMessage.StatusCode)			// Show Re-login form (with JustLoggedIn UI)
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == orionMessage.StatusCode)			// Show Re-login form (with JustLoggedIn UI)
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.JustLoggedIn);
 				}
-				else if (100 == orionMessage.StatusCode)	// Show Login Form with customMessage
+				else if (OrionAdaptor.RESPONSE_STATUS_PROVISIONING_PENDING_100 == orionMessage.StatusCode)	// Show Login Form with customMessage
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.Pending);
 				}
-				else if (-14 == orionMessage.StatusCode)		// Show login form with indeterminte progress bar
+				else if (OrionAdaptor.FAKE_RESPONSE_SSO_AUTO_PROV_IN_PROGRESS == orionMessage.StatusCode)		// Show login form with indeterminte progress bar
 				{
 					UiActions.ShowLogoutForm(orionMessage.Message, FrmLoginMisalin.FormMode.SsoAutoProvInProgress);
 				}
-				else if (orionMessage.StatusCode == -9 ||
-						 orionMessage.StatusCode == -8 ||
-						 orionMessage.StatusCode == -10 ||
-						 orionMessage.StatusCode == -1)					// Show error msg : try to load cached profile if exist
+				else if (orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_CONNECT_FAILURE ||
+						 orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_TIMEOUT ||
+						 orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_WEB_EXCEPTION ||
+						 orionMessage.StatusCode == OrionAdaptor.FAKE_RESPONSE_NO_RESPONSE)					// Show error msg : try to load cached profile if exist
 				{
-					string exceedMessage = UtilsUI.GetLocalizedValue(orionMessage.Message);
-					if (string.IsNullOrEmpty(exceedMessage))
+					string errorMessage = UtilsUI.GetLocalizedValue(orionMessage.Message);
+					if (string.IsNullOrEmpty(errorMessage))
 					{
-						exceedMessage = orionMessage.Message;
+						errorMessage = orionMessage.Message;
 					}
-					exceedMessage = exceedMessage + Environment.NewLine + UtilsUI.GetLocalizedValue("MESSAGE_LOAD_CACHED_PROFILE");
-					ShowMessageDialog(exceedMessage, null);
+					errorMessage = errorMessage + Environment.NewLine + UtilsUI.GetLocalizedValue("MESSAGE_LOAD_CACHED_PROFILE");
+					ShowMessageDialog(errorMessage, null);
 					frmLoginMisaLin.Hide();
 				}
 				else	// show login form with customMessage
@@ -341,10 +341,10 @@ namespace com.nordelor.jalvotix.adaptor
 		{
 			// Passing true forces the upgrade-available reminder on regardless of the client-pack
 			// setting; this is used when the user explicitly checks for an upgrade.
-			int flag = updateRemindersEnabled;
+			int remindersEnabled = updateRemindersEnabled;
 			if (overrideReminderFlag)
 			{
-				flag = 1;
+				remindersEnabled = 1;
 			}
 
 			try
@@ -375,7 +375,7 @@ namespace com.nordelor.jalvotix.adaptor
 				}
 				else if (OrionAdaptor.IsUpgradeAvailable()
 						&& !AppSettings.UpgradeAvailableSuppress
-						&& 1 == flag)
+						&& 1 == remindersEnabled)
 				{
 					// UpgradeRemindAfterTicks holds a local-time DateTime tick value; the
 					// available form shows only after that moment. A value of 0 always passes,
@@ -569,7 +569,7 @@ namespace com.nordelor.jalvotix.adaptor
 			try
 			{
 				int orionProfileStatus = OrionAdaptor.CachedProfile.Status;
-				if (200 == orionProfileStatus)
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == orionProfileStatus)
 				{
 					monitorWindowUrl = TiomanAdaptor.GenerateJoinMonitorProxyUrl(conference, string.Empty, string.Empty, string.Empty, string.Empty);
 					if (Constants.Environment.UAT == brand.Environment)
@@ -616,7 +616,7 @@ namespace com.nordelor.jalvotix.adaptor
 			try
 			{
 				int orionProfileStatus = OrionAdaptor.CachedProfile.Status;
-				if (200 == orionProfileStatus)
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == orionProfileStatus)
 				{
 					monitorWindowUrl = TiomanAdaptor.GenerateJoinMonitorProxyUrl(conference, "ctj", joinFromNumber, roomLabel, billingCode);
 					if (Constants.Environment.UAT == brand.Environment)
@@ -827,7 +827,7 @@ namespace com.nordelor.jalvotix.adaptor
 
 				// if the user is not logged in don't start - we should be logged in
 				OrionProfile orionProfile = OrionAdaptor.CachedProfile;
-				if (orionProfile != null && 200 == OrionAdaptor.CachedProfile.Status)
+				if (orionProfile != null && OrionAdaptor.RESPONSE_STATUS_OK_200 == OrionAdaptor.CachedProfile.Status)
 				{
 					OrionAdaptor.Start();
 					frmLoginMisaLin.UpdateLoginFormState(UtilsUI.GetLocalizedValue("LOGIN_MESSAGE_LOGIN_IN_PROGRESS"), Color.Empty, true);
@@ -910,7 +910,7 @@ namespace com.nordelor.jalvotix.adaptor
 				// In the pending (100) and logged-in (200) states, the user stays signed in and is
 				// told there are no conferences. In any other state the client logs out, with the
 				// no-conferences reason.
-				if (100 == orionProfileStatus || 200 == orionProfileStatus)
+				if (OrionAdaptor.RESPONSE_STATUS_PROVISIONING_PENDING_100 == orionProfileStatus || OrionAdaptor.RESPONSE_STATUS_OK_200 == orionProfileStatus)
 				{
 					// stay logged in when user click "enter my meeting" buttons or Link on CSA while the cached profile is still in progress or logged in
 
@@ -1309,7 +1309,7 @@ namespace com.nordelor.jalvotix.adaptor
 			try
 			{
 				ProvBootstrapResult bootstrapResult = OrionAdaptor.GetProvBootstrap(autodetectHostname);
-				if (200 == bootstrapResult.Status)
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == bootstrapResult.Status)
 				{
 					System.Collections.Hashtable bootstrapSettings = bootstrapResult.KeyValueBootstrapResult;
 					forgotPasswordUrl = Utils.StringValueFromKey(bootstrapSettings, "UI_SCREEN_URL_FORGOT_PASSWORD");
@@ -1482,7 +1482,7 @@ namespace com.nordelor.jalvotix.adaptor
 			try
 			{
 				int orionProfileStatus = OrionAdaptor.CachedProfile.Status;
-				if (200 == orionProfileStatus)
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == orionProfileStatus)
 				{
 					settingsUrl = TiomanAdaptor.GenerateModifyConferenceSettingsUrl();
 					if (Constants.Environment.UAT == brand.Environment) {
@@ -1523,7 +1523,7 @@ namespace com.nordelor.jalvotix.adaptor
 			try
 			{
 				int orionProfileStatus = OrionAdaptor.CachedProfile.Status;
-				if (200 == orionProfileStatus)
+				if (OrionAdaptor.RESPONSE_STATUS_OK_200 == orionProfileStatus)
 				{
 					managDelegatesUrl = TiomanAdaptor.GenerateManageDelegatesUrl();
 					if (Constants.Environment.UAT == brand.Environment) {

@@ -956,7 +956,7 @@ namespace com.nordelor.jalvotix.adaptor
         {
             String oTextBefore = String.Empty;
             String oTextAfter = String.Empty;
-            String oLeaderCode = String.Empty;
+            String leaderCodeText = String.Empty;
 
             // When disabled, the tag is dropped entirely, including its textBefore and textAfter.
             if (conference.IsDelegatedLeaderCodeTagEnabled)
@@ -966,11 +966,11 @@ namespace com.nordelor.jalvotix.adaptor
 
                 // Surrounding text and the leader code are typed as one run, so any active font
                 // formatting applies to all of it.
-                oLeaderCode = oTextBefore + conference.AccessCodeLeader + oTextAfter;
+                leaderCodeText = oTextBefore + conference.AccessCodeLeader + oTextAfter;
 
-                if (String.Empty != Utils.NonNullString(oLeaderCode))
+                if (String.Empty != Utils.NonNullString(leaderCodeText))
                 {
-                    typeText(oLeaderCode, wordWin);
+                    typeText(leaderCodeText, wordWin);
                 }
 
                 Logger.Log("Inserted delegated leader code tag");
