@@ -226,34 +226,34 @@ namespace com.nordelor.jalvotix.forms
         internal static void setPositionForRightmostButtonInWizardBar(Control parent, params Button[] buttons)
         {
             // STEP 1: Work out which button is the rightmost one
-            Button firstButton = null;
+            Button rightmostButton = null;
             foreach (Button btn in buttons)
             {
-                if (firstButton == null)
+                if (rightmostButton == null)
                 {
-                    firstButton = btn;
+                    rightmostButton = btn;
                 }
                 else
                 {
                     // Work out which button is furthest right
-                    double lastX = firstButton.Location.X;
+                    double rightmostX = rightmostButton.Location.X;
                     double newX = btn.Location.X;
 
                     // On a tie the earlier button wins. Only the rightmost button moves, to 25px
                     // from the parent's right edge.
-                    if (lastX < newX)
+                    if (rightmostX < newX)
                     {
                         // The new button is further right so make it the first button
-                        firstButton = btn;
+                        rightmostButton = btn;
                     }
                 }
             }
 
             // STEP 2: position that rightmost button next to the parent control
             int paddingForRightButton = 25;
-            if (firstButton != null)
+            if (rightmostButton != null)
             {
-                firstButton.Location = new System.Drawing.Point(parent.Width - paddingForRightButton - firstButton.Width, firstButton.Location.Y);
+                rightmostButton.Location = new System.Drawing.Point(parent.Width - paddingForRightButton - rightmostButton.Width, rightmostButton.Location.Y);
             }
         }
 

@@ -284,8 +284,8 @@ namespace com.nordelor.jalvotix.forms
 				{ 
 					while (reader.Peek() >= 0)
 					{
-						String country = reader.ReadLine();
-						string[] bits = country.Split(',');
+						String line = reader.ReadLine();
+						string[] bits = line.Split(',');
 						if (bits.Length > 1)
 						{
 							Country.Countries.Add(new Country(bits[0], bits[1]));

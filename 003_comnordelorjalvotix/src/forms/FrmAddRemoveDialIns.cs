@@ -104,12 +104,12 @@ namespace com.nordelor.jalvotix.forms {
         internal void ShowModal() {
             
             IsEditDialInNumbersFeatureUsed = false; 
-            String primaryDnrIdsBeforeEdits = selectedDnrIdList(conference);
+            String dialInSelectionBeforeEdits = selectedDnrIdList(conference);
             ShowDialog(); 
-            String primaryDnrIdsAfterEdits = selectedDnrIdList(conference);
+            String dialInSelectionAfterEdits = selectedDnrIdList(conference);
             // Only Next writes to conference, so Back leaves the snapshots equal and the flag
             // false.
-            if (primaryDnrIdsBeforeEdits != primaryDnrIdsAfterEdits) {
+            if (dialInSelectionBeforeEdits != dialInSelectionAfterEdits) {
                 IsEditDialInNumbersFeatureUsed = true; 
             }
         }
@@ -190,7 +190,7 @@ namespace com.nordelor.jalvotix.forms {
         }
         
         private void addDialInsToLists(List<DialIn> dialInList) {
-            bool hightlightItem = false;
+            bool isOddRow = false;
             foreach (DialIn dialIn in dialInList) {
                 if (brands.Environment == Constants.Environment.test) {
                     Logger.Log("dialIn.UfkDialin=" + dialIn.UfkDialin + ", status=" + dialIn.SelectionStatus); 
@@ -218,12 +218,12 @@ namespace com.nordelor.jalvotix.forms {
                 }
 
                 // Highlight every other row, for readability purposes 
-                if (hightlightItem) {
+                if (isOddRow) {
                     item.BackColor = BrandConstants.LIST_VIEW_BACKGROUND_COLOUR_NORMAL;
                 } else {
                     item.BackColor = BrandConstants.LIST_VIEW_BACKGROUND_COLOUR_HIGHLIGHTED;
                 }
-                hightlightItem = !hightlightItem;
+                isOddRow = !isOddRow;
                 
                 listViewDialIns.Items.Add(item);
 
@@ -277,10 +277,10 @@ namespace com.nordelor.jalvotix.forms {
 
         private void saveDialInSelectionStatuses() {
             foreach (ListViewItem item in listViewDialIns.Items) {
-                int selectedIndex = item.Index;
+                int rowIndex = item.Index;
                 // Relies on the list view rows being in the same order as AvailableDialInList.
                 // addDialInsToLists adds one row per entry, in order, after clearing the list.
-                DialIn dialIn = conference.AvailableDialInList[selectedIndex];
+                DialIn dialIn = conference.AvailableDialInList[rowIndex];
 
                 // Change the status of this dial in based on the tickbox setting 
                 if (item.Checked) {

@@ -151,8 +151,8 @@ namespace com.nordelor.jalvotix.forms
             // Height in pixels the conference name may take without moving anything. A 50 px label
             // gives a difference of 17: the lower label and the list move down 17 and the list
             // loses 17 in height.
-            int MULTI_LINE = 33;
-            int heightDifference = this.labelConferenceName.Height - MULTI_LINE;
+            int maxNameHeightInPixels = 33;
+            int heightDifference = this.labelConferenceName.Height - maxNameHeightInPixels;
            if (heightDifference > 0) {
                 this.adjustControlHeightPosition(heightDifference);
             }

@@ -364,14 +364,14 @@ namespace com.nordelor.jalvotix.forms
         {
             try
             {
-                int selectedConfIndex = selectedConferenceIndex();
-                if (DEFAULT_CONF_INDEX != selectedConfIndex)
+                int rowIndex = selectedRowIndex();
+                if (DEFAULT_CONF_INDEX != rowIndex)
                 {
                     // The row index differs from the conference index because of headings,
                     // filtering and skipped conferences. Tag holds the index into
                     // workingProfile.ConferenceList. For rows [heading(0), A(0), B(1), heading(2),
                     // C(2)], picking row 4 gives ConfIndex 2.
-                    ListViewItem item = listViewConferences.Items[selectedConfIndex];
+                    ListViewItem item = listViewConferences.Items[rowIndex];
                     confIndex = (int)item.Tag;
                     // Setting DialogResult on a modal form closes it. With no selection the dialog
                     // stays open.
@@ -392,17 +392,17 @@ namespace com.nordelor.jalvotix.forms
         /// Get selected conference index.
         /// </summary>
         /// <returns>Selected Conference index.</returns>
-        private int selectedConferenceIndex()
+        private int selectedRowIndex()
         {
-            int selectedConfIndex = DEFAULT_CONF_INDEX;
+            int rowIndex = DEFAULT_CONF_INDEX;
 
             ListView.SelectedIndexCollection indexCollection = listViewConferences.SelectedIndices;
             if (indexCollection.Count != 0)
             {
                 // MultiSelect is off, so there is at most one selected index.
-                selectedConfIndex = indexCollection[0];
+                rowIndex = indexCollection[0];
             }
-            return selectedConfIndex;
+            return rowIndex;
         }
 
         /// <summary>

@@ -663,7 +663,7 @@ namespace com.nordelor.jalvotix.forms
                     if (DialogResult.OK == dr)
                     {
                         int listPosAfterEdit = -1;
-                        //if it is server set - must be mine and home/work/mobile - write into custom json cache
+                        //if it is server set - must be mine and home/work/mobile - write into the XML settings
                         if (listPos < this.serverNumbersCount)
                         {
                             listPosAfterEdit = listPos;
@@ -684,7 +684,7 @@ namespace com.nordelor.jalvotix.forms
                                 Logger.Log("Edited number had unexpected displayName of " + frmAddOrEditNumber.NewOrEditedJoinNumber.DisplayName + " rather than home work or mobile");
                             }
                         }
-                        else //if the selected item was manually set then update the json first, then the list, and set the selection after the edit - to the changed number
+                        else //if the selected item was manually set then update the XML settings first, then the list, and set the selection after the edit - to the changed number
                         {
                             EditableJoinNumber.ManuallyAddedNumberList[manualIndexForRow(listPos)] = frmAddOrEditNumber.NewOrEditedJoinNumber;
                             //sort the manualy added numbers - and then calc the newly selected index in the list - this is not very efficient on large lists...
@@ -762,19 +762,19 @@ namespace com.nordelor.jalvotix.forms
                 displayNumber = lvi.SubItems[1].Text;
                 if (displayNumberDigitsOnly != string.Empty)
                 {
-                    bool isODCall = displayNumberWithNonDigits.StartsWith("On-Net:");
+                    bool isOnNetCall = displayNumberWithNonDigits.StartsWith("On-Net:");
                     //global deny check
                     bool blockDial = false;
                     string dialRegex = XpClientPack.GetCachedOverridableStringValue("DIALOUT_GLOBAL_DENY_REGEX", string.Empty);
                     // On-Net rows skip both deny checks. Regex.IsMatch matches anywhere in the
                     // string unless the pattern is anchored. A pattern that fails to compile is
                     // logged and does not block the call.
-                    if (!isODCall && string.Empty != dialRegex)
+                    if (!isOnNetCall && string.Empty != dialRegex)
                     {
                         try
                         {
-                            Regex x = new Regex(dialRegex);
-                            blockDial = x.IsMatch(displayNumberDigitsOnly);
+                            Regex globalDenyRegex = new Regex(dialRegex);
+                            blockDial = globalDenyRegex.IsMatch(displayNumberDigitsOnly);
                         }
                         catch (Exception ex)
                         {
@@ -784,12 +784,12 @@ namespace com.nordelor.jalvotix.forms
                     //callback deny check
                     bool blockCallback = false;
                     string callbackRegex = XpClientPack.GetCachedOverridableStringValue("DIALOUT_CALLBACK_DENY_REGEX", string.Empty);
-                    if (!isODCall && string.Empty != callbackRegex)
+                    if (!isOnNetCall && string.Empty != callbackRegex)
                     {
                         try
                         {
-                            Regex y = new Regex(callbackRegex);
-                            blockCallback = y.IsMatch(displayNumberDigitsOnly);
+                            Regex callbackDenyRegex = new Regex(callbackRegex);
+                            blockCallback = callbackDenyRegex.IsMatch(displayNumberDigitsOnly);
                         }
                         catch (Exception ex)
                         {
@@ -1068,7 +1068,7 @@ namespace com.nordelor.jalvotix.forms
         }
 
         /// <summary>
-        /// Feature - 6138 - keep the white space between the columns small
+        /// Keep the white space between the columns small
         /// </summary>
         private void updateColumnWidths()
         {

@@ -51,16 +51,16 @@ namespace com.nordelor.jalvotix.forms
 
         private bool isLoginPanelShowing()
         {
-            bool flag = false;
+            bool isShowing = false;
             if (this.currentPanel == this.panelLogin1 ||
                 this.currentPanel == this.panelLogin2a ||
                 this.currentPanel == this.panelLoggingInProgress ||
                 this.currentPanel == this.panelGetLoginMethodProgress ||
                 this.currentPanel == this.panelRedirectingToIdp)
             {
-                flag = true;
+                isShowing = true;
             }
-            return flag;
+            return isShowing;
         }
 
         private Color originalTextColor = Color.Empty;
@@ -193,8 +193,8 @@ namespace com.nordelor.jalvotix.forms
             {
                 // Both fields are capped at 48 characters.
                 this.textBoxParticipantCode.PasswordChar = '*';
-                this.textBoxLeaderCode.MaxLength = 48;
-                this.textBoxParticipantCode.MaxLength = 48;
+                this.textBoxLeaderCode.MaxLength = Constants.MAX_EMAIL_PW_LENGTH_CHARS;
+                this.textBoxParticipantCode.MaxLength = Constants.MAX_EMAIL_PW_LENGTH_CHARS;
                 this.linkForgotPassword.ActiveLinkColor = BrandConstants.LOGIN_MESSAGE_FORGOT_PASSWORD;
                 this.linkForgotPassword.DisabledLinkColor = BrandConstants.LOGIN_MESSAGE_FORGOT_PASSWORD;
 
@@ -266,9 +266,9 @@ namespace com.nordelor.jalvotix.forms
         {
             // The login-method result can arrive off the UI thread. Invoke runs the handler on the
             // UI thread and waits for it to finish.
-            bool flag = this.InvokeRequired;
-            Logger.Log("login form received callback, loginMethod=" + OrionAdaptor.LoginMethod + ", isFormInvokeRequired=" + flag);
-            if (flag)
+            bool isInvokeRequired = this.InvokeRequired;
+            Logger.Log("login form received callback, loginMethod=" + OrionAdaptor.LoginMethod + ", isFormInvokeRequired=" + isInvokeRequired);
+            if (isInvokeRequired)
             {
                 base.Invoke(new MethodInvoker(processGetLoginMethodCallBack));
             }
@@ -338,7 +338,7 @@ namespace com.nordelor.jalvotix.forms
             resetPasswordPanel();
 
             var idpRedirectUrl = OrionAdaptor.Saml2SignInUrl();
-            var targetHeaderIsBlank = string.Empty;
+            var targetFrameName = string.Empty;
             var postData = OrionAdaptor.Saml2SignInPostData();
             string additionalHeaders = "Content-Type: application/x-www-form-urlencoded" + Environment.NewLine;
 
@@ -351,7 +351,7 @@ namespace com.nordelor.jalvotix.forms
             MakeCurrentPanel(panelRedirectingToIdp);
             // The empty target name loads into this control itself. The header string must end
             // with a newline to be accepted as a header line.
-            this.webBrowserIdp.Navigate(idpRedirectUrl, targetHeaderIsBlank, postData, additionalHeaders);
+            this.webBrowserIdp.Navigate(idpRedirectUrl, targetFrameName, postData, additionalHeaders);
         }
 
         private void ensureIdpBrowserAvailable()

@@ -48,7 +48,7 @@ namespace com.nordelor.jalvotix.forms
             try
             {
                 OrionProfile profile = OrionAdaptor.CachedProfile;
-                bool isLoggedIn = profile != null && 200 == profile.Status;
+                bool isLoggedIn = profile != null && OrionAdaptor.RESPONSE_STATUS_OK_200 == profile.Status;
                 if (isLoggedIn && profile.User != null)
                 {
                     labelStatus.Text = string.Format(UtilsUI.GetLocalizedValue("PREFERENCES_LOGGED_IN_AS"), profile.User.DisplayNameUser);

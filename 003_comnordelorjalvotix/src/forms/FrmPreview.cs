@@ -518,9 +518,9 @@ namespace com.nordelor.jalvotix.forms
 
             // OK means dial-ins changed, and the dialog reloads. Ignore means the user stays on
             // this dialog. Any other result closes the preview as Cancel.
-            DialogResult addRemoveAVWorksResult = UiActions.AddRemoveDialins(conference);
+            DialogResult addRemoveDialInsResult = UiActions.AddRemoveDialins(conference);
 
-            if (addRemoveAVWorksResult == DialogResult.OK)
+            if (addRemoveDialInsResult == DialogResult.OK)
             {
                 // User added or removed dial in numbers:
                 // Refresh UI, applying any changes this made to the current conference, and ajusting layout smoothly as required
@@ -535,7 +535,7 @@ namespace com.nordelor.jalvotix.forms
                 // the preview in it.
                 this.comboBoxLanguage.SelectedIndex = selectedLanguageIndex;
             }
-            else if (addRemoveAVWorksResult == DialogResult.Ignore)
+            else if (addRemoveDialInsResult == DialogResult.Ignore)
             {
                 // user declined to continue, so do nothing except go back to the same dialog as before:
                 return;
