@@ -5,7 +5,7 @@ namespace R2ClientNotificationLib
 {
     /// <summary>
     /// Class serving as a configuration file for EventClient. TO use EventClient, a ClientConfiguration object needs to be created and then serializd into JSON
-    /// if notificationMethod type is Azure, connectionString should be your Azure Meessage Bus Connection string, if notificationMethod type is RDS
+    /// if notificationMethod type is Azure, connectionString should be your Azure Service Bus Connection string, if notificationMethod type is RDS
     /// connectionString should be RDS connection string provided by R2
     /// </summary>
     public class ClientConfiguration
@@ -15,7 +15,7 @@ namespace R2ClientNotificationLib
         /// </summary>
         public List<EventName> ListOfEvents { get; set; }
         /// <summary>
-        /// Method by which NotifyPack is used, choices are Azure Message Bus or RDS
+        /// Method by which NotifyPack is used, choices are Azure Service Bus or RDS
         /// </summary>
         public NotificationMethod NotificationMethod { get; set; }
         /// <summary>
@@ -23,7 +23,7 @@ namespace R2ClientNotificationLib
         /// </summary>
         public string AuthToken { get; set; }
         /// <summary>
-        /// Connection string. Should be your Azure Meessage Bus connection string if nototification method is AzureMessageBus; Should be your
+        /// Connection string. Should be your Azure Service Bus connection string if nototification method is AzureMessageBus; Should be your
         /// RDS connection string if notification method is RDS.
         /// </summary>
         public string ConnectionString { get; set; }

@@ -13,9 +13,9 @@ namespace R2ClientNotificationLib
 {
     /// <summary>
     /// This class represents an event client that controls behaviors of R2 cube notification module for external application
-    /// by sending/receiving related events. This client sends/receives events using NotifyPack V2 with both Azure Message Bus and RDS as its underlying communication channel.
-    /// For Azure communication channel, client should provide its Azure Message Bus connection string; For RDS communication channel, client should provide its RDS connection string
-    /// and its authorized token. You can get Azure Message Bus and RDS connection string and authorized token from cube Management Studio. 
+    /// by sending/receiving related events. This client sends/receives events using NotifyPack V2 with both Azure Service Bus and RDS as its underlying communication channel.
+    /// For Azure communication channel, client should provide its Azure Service Bus connection string; For RDS communication channel, client should provide its RDS connection string
+    /// and its authorized token. You can get Azure Service Bus and RDS connection string and authorized token from cube Management Studio. 
     /// Events being sent are of type Event class, each event itself serves as a message with time to live. Any event not dequeued in specified TTL(could be configured in event class)
     /// would be deleted from the queue without being processed.
     /// Events are sent one at a time immediately(this class doesn't have its own cache mechanism)
@@ -255,7 +255,7 @@ namespace R2ClientNotificationLib
         }
 
         /// <summary>
-        /// Sends an event to subscribed client. Throws exception when its interal Azure Message Bus or RDS connection string is invalid.
+        /// Sends an event to subscribed client. Throws exception when its interal Azure Service Bus or RDS connection string is invalid.
         /// Catching exception on client side is recommended.
         /// Event being sent is of type notification event defined in Event class, you will need to explicitly specify each field's value and instantiate
         /// the Message field accordingly with a customized system object(refer to Event class)

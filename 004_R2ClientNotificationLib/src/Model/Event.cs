@@ -31,7 +31,7 @@ namespace R2ClientNotificationLib.Model
         /// </summary>
         public string From { get; set; }//queue name
         /// <summary>
-        /// RDS Queue URN of event sending client.  Not useful for Azure Messagebus. To be depricated
+        /// RDS Queue URN of event sending client.  Not useful for Azure Service Bus. To be depricated
         /// </summary>
         public string To { get; set; }
         /// <summary>
