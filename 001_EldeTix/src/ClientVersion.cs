@@ -72,7 +72,6 @@ namespace EldeTix
 
         private ClientVersion FourSegmentingVersion(ClientVersion threeSegmentedClientVersion)
         {
-            threeSegmentedClientVersion.versionString = threeSegmentedClientVersion.versionString.Insert(Math.Min(8, threeSegmentedClientVersion.versionString.Length), ".");
             threeSegmentedClientVersion.cleanVersionString = threeSegmentedClientVersion.cleanVersionString.Insert(Math.Min(8, threeSegmentedClientVersion.cleanVersionString.Length), ".");
             threeSegmentedClientVersion.segments = threeSegmentedClientVersion.cleanVersionString.Split(separator);
             return threeSegmentedClientVersion;
