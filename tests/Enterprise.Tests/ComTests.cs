@@ -92,6 +92,17 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void ASavedDialInTheServerNoLongerOffersIsReportedDeleted()
+        {
+            Utils.Init(new Brand { Environment = Constants.Environment.Dev });
+            DialInSelection.WriteDialInSelectionStatusesToSettingsFiles(new OrionProfile(Profile).ConferenceList[0]);
+            // 501 was saved before 503; the server now offers 509 and 503
+            var conferences = new OrionProfile(Profile.Replace(">501<", ">509<")).ConferenceList;
+            DialInSelection.ApplyDialInSelectionStatusesFromSettingsFiles(conferences);
+            Assert.True(conferences[0].DialInDeleted);
+        }
+
+        [Fact]
         public void SettingsAreEncryptedExceptInADevBuild()
         {
             string value = "<PersonalNumbers><JoinNumber DisplayName=\"Home\" /></PersonalNumbers>";

@@ -92,6 +92,7 @@ namespace com.nordelor.jalvotix.data
         private static void applySavedSelections(Conference conference, XmlNode conferenceSavedSelections)
         {
             var savedDialInNodes = conferenceSavedSelections.SelectNodes(TAG_DIAL_IN);
+            conference.DialInDeleted = false;
             foreach (XmlElement savedSelection in savedDialInNodes)
             {
                 try
@@ -102,7 +103,6 @@ namespace com.nordelor.jalvotix.data
                     var foundDialIn = conference.AvailableDialInList.Find(dialIn => dialIn.UfkDialin == dialInId);
                     if (null != foundDialIn)
                     {
-                        conference.DialInDeleted = false;
                         foundDialIn.SelectionStatus = selectionStatus;
                         var isPrimaryDialInInXml = string.Empty;
                         var isPrimaryDialIn = false;
